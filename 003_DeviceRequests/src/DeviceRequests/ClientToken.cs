@@ -1,0 +1,28 @@
+using App.Strings;
+
+namespace DeviceRequests
+{
+    /// <summary>
+    /// Holds a single string, starting as the StringTable GetText64 entry until a caller sets it.
+    /// </summary>
+    internal class ClientToken
+    {
+        #region Declarations
+        private string firstValue;
+        #endregion Declarations
+
+        public string FirstValue
+        {
+            set { firstValue = value; }
+            get { return firstValue; }
+        }
+
+        /// <summary>
+        /// Default Constructor.
+        /// </summary>
+        public ClientToken()
+        {
+            FirstValue = StringTable.GetText64();
+        }
+    }
+}  

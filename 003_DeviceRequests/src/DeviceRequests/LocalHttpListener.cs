@@ -1,0 +1,147 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.IO;
+using PrecisionManagementService;
+using System.ServiceModel;
+using PrecisionManagementHelper;
+using App.Strings;
+
+namespace DeviceRequests
+{
+    internal class LocalHttpListener
+    {
+        private Socket listenerSocket;
+
+        public void StartListening()
+        {
+            try
+            {
+                while (true)
+                {
+                    try
+                    {
+                        int httpport = PrecisionManagementClient.httpport;
+                        this.listenerSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                        IPEndPoint localEP = new IPEndPoint(IPAddress.Loopback, httpport);
+                        this.listenerSocket.Bind((EndPoint)localEP);
+                        this.listenerSocket.Listen(10);
+                        Logger.WriteLog((uint)1, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText111() + (object)httpport);
+                        break;
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText112() + ex.ToString());
+                        Thread.Sleep(2000);
+                    }
+                }
+                do
+                {
+                    ConnectionHandler handler = new ConnectionHandler();
+                    handler.owner = this;
+                    handler.clientSocket = this.listenerSocket.Accept();
+                    new Thread(new ThreadStart(handler.Run)).Start();
+                }
+                while (!PrecisionManagementClient.stopthread);
+            }
+            catch (Exception ex)
+            {
+                Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText113() + ex.ToString());
+            }
+        }
+
+        public void HandleClient(Socket clientConnection)
+        {
+            try
+            {
+                if (!clientConnection.Connected)
+                    return;
+                NetworkStream stream = new NetworkStream(clientConnection);
+                StreamWriter outputStream = new StreamWriter((Stream)stream);
+                StreamReader streamReader = new StreamReader((Stream)stream);
+                char[] buffer = new char[clientConnection.ReceiveBufferSize];
+                streamReader.Read(buffer, 0, buffer.Length);
+                string m = StringTable.GetText64();
+                string toRead = new string(buffer);
+                string str = toRead.TrimEnd().Replace('\0', ' ').TrimEnd();
+                RequestHeaders requestHeaders = new RequestHeaders();
+                requestHeaders.Parse(str);
+                while (requestHeaders.GetBody().Length != int.Parse(requestHeaders.GetContentLength()))
+                {
+                    char[] chArray = new char[clientConnection.ReceiveBufferSize];
+                    streamReader.Read(chArray, 0, chArray.Length);
+                    string strBuffer = StringTable.GetText64();
+                    string toRead2 = new string(chArray);
+                    string str2 = toRead2.TrimEnd().Replace('\0', ' ').TrimEnd();
+                    requestHeaders.SetBody(requestHeaders.GetBody() + str2);
+                }
+                string responsexml = StringTable.GetText64();
+                string statusCode = StringTable.GetText64();
+                if (requestHeaders.GetHeaders().Contains(StringTable.GetText114()) || requestHeaders.GetHeaders().Contains(StringTable.GetText115()))
+                {
+                    if (requestHeaders.GetMethod() == HttpMethod.POST)
+                    {
+                        if (requestHeaders.GetPath().Equals(StringTable.GetText116()))
+                            responsexml = new PrecisionMgtClient().Registration();
+                        if (requestHeaders.GetPath().Equals(StringTable.GetText117()))
+                            responsexml = new PrecisionMgtClient().KeyRotation();
+                        if (requestHeaders.GetPath().Equals(StringTable.GetText118()))
+                            responsexml = new PrecisionMgtClient().Update();
+                        if (requestHeaders.GetPath().Equals(StringTable.GetText119()))
+                            responsexml = new PrecisionMgtClient().UpdateCustomerCode(requestHeaders.GetBody());
+                        if (requestHeaders.GetPath().Equals(StringTable.GetText120()))
+                            responsexml = new PrecisionMgtClient().GetDeviceDetails();
+                        if (requestHeaders.GetPath().Equals(StringTable.GetText121()))
+                            responsexml = new PrecisionMgtClient().setProxy(requestHeaders.GetBody());
+                        if (requestHeaders.GetPath().Equals(StringTable.GetText122()))
+                            responsexml = new PrecisionMgtClient().getProxyDetails();
+                    }
+                }
+                HttpResponseBuilder httpResponse = new HttpResponseBuilder();
+                httpResponse.Populate(responsexml, requestHeaders.GetMethod(), requestHeaders.GetProtocol(), requestHeaders.GetContentType(), requestHeaders.GetPath(), requestHeaders.GetHeaders());
+                string str3 = httpResponse.ToString();
+                Logger.WriteLog((uint)1, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText123());
+                outputStream.WriteLine(str3);
+                outputStream.Flush();
+                if (outputStream == null)
+                    return;
+                outputStream.Close();
+            }
+            catch (Exception ex)
+            {
+                Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText124() + ex.ToString());
+            }
+        }
+
+        public void StopListening()
+        {
+            try
+            {
+                Logger.WriteLog((uint)1, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText125());
+                if (this.listenerSocket != null)
+                {
+                    Logger.WriteLog((uint)1, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText126());
+                    this.listenerSocket.Close();
+                    this.listenerSocket = (Socket)null;
+                }
+                Logger.WriteLog((uint)1, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText127());
+            }
+            catch (Exception ex)
+            {
+                Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText128() + ex.ToString());
+            }
+        }
+
+        private sealed class ConnectionHandler
+        {
+            public Socket clientSocket;
+            public LocalHttpListener owner;
+
+            internal void Run()
+            {
+                this.owner.HandleClient(this.clientSocket);
+            }
+        }
+    }
+}
