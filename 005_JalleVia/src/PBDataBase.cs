@@ -207,116 +207,116 @@ namespace JalleVia
                     if (xmlbody.SelectSingleNode(strmain) != null)
                     {
 
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.DEVICE_SYNCH) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.DEVICE_SYNCH + @"/@" + Constant.SYNCH_DATE) != null)
                         {
                             // Only trailing whitespace is removed. Leading whitespace is kept.
-                            details.date = xmlbody.SelectSingleNode(strmain + @"/" + Constant.DEVICE_SYNCH).InnerText.ToString().TrimEnd();
+                            details.date = xmlbody.SelectSingleNode(strmain + @"/" + Constant.DEVICE_SYNCH + @"/@" + Constant.SYNCH_DATE).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.IS_SYNCH) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.DEVICE_SYNCH + @"/@" + Constant.IS_SYNCH) != null)
                         {
-                            details.isSynch = xmlbody.SelectSingleNode(strmain + @"/" + Constant.IS_SYNCH).InnerText.ToString().TrimEnd();
+                            details.isSynch = xmlbody.SelectSingleNode(strmain + @"/" + Constant.DEVICE_SYNCH + @"/@" + Constant.IS_SYNCH).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.ID_NAME) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.UNIQUE_ID + @"/@" + Constant.ID_NAME) != null)
                         {
-                            details.uniqueIDName = xmlbody.SelectSingleNode(strmain + @"/" + Constant.ID_NAME).InnerText.ToString().TrimEnd();
+                            details.uniqueIDName = xmlbody.SelectSingleNode(strmain + @"/" + Constant.UNIQUE_ID + @"/@" + Constant.ID_NAME).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.ID_VALUE) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.UNIQUE_ID + @"/@" + Constant.ID_VALUE) != null)
                         {
-                            details.uniqueIDValue = xmlbody.SelectSingleNode(strmain + @"/" + Constant.ID_VALUE).InnerText.ToString().TrimEnd();
+                            details.uniqueIDValue = xmlbody.SelectSingleNode(strmain + @"/" + Constant.UNIQUE_ID + @"/@" + Constant.ID_VALUE).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.UUID) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.UUID) != null)
                         {
-                            details.UUID = xmlbody.SelectSingleNode(strmain + @"/" + Constant.UUID).InnerText.ToString().TrimEnd();
+                            details.UUID = xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.UUID).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.REG_STATUS) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.REG_STATUS) != null)
                         {
-                            details.RegisterStatus = xmlbody.SelectSingleNode(strmain + @"/" + Constant.REG_STATUS).InnerText.ToString().TrimEnd();
+                            details.RegisterStatus = xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.REG_STATUS).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.EXP_DATE) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.EXP_DATE) != null)
                         {
-                            details.CertExpiryDate = xmlbody.SelectSingleNode(strmain + @"/" + Constant.EXP_DATE).InnerText.ToString().TrimEnd();
+                            details.CertExpiryDate = xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.EXP_DATE).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CREATE_DATE) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.CREATE_DATE) != null)
                         {
-                            details.CertCreateDate = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CREATE_DATE).InnerText.ToString().TrimEnd();
+                            details.CertCreateDate = xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.CREATE_DATE).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.PUBLIC_KEY) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.PUBLIC_KEY) != null)
                         {
-                            details.SignedPublicKey = xmlbody.SelectSingleNode(strmain + @"/" + Constant.PUBLIC_KEY).InnerText.ToString().TrimEnd();
+                            details.SignedPublicKey = xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.PUBLIC_KEY).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.ERROR_CODE) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.ERROR_CODE) != null)
                         {
-                            details.ErrorCode = xmlbody.SelectSingleNode(strmain + @"/" + Constant.ERROR_CODE).InnerText.ToString().TrimEnd();
+                            details.ErrorCode = xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.ERROR_CODE).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUST_NAME) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.CUST_NAME) != null)
                         {
-                            details.customerName = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUST_NAME).InnerText.ToString().TrimEnd();
+                            details.customerName = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.CUST_NAME).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.LOCK_KEY) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.LOCK_KEY) != null)
                         {
-                            details.lockingKey = xmlbody.SelectSingleNode(strmain + @"/" + Constant.LOCK_KEY).InnerText.ToString().TrimEnd();
+                            details.lockingKey = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.LOCK_KEY).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.LOCK_TYPE) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.LOCK_TYPE) != null)
                         {
-                            details.lockingType = xmlbody.SelectSingleNode(strmain + @"/" + Constant.LOCK_TYPE).InnerText.ToString().TrimEnd();
+                            details.lockingType = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.LOCK_TYPE).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.ISLOCK_STATUS) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.ISLOCK_STATUS) != null)
                         {
-                            details.isLockingreq = xmlbody.SelectSingleNode(strmain + @"/" + Constant.ISLOCK_STATUS).InnerText.ToString().TrimEnd();
+                            details.isLockingreq = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.ISLOCK_STATUS).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUST_CODE) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.CUST_CODE) != null)
                         {
-                            details.customerCode = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUST_CODE).InnerText.ToString().TrimEnd();
+                            details.customerCode = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.CUST_CODE).InnerText.ToString().TrimEnd();
                         }
                         // From here on, the values are looked up directly under the root, not
                         // under the device entry.
-                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.PRO_KEY) != null)
+                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.PRO_KEY) != null)
                         {
-                            details.UIDAIProductionKey = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.PRO_KEY).InnerText.ToString().TrimEnd();
+                            details.UIDAIProductionKey = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.PRO_KEY).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.PREPRO_KEY) != null)
+                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.PREPRO_KEY) != null)
                         {
-                            details.UIDAIPreProductionKey = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.PREPRO_KEY).InnerText.ToString().TrimEnd();
+                            details.UIDAIPreProductionKey = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.PREPRO_KEY).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.STAGING_KEY) != null)
+                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.STAGING_KEY) != null)
                         {
-                            details.UIDAIStagingKey = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.STAGING_KEY).InnerText.ToString().TrimEnd();
+                            details.UIDAIStagingKey = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.STAGING_KEY).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.KEYPOLICY) != null)
+                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.KEYPOLICY) != null)
                         {
-                            details.KeyPolicy = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.KEYPOLICY).InnerText.ToString().TrimEnd();
+                            details.KeyPolicy = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.KEYPOLICY).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.TIMEOUT) != null)
+                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.TIMEOUT) != null)
                         {
-                            details.timeOut = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.TIMEOUT).InnerText.ToString().TrimEnd();
+                            details.timeOut = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.TIMEOUT).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.TIMESYNC) != null)
+                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.TIMESYNC) != null)
                         {
-                            details.isTimeSync = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.TIMESYNC).InnerText.ToString().TrimEnd();
+                            details.isTimeSync = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.TIMESYNC).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.DIA_STATUS) != null)
+                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.DIA_STATUS) != null)
                         {
-                            details.diaReportStatus = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.DIA_STATUS).InnerText.ToString().TrimEnd();
+                            details.diaReportStatus = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.DIA_STATUS).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.KEYACESS_STATUS) != null)
+                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.KEYACESS_STATUS) != null)
                         {
-                            details.KeyaccessViolationStatus = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.KEYACESS_STATUS).InnerText.ToString().TrimEnd();
+                            details.KeyaccessViolationStatus = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.KEYACESS_STATUS).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.KEYACCESS_TIME) != null)
+                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.KEYACCESS_TIME) != null)
                         {
-                            details.KeyaccessedTime = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.KEYACCESS_TIME).InnerText.ToString().TrimEnd();
+                            details.KeyaccessedTime = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.KEYACCESS_TIME).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.REG_COUNT) != null)
+                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.MANUAL_COUNT + @"/@" + Constant.REG_COUNT) != null)
                         {
-                            details.regCount = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.REG_COUNT).InnerText.ToString().TrimEnd();
+                            details.regCount = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.MANUAL_COUNT + @"/@" + Constant.REG_COUNT).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.ROT_COUNT) != null)
+                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.MANUAL_COUNT + @"/@" + Constant.ROT_COUNT) != null)
                         {
-                            details.rotCount = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.ROT_COUNT).InnerText.ToString().TrimEnd();
+                            details.rotCount = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.MANUAL_COUNT + @"/@" + Constant.ROT_COUNT).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.UPT_COUNT) != null)
+                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.MANUAL_COUNT + @"/@" + Constant.UPT_COUNT) != null)
                         {
-                            details.uptCount = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.UPT_COUNT).InnerText.ToString().TrimEnd();
+                            details.uptCount = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.MANUAL_COUNT + @"/@" + Constant.UPT_COUNT).InnerText.ToString().TrimEnd();
                         }
 
                     }
@@ -350,13 +350,13 @@ namespace JalleVia
                     string strmain = RootElement + @"/" + intid;
                     if (xmlbody.SelectSingleNode(strmain) != null)
                     {
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.DEVICE_SYNCH) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.DEVICE_SYNCH + @"/@" + Constant.SYNCH_DATE) != null)
                         {
-                            details.date = xmlbody.SelectSingleNode(strmain + @"/" + Constant.DEVICE_SYNCH).InnerText.ToString().TrimEnd();
+                            details.date = xmlbody.SelectSingleNode(strmain + @"/" + Constant.DEVICE_SYNCH + @"/@" + Constant.SYNCH_DATE).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.IS_SYNCH) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.DEVICE_SYNCH + @"/@" + Constant.IS_SYNCH) != null)
                         {
-                            details.isSynch = xmlbody.SelectSingleNode(strmain + @"/" + Constant.IS_SYNCH).InnerText.ToString().TrimEnd();
+                            details.isSynch = xmlbody.SelectSingleNode(strmain + @"/" + Constant.DEVICE_SYNCH + @"/@" + Constant.IS_SYNCH).InnerText.ToString().TrimEnd();
                         }
 
                     }
@@ -389,25 +389,25 @@ namespace JalleVia
                     string strmain = RootElement + @"/" + intid;
                     if (xmlbody.SelectSingleNode(strmain) != null)
                     {
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUST_NAME) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.CUST_NAME) != null)
                         {
-                            details.customerName = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUST_NAME).InnerText.ToString().TrimEnd();
+                            details.customerName = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.CUST_NAME).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.LOCK_KEY) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.LOCK_KEY) != null)
                         {
-                            details.lockingKey = xmlbody.SelectSingleNode(strmain + @"/" + Constant.LOCK_KEY).InnerText.ToString().TrimEnd();
+                            details.lockingKey = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.LOCK_KEY).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.LOCK_TYPE) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.LOCK_TYPE) != null)
                         {
-                            details.lockingType = xmlbody.SelectSingleNode(strmain + @"/" + Constant.LOCK_TYPE).InnerText.ToString().TrimEnd();
+                            details.lockingType = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.LOCK_TYPE).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.ISLOCK_STATUS) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.ISLOCK_STATUS) != null)
                         {
-                            details.isLockingreq = xmlbody.SelectSingleNode(strmain + @"/" + Constant.ISLOCK_STATUS).InnerText.ToString().TrimEnd();
+                            details.isLockingreq = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.ISLOCK_STATUS).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUST_CODE) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.CUST_CODE) != null)
                         {
-                            details.customerCode = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUST_CODE).InnerText.ToString().TrimEnd();
+                            details.customerCode = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.CUST_CODE).InnerText.ToString().TrimEnd();
                         }
 
                     }
@@ -441,29 +441,29 @@ namespace JalleVia
                     string strmain = RootElement + @"/" + intid;
                     if (xmlbody.SelectSingleNode(strmain) != null)
                     {
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.UUID) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.UUID) != null)
                         {
-                            details.UUID = xmlbody.SelectSingleNode(strmain + @"/" + Constant.UUID).InnerText.ToString().TrimEnd();
+                            details.UUID = xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.UUID).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.REG_STATUS) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.REG_STATUS) != null)
                         {
-                            details.RegisterStatus = xmlbody.SelectSingleNode(strmain + @"/" + Constant.REG_STATUS).InnerText.ToString().TrimEnd();
+                            details.RegisterStatus = xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.REG_STATUS).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.EXP_DATE) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.EXP_DATE) != null)
                         {
-                            details.CertExpiryDate = xmlbody.SelectSingleNode(strmain + @"/" + Constant.EXP_DATE).InnerText.ToString().TrimEnd();
+                            details.CertExpiryDate = xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.EXP_DATE).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.CREATE_DATE) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.CREATE_DATE) != null)
                         {
-                            details.CertCreateDate = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CREATE_DATE).InnerText.ToString().TrimEnd();
+                            details.CertCreateDate = xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.CREATE_DATE).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.PUBLIC_KEY) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.PUBLIC_KEY) != null)
                         {
-                            details.SignedPublicKey = xmlbody.SelectSingleNode(strmain + @"/" + Constant.PUBLIC_KEY).InnerText.ToString().TrimEnd();
+                            details.SignedPublicKey = xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.PUBLIC_KEY).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.ERROR_CODE) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.ERROR_CODE) != null)
                         {
-                            details.ErrorCode = xmlbody.SelectSingleNode(strmain + @"/" + Constant.ERROR_CODE).InnerText.ToString().TrimEnd();
+                            details.ErrorCode = xmlbody.SelectSingleNode(strmain + @"/" + Constant.REGISTRATION + @"/@" + Constant.ERROR_CODE).InnerText.ToString().TrimEnd();
                         }
 
                     }
@@ -496,43 +496,43 @@ namespace JalleVia
                     string strmain = RootElement + '/' + Constant.CONFIGURATION;
                     if (xmlbody.SelectSingleNode(strmain) != null)
                     {
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.PRO_KEY) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/@" + Constant.PRO_KEY) != null)
                         {
-                            details.UIDAIProductionKey = xmlbody.SelectSingleNode(strmain + @"/" + Constant.PRO_KEY).InnerText.ToString().TrimEnd();
+                            details.UIDAIProductionKey = xmlbody.SelectSingleNode(strmain + @"/@" + Constant.PRO_KEY).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.PREPRO_KEY) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/@" + Constant.PREPRO_KEY) != null)
                         {
-                            details.UIDAIPreProductionKey = xmlbody.SelectSingleNode(strmain + @"/" + Constant.PREPRO_KEY).InnerText.ToString().TrimEnd();
+                            details.UIDAIPreProductionKey = xmlbody.SelectSingleNode(strmain + @"/@" + Constant.PREPRO_KEY).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.STAGING_KEY) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/@" + Constant.STAGING_KEY) != null)
                         {
-                            details.UIDAIStagingKey = xmlbody.SelectSingleNode(strmain + @"/" + Constant.STAGING_KEY).InnerText.ToString().TrimEnd();
+                            details.UIDAIStagingKey = xmlbody.SelectSingleNode(strmain + @"/@" + Constant.STAGING_KEY).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.KEYPOLICY) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/@" + Constant.KEYPOLICY) != null)
                         {
-                            details.KeyPolicy = xmlbody.SelectSingleNode(strmain + @"/" + Constant.KEYPOLICY).InnerText.ToString().TrimEnd();
+                            details.KeyPolicy = xmlbody.SelectSingleNode(strmain + @"/@" + Constant.KEYPOLICY).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.TIMEOUT) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/@" + Constant.TIMEOUT) != null)
                         {
-                            details.timeOut = xmlbody.SelectSingleNode(strmain + @"/" + Constant.TIMEOUT).InnerText.ToString().TrimEnd();
+                            details.timeOut = xmlbody.SelectSingleNode(strmain + @"/@" + Constant.TIMEOUT).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.TIMESYNC) != null)
+                        if (xmlbody.SelectSingleNode(strmain + @"/@" + Constant.TIMESYNC) != null)
                         {
-                            details.isTimeSync = xmlbody.SelectSingleNode(strmain + @"/" + Constant.TIMESYNC).InnerText.ToString().TrimEnd();
+                            details.isTimeSync = xmlbody.SelectSingleNode(strmain + @"/@" + Constant.TIMESYNC).InnerText.ToString().TrimEnd();
                         }
                         // These three values are looked up directly under the root, not under the
                         // configuration element checked above.
-                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.DIA_STATUS) != null)
+                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.DIA_STATUS) != null)
                         {
-                            details.diaReportStatus = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.DIA_STATUS).InnerText.ToString().TrimEnd();
+                            details.diaReportStatus = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.DIA_STATUS).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.KEYACESS_STATUS) != null)
+                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.KEYACESS_STATUS) != null)
                         {
-                            details.KeyaccessViolationStatus = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.KEYACESS_STATUS).InnerText.ToString().TrimEnd();
+                            details.KeyaccessViolationStatus = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.KEYACESS_STATUS).InnerText.ToString().TrimEnd();
                         }
-                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.KEYACCESS_TIME) != null)
+                        if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.KEYACCESS_TIME) != null)
                         {
-                            details.KeyaccessedTime = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.KEYACCESS_TIME).InnerText.ToString().TrimEnd();
+                            details.KeyaccessedTime = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.KEYACCESS_TIME).InnerText.ToString().TrimEnd();
                         }
                     }
 
@@ -561,17 +561,17 @@ namespace JalleVia
                 {
                     XmlDocument xmlbody = new XmlDocument();
                     xmlbody.LoadXml(strinputxml);
-                    if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.REG_COUNT) != null)
+                    if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.MANUAL_COUNT + @"/@" + Constant.REG_COUNT) != null)
                     {
-                        details.regCount = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.REG_COUNT).InnerText.ToString().TrimEnd();
+                        details.regCount = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.MANUAL_COUNT + @"/@" + Constant.REG_COUNT).InnerText.ToString().TrimEnd();
                     }
-                    if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.ROT_COUNT) != null)
+                    if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.MANUAL_COUNT + @"/@" + Constant.ROT_COUNT) != null)
                     {
-                        details.rotCount = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.ROT_COUNT).InnerText.ToString().TrimEnd();
+                        details.rotCount = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.MANUAL_COUNT + @"/@" + Constant.ROT_COUNT).InnerText.ToString().TrimEnd();
                     }
-                    if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.UPT_COUNT) != null)
+                    if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.MANUAL_COUNT + @"/@" + Constant.UPT_COUNT) != null)
                     {
-                        details.uptCount = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.UPT_COUNT).InnerText.ToString().TrimEnd();
+                        details.uptCount = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.MANUAL_COUNT + @"/@" + Constant.UPT_COUNT).InnerText.ToString().TrimEnd();
                     }
 
                 }
@@ -600,13 +600,13 @@ namespace JalleVia
                     XmlDocument xmlbody = new XmlDocument();
                     xmlbody.LoadXml(strinputxml);
                     string strmain = RootElement + @"/" + intid;
-                    if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.ID_NAME) != null)
+                    if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.UNIQUE_ID + @"/@" + Constant.ID_NAME) != null)
                     {
-                        details.uniqueIDName = xmlbody.SelectSingleNode(strmain + @"/" + Constant.ID_NAME).InnerText.ToString().TrimEnd();
+                        details.uniqueIDName = xmlbody.SelectSingleNode(strmain + @"/" + Constant.UNIQUE_ID + @"/@" + Constant.ID_NAME).InnerText.ToString().TrimEnd();
                     }
-                    if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.ID_VALUE) != null)
+                    if (xmlbody.SelectSingleNode(strmain + @"/" + Constant.UNIQUE_ID + @"/@" + Constant.ID_VALUE) != null)
                     {
-                        details.uniqueIDValue = xmlbody.SelectSingleNode(strmain + @"/" + Constant.ID_VALUE).InnerText.ToString().TrimEnd();
+                        details.uniqueIDValue = xmlbody.SelectSingleNode(strmain + @"/" + Constant.UNIQUE_ID + @"/@" + Constant.ID_VALUE).InnerText.ToString().TrimEnd();
                     }
 
 
@@ -1123,18 +1123,18 @@ namespace JalleVia
             {
                 XmlDocument xmlbody = new XmlDocument();
                 xmlbody.LoadXml(strxml);
-                XmlNodeList list = xmlbody.GetElementsByTagName(Constant.ROOT);
+                XmlNodeList list = xmlbody.DocumentElement.ChildNodes;
                 for(int i =0; i < list.Count; i++)
                 {
                     var node = list.Item(i);
                     if (node.NodeType == XmlNodeType.Element)
                     {
                         strid = ((System.Xml.XmlElement)node).Name;
-                        if (xmlbody.SelectSingleNode(Constant.ROOT + @"/" + strid + @"/" + Constant.CREATE_DATE) != null)
+                        if (xmlbody.SelectSingleNode(Constant.ROOT + @"/" + strid + @"/" + Constant.REGISTRATION + @"/@" + Constant.CREATE_DATE) != null)
                         {
                             // Convert.ToDateTime uses the current culture. A date it cannot parse
                             // throws, and the id found so far is still returned.
-                            DateTime expdate = Convert.ToDateTime(xmlbody.SelectSingleNode(Constant.ROOT + @"/" + strid + @"/" + Constant.CREATE_DATE).InnerText.ToString().TrimEnd());
+                            DateTime expdate = Convert.ToDateTime(xmlbody.SelectSingleNode(Constant.ROOT + @"/" + strid + @"/" + Constant.REGISTRATION + @"/@" + Constant.CREATE_DATE).InnerText.ToString().TrimEnd());
                             // The cast truncates toward zero. 29.9 days gives 29 and still
                             // qualifies, and a date 0.5 days in the future gives 0 and also
                             // qualifies.

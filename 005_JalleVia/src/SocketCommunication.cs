@@ -67,7 +67,7 @@ namespace JalleVia
                 Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_HELPER_HEADER, socketConnectException.ToString());
                 // Every connect-stage failure, including a bad address, collapses into this one
                 // code; the details are only in the log.
-                throw new PBException(ErrorCode.PB_UNABLE_CONNECT_RENRATRO_COMMUNICATION_APP);
+                throw new PBException(ErrorCode.PB_UNABLE_CONNECT_PRECISION_BIOMETRIC_COMMUNICATION_APP);
                
             }
 
@@ -107,7 +107,7 @@ namespace JalleVia
             catch (Exception socketTransferException)
             {
                 Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_HELPER_HEADER, socketTransferException.ToString());
-                throw new PBException(ErrorCode.PB_UNABLE_TRANSFER_DATA_RENRATRO_COMMUNICATION_APP);
+                throw new PBException(ErrorCode.PB_UNABLE_TRANSFER_DATA_PRECISION_BIOMETRIC_COMMUNICATION_APP);
                
             }
             finally
