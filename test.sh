@@ -7,6 +7,7 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command
     apt-get update -qq
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb xauth gcc openssl >/dev/null
 fi
+bash stubs/build.sh
 dotnet build Fingerprint.slnx -nologo -v q
 export MONO_IOMAP=all MONO_REGISTRY_PATH="$PWD/bin/registry"
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
