@@ -8,3 +8,6 @@ for lib in PBRDServiceAPI PBManagementHelper wininet psapi; do
 done
 # The management-client service imports the scanner library as PBRDServiceAPI.DLL.
 ln -sf libPBRDServiceAPI.so ../bin/libPBRDServiceAPI.DLL.so
+# The management-client service looks for its communication application by process name, and a
+# Mono program's process name is that of the runtime binary: the stand-in runs under a copy of it.
+cp "$(readlink -f "$(command -v mono)")" ../bin/PrecisionCommunicationApp

@@ -16,6 +16,9 @@ namespace PrecisionManagementHelper
         public const UInt32 LOG_TYPE_LOGICAL_ERROR = 2;
         public const UInt32 LOG_TYPE_EXCEPTION = 3;
         public const UInt32 LOG_TYPE_WARNING = 4;
+        // The names the management-client service logs under.
+        public const UInt32 LOG_INFO = LOG_TYPE_INFORMATION;
+        public const UInt32 LOG_ERROR = LOG_TYPE_EXCEPTION;
 
 
         private const String LOG_TYPE_INFORMATION_STRING = "INF";

@@ -70,13 +70,13 @@ namespace DeviceRequests
                 }
                 else
                 {
-                    string record = customerRecords.ReadRecord(customerRecords.GetRecordPath());
+                    string record = customerRecords.FindMostRecentEntry(customerRecords.GetCachedContent());
                     job_id = registration.CheckRecord(record);
                 }
                 if (job_id != 0)
                 {
-                    input = customerRecords.BuildRecord((string)null, (string)null, (string)null, (string)null, StringTable.GetText91(), DateTime.Now.ToString(), customerRecords.GetRecordPath());
-                    customerRecords.WriteRecord(input);
+                    input = customerRecords.SetHeaderAttributes((string)null, (string)null, (string)null, (string)null, StringTable.GetText91(), DateTime.Now.ToString(), customerRecords.GetCachedContent());
+                    customerRecords.SaveCache(input);
                 }
             }
             catch (Exception ex)
@@ -109,13 +109,13 @@ namespace DeviceRequests
                 }
                 else
                 {
-                    string record = customerRecords.ReadRecord(customerRecords.GetRecordPath());
+                    string record = customerRecords.FindMostRecentEntry(customerRecords.GetCachedContent());
                     job_id = registration.CheckRecord(record);
                 }
                 if (job_id != 0)
                 {
-                    input = customerRecords.BuildRecord((string)null, (string)null, (string)null, (string)null, StringTable.GetText91(), DateTime.Now.ToString(), customerRecords.GetRecordPath());
-                    customerRecords.WriteRecord(input);
+                    input = customerRecords.SetHeaderAttributes((string)null, (string)null, (string)null, (string)null, StringTable.GetText91(), DateTime.Now.ToString(), customerRecords.GetCachedContent());
+                    customerRecords.SaveCache(input);
                 }
             }
             catch (Exception ex)

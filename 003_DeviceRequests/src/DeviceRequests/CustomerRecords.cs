@@ -42,44 +42,44 @@ namespace DeviceRequests
                 // or XElement throws. The 175 and 185 sections are siblings of the record under
                 // the root, so they occur once per document rather than once per record.
                 XElement xmlTree = new XElement(StringTable.GetText155(),
-                    new XElement(record.a(),
+                    new XElement(record.BusinessCode(),
                     new XElement(StringTable.GetText156(),
-                        new XAttribute(StringTable.GetText157(), record.A()),
-                        new XAttribute(StringTable.GetText158(), record.c())
+                        new XAttribute(StringTable.GetText157(), record.CertificateData()),
+                        new XAttribute(StringTable.GetText158(), record.MessageId())
                     ),
                     new XElement(StringTable.GetText159(),
-                        new XAttribute(StringTable.GetText160(), record.K()),
-                        new XAttribute(StringTable.GetText161(), record.k())
+                        new XAttribute(StringTable.GetText160(), record.Value21()),
+                        new XAttribute(StringTable.GetText161(), record.Value22())
                     ),
                     new XElement(StringTable.GetText162(),
-                        new XAttribute(StringTable.GetText163(), record.I()),
-                        new XAttribute(StringTable.GetText164(), record.J()),
-                        new XAttribute(StringTable.GetText165(), record.j()),
-                        new XAttribute(StringTable.GetText166(), record.O()),
-                        new XAttribute(StringTable.GetText167(), record.i())
+                        new XAttribute(StringTable.GetText163(), record.Value17()),
+                        new XAttribute(StringTable.GetText164(), record.Value19()),
+                        new XAttribute(StringTable.GetText165(), record.Value20()),
+                        new XAttribute(StringTable.GetText166(), record.Value29()),
+                        new XAttribute(StringTable.GetText167(), record.Value18())
                     ),
                     new XElement(StringTable.GetText168(),
-                        new XAttribute(StringTable.GetText169(), record.b()),
-                        new XAttribute(StringTable.GetText170(), record.C()),
-                        new XAttribute(StringTable.GetText171(), record.D()),
-                        new XAttribute(StringTable.GetText172(), record.d()),
-                        new XAttribute(StringTable.GetText173(), record.E()),
-                        new XAttribute(StringTable.GetText174(), record.h())
+                        new XAttribute(StringTable.GetText169(), record.Value04()),
+                        new XAttribute(StringTable.GetText170(), record.ResponseId()),
+                        new XAttribute(StringTable.GetText171(), record.Value07()),
+                        new XAttribute(StringTable.GetText172(), record.Value08()),
+                        new XAttribute(StringTable.GetText173(), record.Value09()),
+                        new XAttribute(StringTable.GetText174(), record.Value16())
                     )),
                     new XElement(StringTable.GetText175(),
-                        new XAttribute(StringTable.GetText176(), record.F()),
-                        new XAttribute(StringTable.GetText177(), record.f()),
-                        new XAttribute(StringTable.GetText178(), record.kn()),
-                        new XAttribute(StringTable.GetText179(), record.e()),
-                        new XAttribute(StringTable.GetText180(), record.g()),
-                        new XAttribute(StringTable.GetText181(), record.H()),
-                        new XAttribute(StringTable.GetText182(), record.m()),
-                        new XAttribute(StringTable.GetText183(), record.N()),
-                        new XAttribute(StringTable.GetText184(), record.n())),
+                        new XAttribute(StringTable.GetText176(), record.Value11()),
+                        new XAttribute(StringTable.GetText177(), record.Value12()),
+                        new XAttribute(StringTable.GetText178(), record.Value13()),
+                        new XAttribute(StringTable.GetText179(), record.Value10()),
+                        new XAttribute(StringTable.GetText180(), record.Value14()),
+                        new XAttribute(StringTable.GetText181(), record.Value15()),
+                        new XAttribute(StringTable.GetText182(), record.Value26()),
+                        new XAttribute(StringTable.GetText183(), record.ApiId()),
+                        new XAttribute(StringTable.GetText184(), record.Value28())),
                     new XElement(StringTable.GetText185(),
-                        new XAttribute(StringTable.GetText186(), record.L()),
-                        new XAttribute(StringTable.GetText187(), record.l()),
-                        new XAttribute(StringTable.GetText188(), record.M())));
+                        new XAttribute(StringTable.GetText186(), record.Value23()),
+                        new XAttribute(StringTable.GetText187(), record.Value24()),
+                        new XAttribute(StringTable.GetText188(), record.Value25())));
 
                 // Gives the root element as indented text with no XML declaration.
                 rStr = xmlTree.ToString();
@@ -111,29 +111,29 @@ namespace DeviceRequests
                 // Nothing checks for an existing entry with the same id. Later lookups use
                 // SelectSingleNode, so they read the first match.
                 xmlTree.Add(
-                    new XElement(record.a(),
+                    new XElement(record.BusinessCode(),
                     new XElement(StringTable.GetText156(),
-                        new XAttribute(StringTable.GetText157(), record.A()),
-                        new XAttribute(StringTable.GetText158(), record.c())
+                        new XAttribute(StringTable.GetText157(), record.CertificateData()),
+                        new XAttribute(StringTable.GetText158(), record.MessageId())
                     ),
                     new XElement(StringTable.GetText159(),
-                        new XAttribute(StringTable.GetText160(), record.K()),
-                        new XAttribute(StringTable.GetText161(), record.k())
+                        new XAttribute(StringTable.GetText160(), record.Value21()),
+                        new XAttribute(StringTable.GetText161(), record.Value22())
                     ),
                     new XElement(StringTable.GetText162(),
-                        new XAttribute(StringTable.GetText163(), record.I()),
-                        new XAttribute(StringTable.GetText164(), record.J()),
-                        new XAttribute(StringTable.GetText165(), record.j()),
-                        new XAttribute(StringTable.GetText166(), record.O()),
-                        new XAttribute(StringTable.GetText167(), record.i())
+                        new XAttribute(StringTable.GetText163(), record.Value17()),
+                        new XAttribute(StringTable.GetText164(), record.Value19()),
+                        new XAttribute(StringTable.GetText165(), record.Value20()),
+                        new XAttribute(StringTable.GetText166(), record.Value29()),
+                        new XAttribute(StringTable.GetText167(), record.Value18())
                     ),
                     new XElement(StringTable.GetText168(),
-                        new XAttribute(StringTable.GetText169(), record.b()),
-                        new XAttribute(StringTable.GetText170(), record.C()),
-                        new XAttribute(StringTable.GetText171(), record.D()),
-                        new XAttribute(StringTable.GetText172(), record.d()),
-                        new XAttribute(StringTable.GetText173(), record.E()),
-                        new XAttribute(StringTable.GetText174(), record.h()))));
+                        new XAttribute(StringTable.GetText169(), record.Value04()),
+                        new XAttribute(StringTable.GetText170(), record.ResponseId()),
+                        new XAttribute(StringTable.GetText171(), record.Value07()),
+                        new XAttribute(StringTable.GetText172(), record.Value08()),
+                        new XAttribute(StringTable.GetText173(), record.Value09()),
+                        new XAttribute(StringTable.GetText174(), record.Value16()))));
 
                 // Only the root element is returned, so any declaration or content outside the
                 // root is dropped.
@@ -175,70 +175,70 @@ namespace DeviceRequests
                         {
                             // InnerText of a selected attribute is its value. TrimEnd strips
                             // trailing whitespace only, and leading whitespace is kept.
-                            rMfp.A(xmlDocument.SelectSingleNode(xPath + StringTable.GetText191()).InnerText.ToString().TrimEnd());
+                            rMfp.CertificateData(xmlDocument.SelectSingleNode(xPath + StringTable.GetText191()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()) != null)
                         {
-                            rMfp.c(xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()).InnerText.ToString().TrimEnd());
+                            rMfp.MessageId(xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()) != null)
                         {
-                            rMfp.K(xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()).InnerText.ToString().TrimEnd());
+                            rMfp.Value21(xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()) != null)
                         {
-                            rMfp.k(xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()).InnerText.ToString().TrimEnd());
+                            rMfp.Value22(xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()) != null)
                         {
-                            rMfp.b(xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()).InnerText.ToString().TrimEnd());
+                            rMfp.Value04(xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()) != null)
                         {
-                            rMfp.C(xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()).InnerText.ToString().TrimEnd());
+                            rMfp.ResponseId(xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()) != null)
                         {
-                            rMfp.D(xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()).InnerText.ToString().TrimEnd());
+                            rMfp.Value07(xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()) != null)
                         {
-                            rMfp.d(xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()).InnerText.ToString().TrimEnd());
+                            rMfp.Value08(xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()) != null)
                         {
-                            rMfp.E(xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()).InnerText.ToString().TrimEnd());
+                            rMfp.Value09(xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()) != null)
                         {
-                            rMfp.h(xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()).InnerText.ToString().TrimEnd());
+                            rMfp.Value16(xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()) != null)
                         {
-                            rMfp.I(xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()).InnerText.ToString().TrimEnd());
+                            rMfp.Value17(xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()) != null)
                         {
-                            rMfp.J(xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()).InnerText.ToString().TrimEnd());
+                            rMfp.Value19(xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()) != null)
                         {
-                            rMfp.j(xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()).InnerText.ToString().TrimEnd());
+                            rMfp.Value20(xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()) != null)
                         {
-                            rMfp.O(xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()).InnerText.ToString().TrimEnd());
+                            rMfp.Value29(xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()) != null)
                         {
-                            rMfp.i(xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()).InnerText.ToString().TrimEnd());
+                            rMfp.Value18(xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()).InnerText.ToString().TrimEnd());
                         }
 
 
@@ -246,56 +246,56 @@ namespace DeviceRequests
                         // record id. They are still read only when the record itself exists.
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText206()) != null)
                         {
-                            rMfp.F(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText206()).InnerText.ToString().TrimEnd());
+                            rMfp.Value11(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText206()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText207()) != null)
                         {
-                            rMfp.f(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText207()).InnerText.ToString().TrimEnd());
+                            rMfp.Value12(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText207()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText208()) != null)
                         {
-                            rMfp.kn(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText208()).InnerText.ToString().TrimEnd());
+                            rMfp.Value13(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText208()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText209()) != null)
                         {
-                            rMfp.e(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText209()).InnerText.ToString().TrimEnd());
+                            rMfp.Value10(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText209()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText210()) != null)
                         {
-                            rMfp.g(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText210()).InnerText.ToString().TrimEnd());
+                            rMfp.Value14(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText210()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText211()) != null)
                         {
-                            rMfp.H(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText211()).InnerText.ToString().TrimEnd());
+                            rMfp.Value15(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText211()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()) != null)
                         {
-                            rMfp.m(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()).InnerText.ToString().TrimEnd());
+                            rMfp.Value26(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()) != null)
                         {
-                            rMfp.N(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()).InnerText.ToString().TrimEnd());
+                            rMfp.ApiId(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()) != null)
                         {
-                            rMfp.n(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()).InnerText.ToString().TrimEnd());
+                            rMfp.Value28(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()) != null)
                         {
-                            rMfp.L(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()).InnerText.ToString().TrimEnd());
+                            rMfp.Value23(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()) != null)
                         {
-                            rMfp.l(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()).InnerText.ToString().TrimEnd());
+                            rMfp.Value24(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()) != null)
                         {
-                            rMfp.M(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()).InnerText.ToString().TrimEnd());
+                            rMfp.Value25(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }
@@ -330,11 +330,11 @@ namespace DeviceRequests
                     {
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText191()) != null)
                         {
-                            rMfp.A(xmlDocument.SelectSingleNode(xPath + StringTable.GetText191()).InnerText.ToString().TrimEnd());
+                            rMfp.CertificateData(xmlDocument.SelectSingleNode(xPath + StringTable.GetText191()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()) != null)
                         {
-                            rMfp.c(xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()).InnerText.ToString().TrimEnd());
+                            rMfp.MessageId(xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }
@@ -369,25 +369,25 @@ namespace DeviceRequests
                     {
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()) != null)
                         {
-                            rMfp.I(xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()).InnerText.ToString().TrimEnd());
+                            rMfp.Value17(xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()) != null)
                         {
-                            rMfp.J(xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()).InnerText.ToString().TrimEnd());
+                            rMfp.Value19(xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()) != null)
                         {
-                            rMfp.j(xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()).InnerText.ToString().TrimEnd());
+                            rMfp.Value20(xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()) != null)
                         {
-                            rMfp.O(xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()).InnerText.ToString().TrimEnd());
+                            rMfp.Value29(xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()) != null)
                         {
-                            rMfp.i(xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()).InnerText.ToString().TrimEnd());
+                            rMfp.Value18(xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }
@@ -422,29 +422,29 @@ namespace DeviceRequests
                     {
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()) != null)
                         {
-                            rMfp.b(xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()).InnerText.ToString().TrimEnd());
+                            rMfp.Value04(xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()) != null)
                         {
-                            rMfp.C(xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()).InnerText.ToString().TrimEnd());
+                            rMfp.ResponseId(xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()) != null)
                         {
-                            rMfp.D(xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()).InnerText.ToString().TrimEnd());
+                            rMfp.Value07(xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()) != null)
                         {
-                            rMfp.d(xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()).InnerText.ToString().TrimEnd());
+                            rMfp.Value08(xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()) != null)
                         {
-                            rMfp.E(xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()).InnerText.ToString().TrimEnd());
+                            rMfp.Value09(xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()) != null)
                         {
-                            rMfp.h(xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()).InnerText.ToString().TrimEnd());
+                            rMfp.Value16(xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }
@@ -480,44 +480,44 @@ namespace DeviceRequests
                     {
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText223()) != null)
                         {
-                            rMfp.F(xmlDocument.SelectSingleNode(xPath + StringTable.GetText223()).InnerText.ToString().TrimEnd());
+                            rMfp.Value11(xmlDocument.SelectSingleNode(xPath + StringTable.GetText223()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText224()) != null)
                         {
-                            rMfp.f(xmlDocument.SelectSingleNode(xPath + StringTable.GetText224()).InnerText.ToString().TrimEnd());
+                            rMfp.Value12(xmlDocument.SelectSingleNode(xPath + StringTable.GetText224()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText225()) != null)
                         {
-                            rMfp.kn(xmlDocument.SelectSingleNode(xPath + StringTable.GetText225()).InnerText.ToString().TrimEnd());
+                            rMfp.Value13(xmlDocument.SelectSingleNode(xPath + StringTable.GetText225()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText226()) != null)
                         {
-                            rMfp.e(xmlDocument.SelectSingleNode(xPath + StringTable.GetText226()).InnerText.ToString().TrimEnd());
+                            rMfp.Value10(xmlDocument.SelectSingleNode(xPath + StringTable.GetText226()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText227()) != null)
                         {
-                            rMfp.g(xmlDocument.SelectSingleNode(xPath + StringTable.GetText227()).InnerText.ToString().TrimEnd());
+                            rMfp.Value14(xmlDocument.SelectSingleNode(xPath + StringTable.GetText227()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText228()) != null)
                         {
-                            rMfp.H(xmlDocument.SelectSingleNode(xPath + StringTable.GetText228()).InnerText.ToString().TrimEnd());
+                            rMfp.Value15(xmlDocument.SelectSingleNode(xPath + StringTable.GetText228()).InnerText.ToString().TrimEnd());
                         }
 
                         // These three are looked up from XPathPrefix, not from xPath.
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()) != null)
                         {
-                            rMfp.m(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()).InnerText.ToString().TrimEnd());
+                            rMfp.Value26(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()) != null)
                         {
-                            rMfp.N(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()).InnerText.ToString().TrimEnd());
+                            rMfp.ApiId(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()) != null)
                         {
-                            rMfp.n(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()).InnerText.ToString().TrimEnd());
+                            rMfp.Value28(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }
@@ -549,15 +549,15 @@ namespace DeviceRequests
 
                     if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()) != null)
                     {
-                        rMfp.L(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()).InnerText.ToString().TrimEnd());
+                        rMfp.Value23(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()).InnerText.ToString().TrimEnd());
                     }
                     if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()) != null)
                     {
-                        rMfp.l(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()).InnerText.ToString().TrimEnd());
+                        rMfp.Value24(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()).InnerText.ToString().TrimEnd());
                     }
                     if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()) != null)
                     {
-                        rMfp.M(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()).InnerText.ToString().TrimEnd());
+                        rMfp.Value25(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()).InnerText.ToString().TrimEnd());
                     }
                 }
             }
@@ -590,11 +590,11 @@ namespace DeviceRequests
 
                     if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()) != null)
                     {
-                        rMfp.K(xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()).InnerText.ToString().TrimEnd());
+                        rMfp.Value21(xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()).InnerText.ToString().TrimEnd());
                     }
                     if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()) != null)
                     {
-                        rMfp.k(xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()).InnerText.ToString().TrimEnd());
+                        rMfp.Value22(xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()).InnerText.ToString().TrimEnd());
                     }
                 }
             }
@@ -879,8 +879,8 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Returns MessageCodes.K on success and also when the file is missing. Returns
-        /// MessageCodes.aa on any exception.
+        /// Returns MessageCodes.Code0 on success and also when the file is missing. Returns
+        /// MessageCodes.Code730 on any exception.
         /// </summary>
         public int LoadCache()
         {
@@ -914,7 +914,7 @@ namespace DeviceRequests
                 PrecisionManagementHelper.Logger.WriteLog(3, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText243() + ex.ToString());
                 // The finally block still runs before this return, so the cache is replaced even
                 // on failure.
-                return MessageCodes.aa;
+                return MessageCodes.Code730;
             }
             finally
             {
@@ -926,11 +926,11 @@ namespace DeviceRequests
                 filePath = string.Empty;
             }
 
-            return MessageCodes.K;
+            return MessageCodes.Code0;
         }
 
         /// <summary>
-        /// Returns MessageCodes.aa only when f() yields nothing. Every other path returns 0,
+        /// Returns MessageCodes.Code730 only when f() yields nothing. Every other path returns 0,
         /// including after a logged exception or a null content, whose Contains call throws.
         /// </summary>
         public int SaveCache(string content)
@@ -951,7 +951,7 @@ namespace DeviceRequests
                     if (string.IsNullOrEmpty(mfpFile))
                     {
                         PrecisionManagementHelper.Logger.WriteLog(2, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText244());
-                        return MessageCodes.aa;
+                        return MessageCodes.Code730;
                     }
 
                     string filePath = string.Empty;

@@ -80,31 +80,31 @@ internal sealed class HttpsListener
             ssl_stream.Flush();
 
             string s = ReadRequest(ssl_stream);
-            D msg = new D();
+            RequestHeaders msg = new RequestHeaders();
             string rs = StringTable.GetText64();
             string response = StringTable.GetText64();
 
 
             if (s.Length != 0)
             {
-                msg.d(s);
-                if (msg.A() == PrecisionManagementService.HttpMethod.POST)
+                msg.Parse(s);
+                if (msg.GetMethod() == PrecisionManagementService.HttpMethod.POST)
                 {
-                    if (msg.a().Equals(StringTable.GetText116()))
+                    if (msg.GetPath().Equals(StringTable.GetText116()))
                         rs = new PrecisionManagementService.PrecisionMgtClient().Registration();
-                    if (msg.a().Equals(StringTable.GetText117()))
+                    if (msg.GetPath().Equals(StringTable.GetText117()))
                         rs = new PrecisionManagementService.PrecisionMgtClient().KeyRotation();
-                    if (msg.a().Equals(StringTable.GetText118()))
+                    if (msg.GetPath().Equals(StringTable.GetText118()))
                         rs = new PrecisionManagementService.PrecisionMgtClient().Update();
-                    if (msg.a().Equals(StringTable.GetText120()))
+                    if (msg.GetPath().Equals(StringTable.GetText120()))
                         rs = new PrecisionManagementService.PrecisionMgtClient().GetDeviceDetails();
-                    if (msg.a().Equals(StringTable.GetText121()))
-                         rs = new PrecisionManagementService.PrecisionMgtClient().setProxy(msg.ir());
+                    if (msg.GetPath().Equals(StringTable.GetText121()))
+                         rs = new PrecisionManagementService.PrecisionMgtClient().setProxy(msg.GetBody());
                 }   
 
                 {
                      HttpResponseBuilder httpresponse = new HttpResponseBuilder();
-                     httpresponse.Populate(rs, msg.A(), msg.B(), msg.b(), msg.a(), msg.C());
+                     httpresponse.Populate(rs, msg.GetMethod(), msg.GetProtocol(), msg.GetContentType(), msg.GetPath(), msg.GetHeaders());
                      response = httpresponse.ToString();
                 }
 
@@ -112,7 +112,7 @@ internal sealed class HttpsListener
             else
             {
                 HttpResponseBuilder httpresponse = new HttpResponseBuilder();
-                httpresponse.Populate(rs, PrecisionManagementService.HttpMethod.OPTIONS, msg.B(), msg.b(), msg.a(), msg.C());
+                httpresponse.Populate(rs, PrecisionManagementService.HttpMethod.OPTIONS, msg.GetProtocol(), msg.GetContentType(), msg.GetPath(), msg.GetHeaders());
                 response = httpresponse.ToString();
             }
 

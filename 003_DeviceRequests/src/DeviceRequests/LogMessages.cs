@@ -25,5 +25,6 @@ namespace DeviceRequests
        public static string Message19 = StringTable.GetText83();
         public static string Message20 = StringTable.GetText84();
        public static string Message21 = StringTable.GetText85();
+        public static string DeviceConnected = Message01;
     }
 }

@@ -14,7 +14,7 @@ namespace DeviceRequests
         /// Every exception, including the validation ones thrown here, is caught and logged below,
         /// so callers must test for null rather than catch.
         /// </summary>
-        public string BuildRequestXml(ClientInfo clientInfo, DeviceInfo deviceInfo, LocationInfo locationInfo, Remark remark, DeviceOperation operation, string deviceId, string serialNumber, string updateValue1, string updateValue2, string updateValue3, string updateValue4, string updateValue5, string updateValue6, string extraValue, DiagnosticInfo diagnosticInfo)
+        public string BuildRequestXml(ConnectionInfo clientInfo, ProductInfo deviceInfo, ClientIdentity locationInfo, ClientToken remark, DeviceOperation operation, string deviceId, string serialNumber, string updateValue1, string updateValue2, string updateValue3, string updateValue4, string updateValue5, string updateValue6, string extraValue, EndpointInfo diagnosticInfo)
         {
 
             Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText496());
@@ -28,7 +28,7 @@ namespace DeviceRequests
                 {
                     Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText498());
                     result = null;
-                    throw new Exception(MessageCodes.D.ToString());
+                    throw new Exception(MessageCodes.Code3101.ToString());
                 }
 
                 Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText499());
@@ -36,14 +36,14 @@ namespace DeviceRequests
                 {
                     Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText498());
                     result = null;
-                    throw new Exception(MessageCodes.D.ToString());
+                    throw new Exception(MessageCodes.Code3101.ToString());
                 }
                 Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText500());
                 if (clientInfo == null)
                 {
                     Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText501());
                     result = null;
-                    throw new Exception(MessageCodes.D.ToString());
+                    throw new Exception(MessageCodes.Code3101.ToString());
                 }
 
                 Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText502());
@@ -57,7 +57,7 @@ namespace DeviceRequests
                     {
                         Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText504());
                         result = null;
-                        throw new Exception(MessageCodes.D.ToString());
+                        throw new Exception(MessageCodes.Code3101.ToString());
                     }
                 }
                 else if (operation == DeviceOperation.devreg)
@@ -67,7 +67,7 @@ namespace DeviceRequests
                     {
                         Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText506());
                         result = null;
-                        throw new Exception(MessageCodes.D.ToString());
+                        throw new Exception(MessageCodes.Code3101.ToString());
                     }
                 }
                 else if (operation == DeviceOperation.devrot)
@@ -77,7 +77,7 @@ namespace DeviceRequests
                     {
                         Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText506());
                         result = null;
-                        throw new Exception(MessageCodes.D.ToString());
+                        throw new Exception(MessageCodes.Code3101.ToString());
                     }
                 }
                 else if (operation == DeviceOperation.devupdate)
@@ -91,7 +91,7 @@ namespace DeviceRequests
 
                         Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText509() + updateValue2 + updateValue1);
                         result = null;
-                        throw new Exception(MessageCodes.D.ToString());
+                        throw new Exception(MessageCodes.Code3101.ToString());
                     }
                 }
                 else if (operation == DeviceOperation.devdia)
@@ -99,7 +99,7 @@ namespace DeviceRequests
                     if (diagnosticInfo == null)
                     {
                         result = null;
-                        throw new Exception(MessageCodes.D.ToString());
+                        throw new Exception(MessageCodes.Code3101.ToString());
                     }
                 }
                 else if (operation == DeviceOperation.KeyAccess)
@@ -107,14 +107,14 @@ namespace DeviceRequests
                     if (diagnosticInfo == null)
                     {
                         result = null;
-                        throw new Exception(MessageCodes.D.ToString());
+                        throw new Exception(MessageCodes.Code3101.ToString());
                     }
                 }
                 else
                 {
                     Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText510());
                     result = null;
-                    throw new Exception(MessageCodes.D.ToString());
+                    throw new Exception(MessageCodes.Code3101.ToString());
                 }
                 Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText511());
                 // The checks above already guarantee this condition, so when execution reaches it
@@ -158,7 +158,7 @@ namespace DeviceRequests
                         else
                         {
                             result = null;
-                            throw new Exception(MessageCodes.D.ToString());
+                            throw new Exception(MessageCodes.Code3101.ToString());
                         }
                     }
                     if (clientInfo != null)
@@ -166,41 +166,41 @@ namespace DeviceRequests
                         Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText525());
                         // A client element without its first value is treated as invalid and ends
                         // the request, unlike the optional sections below.
-                        if (clientInfo.A() != null && !clientInfo.A().Equals(string.Empty))
+                        if (clientInfo.FirstValue != null && !clientInfo.FirstValue.Equals(string.Empty))
                         {
                             Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText526());
                             xmlTextWriter.WriteStartElement(StringTable.GetText527());
-                            xmlTextWriter.WriteAttributeString(StringTable.GetText440(), clientInfo.A());
-                            xmlTextWriter.WriteAttributeString(StringTable.GetText435(), clientInfo.a());
-                            xmlTextWriter.WriteAttributeString(StringTable.GetText528(), clientInfo.B());
-                            xmlTextWriter.WriteAttributeString(StringTable.GetText529(), clientInfo.b());
+                            xmlTextWriter.WriteAttributeString(StringTable.GetText440(), clientInfo.FirstValue);
+                            xmlTextWriter.WriteAttributeString(StringTable.GetText435(), clientInfo.SecondValue);
+                            xmlTextWriter.WriteAttributeString(StringTable.GetText528(), clientInfo.ThirdValue);
+                            xmlTextWriter.WriteAttributeString(StringTable.GetText529(), clientInfo.FourthValue);
                             xmlTextWriter.WriteEndElement();
                         }
                         else
                         {
                             Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText530());
                             result = null;
-                            throw new Exception(MessageCodes.D.ToString());
+                            throw new Exception(MessageCodes.Code3101.ToString());
                         }
                     }
                     // Device details are optional for every operation except all. When they are
                     // given, their third value must be non-empty, or the whole request fails.
                     if (deviceInfo != null)
                     {
-                        if (!string.IsNullOrEmpty(deviceInfo.B()))
+                        if (!string.IsNullOrEmpty(deviceInfo.ThirdValue))
                         {
                             xmlTextWriter.WriteStartElement(StringTable.GetText162());
-                            xmlTextWriter.WriteAttributeString(StringTable.GetText163(), deviceInfo.A());
-                            xmlTextWriter.WriteAttributeString(StringTable.GetText531(), deviceInfo.a());
-                            xmlTextWriter.WriteAttributeString(StringTable.GetText532(), deviceInfo.B());
-                            xmlTextWriter.WriteAttributeString(StringTable.GetText533(), deviceInfo.b());
-                            xmlTextWriter.WriteAttributeString(StringTable.GetText534(), deviceInfo.C());
+                            xmlTextWriter.WriteAttributeString(StringTable.GetText163(), deviceInfo.FirstValue);
+                            xmlTextWriter.WriteAttributeString(StringTable.GetText531(), deviceInfo.SecondValue);
+                            xmlTextWriter.WriteAttributeString(StringTable.GetText532(), deviceInfo.ThirdValue);
+                            xmlTextWriter.WriteAttributeString(StringTable.GetText533(), deviceInfo.FourthValue);
+                            xmlTextWriter.WriteAttributeString(StringTable.GetText534(), deviceInfo.FifthValue);
                             xmlTextWriter.WriteEndElement();
                         }
                         else
                         {
                             result = null;
-                            throw new Exception(MessageCodes.D.ToString());
+                            throw new Exception(MessageCodes.Code3101.ToString());
                         }
                     }
                     // Location is entirely optional, and its values are written without checks.
@@ -208,11 +208,11 @@ namespace DeviceRequests
                     {
                         Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText535());
                         xmlTextWriter.WriteStartElement(StringTable.GetText536());
-                        xmlTextWriter.WriteAttributeString(StringTable.GetText537(), locationInfo.A());
-                        xmlTextWriter.WriteAttributeString(StringTable.GetText538(), locationInfo.a());
-                        xmlTextWriter.WriteAttributeString(StringTable.GetText539(), locationInfo.B());
-                        xmlTextWriter.WriteAttributeString(StringTable.GetText540(), locationInfo.b());
-                        xmlTextWriter.WriteAttributeString(StringTable.GetText541(), locationInfo.C());
+                        xmlTextWriter.WriteAttributeString(StringTable.GetText537(), locationInfo.FirstValue);
+                        xmlTextWriter.WriteAttributeString(StringTable.GetText538(), locationInfo.SecondValue);
+                        xmlTextWriter.WriteAttributeString(StringTable.GetText539(), locationInfo.ThirdValue);
+                        xmlTextWriter.WriteAttributeString(StringTable.GetText540(), locationInfo.FourthValue);
+                        xmlTextWriter.WriteAttributeString(StringTable.GetText541(), locationInfo.FifthValue);
                         xmlTextWriter.WriteEndElement();
                         Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText542());
                     }
@@ -221,12 +221,12 @@ namespace DeviceRequests
                         Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText543());
                         // A remark whose text is empty is skipped silently rather than rejected,
                         // even for devreg and devrot, which require a remark object.
-                        if (!string.IsNullOrEmpty(remark.A()))
+                        if (!string.IsNullOrEmpty(remark.FirstValue))
                         {
                             Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText544());
                             xmlTextWriter.WriteStartElement(StringTable.GetText545());
                             xmlTextWriter.WriteStartElement(StringTable.GetText546());
-                            xmlTextWriter.WriteString(remark.A());
+                            xmlTextWriter.WriteString(remark.FirstValue);
                             xmlTextWriter.WriteEndElement();
                             xmlTextWriter.WriteEndElement();
                             Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText547());
@@ -244,18 +244,18 @@ namespace DeviceRequests
                     if (operation == DeviceOperation.devdia && diagnosticInfo != null)
                     {
                         Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText549());
-                        if (!string.IsNullOrEmpty(diagnosticInfo.A()))
+                        if (!string.IsNullOrEmpty(diagnosticInfo.FirstValue))
                         {
                             Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText550());
                             xmlTextWriter.WriteStartElement(StringTable.GetText551());
-                            xmlTextWriter.WriteString(diagnosticInfo.A());
+                            xmlTextWriter.WriteString(diagnosticInfo.FirstValue);
                             xmlTextWriter.WriteEndElement();
                         }
-                        if (!string.IsNullOrEmpty(diagnosticInfo.B()))
+                        if (!string.IsNullOrEmpty(diagnosticInfo.ThirdValue))
                         {
                             Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText552());
                             xmlTextWriter.WriteStartElement(StringTable.GetText553());
-                            xmlTextWriter.WriteString(diagnosticInfo.B());
+                            xmlTextWriter.WriteString(diagnosticInfo.ThirdValue);
                             xmlTextWriter.WriteEndElement();
                         }
                     }
@@ -265,11 +265,11 @@ namespace DeviceRequests
                     if (operation == DeviceOperation.KeyAccess && diagnosticInfo != null)
                     {
                         Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText554());
-                        if (!string.IsNullOrEmpty(diagnosticInfo.b()))
+                        if (!string.IsNullOrEmpty(diagnosticInfo.FourthValue))
                         {
                             Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText555());
                             xmlTextWriter.WriteStartElement(StringTable.GetText556());
-                            xmlTextWriter.WriteAttributeString(StringTable.GetText557(), diagnosticInfo.b());
+                            xmlTextWriter.WriteAttributeString(StringTable.GetText557(), diagnosticInfo.FourthValue);
                             xmlTextWriter.WriteEndElement();
                         }
                     }

@@ -57,7 +57,7 @@ namespace DeviceRequests
                         inParm.ProxyPort = StringTable.GetText64();
                     }
                     outParm = sender.SendRequest(inParm.toString());
-                    str1 = !string.IsNullOrEmpty(outParm.Responsexml) ? registration.ReadResponse(outParm.Responsexml) : StringTable.GetText64();
+                    str1 = !string.IsNullOrEmpty(outParm.Responsexml) && outParm.Responsexml != PMH_STRING_CONSTANTS.NA ? registration.ReadResponse(outParm.Responsexml) : StringTable.GetText64();
                 }
             }
             catch (Exception ex)

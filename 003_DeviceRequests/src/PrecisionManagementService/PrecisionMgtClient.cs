@@ -72,7 +72,7 @@ namespace PrecisionManagementService
                 {
                     xmlResponse = FormOutputXML(nRetVal.ToString(), "Key Rotation Success", "KeyRotation");
                 }
-                else if (nRetVal == MessageCodes.G)
+                else if (nRetVal == MessageCodes.Error3107)
                 {
                     xmlResponse = FormOutputXML(nRetVal.ToString(), "Maximum attempts for Manual KeyRotation exceeds", "KeyRotation");
                 }
@@ -105,9 +105,9 @@ namespace PrecisionManagementService
             {
                 Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, "UpdateCustomerCode --> Inside function");
                 objcustomer = new CustomerRecords();
-                cryptkey = objcustomer.A();
+                cryptkey = objcustomer.GetCachedContent();
                 strxml = splitcustxml(custxml);
-                serial = DeviceRegistration.nn;
+                serial = DeviceRegistration.ScannerIdentifier;
 
                 if (string.IsNullOrEmpty(cryptkey) || string.IsNullOrEmpty(serial) || string.IsNullOrEmpty(strxml))
                 {
@@ -117,23 +117,23 @@ namespace PrecisionManagementService
 
                 objCust = new CustomerInfo();
 
-                objCust = objcustomer.B(cryptkey, serial);
+                objCust = objcustomer.ParseSecondaryRecord(cryptkey, serial);
 
-                if (string.IsNullOrEmpty(objCust.i()))
+                if (string.IsNullOrEmpty(objCust.Value18()))
                 {
-                    updateinput = objcustomer.A(serial, null, null, null, null, strxml, cryptkey);
+                    updateinput = objcustomer.SetTimingAttributes(serial, null, null, null, null, strxml, cryptkey);
 
-                    objcustomer.B(updateinput);
+                    objcustomer.SaveCache(updateinput);
                 }
                 else
                 {
                     Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, "UpdateCustomerCode --> Customer code already available");
 
-                    string updatecust = objCust.i() + "," + strxml;
+                    string updatecust = objCust.Value18() + "," + strxml;
 
-                    updateinput = objcustomer.A(serial, null, null, null, null, updatecust, cryptkey);
+                    updateinput = objcustomer.SetTimingAttributes(serial, null, null, null, null, updatecust, cryptkey);
 
-                    objcustomer.B(updateinput);
+                    objcustomer.SaveCache(updateinput);
                 }
 
                 Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, "UpdateCustomerCode --> End of function");
@@ -205,7 +205,7 @@ namespace PrecisionManagementService
                 {
                     xmlResponse = FormOutputXML(nRetVal.ToString(), "Update Success", "Update");
                 }
-                else if (nRetVal == MessageCodes.G)
+                else if (nRetVal == MessageCodes.Error3107)
                 {
                     xmlResponse = FormOutputXML(nRetVal.ToString(), "Maximum attempts for Manual update exceeds", "Update");
                 }
@@ -233,10 +233,10 @@ namespace PrecisionManagementService
 
             try
             {
-              if(!string.IsNullOrEmpty(DeviceRegistration.no) && !string.IsNullOrEmpty(DeviceRegistration.np))
+              if(!string.IsNullOrEmpty(DeviceRegistration.ScannerSerial) && !string.IsNullOrEmpty(DeviceRegistration.ScannerModel))
                 {
-                    serial = DeviceRegistration.no;
-                    model = DeviceRegistration.np;
+                    serial = DeviceRegistration.ScannerSerial;
+                    model = DeviceRegistration.ScannerModel;
                     err = string.Empty;
                 }
                 else
@@ -374,7 +374,7 @@ namespace PrecisionManagementService
                 proxyEnable = System.Configuration.ConfigurationManager.AppSettings["proxyEnable"];
                 proxyUsername = System.Configuration.ConfigurationManager.AppSettings["proxyUsername"];
                 proxyPassword = System.Configuration.ConfigurationManager.AppSettings["proxyPassword"];
-                proxyIpAddress = System.Configuration.ConfigurationManager.AppSettings["ProxyIpAddress"];
+                proxyIpAddress = System.Configuration.ConfigurationManager.AppSettings["proxyIpAddress"];
                 proxyPort = System.Configuration.ConfigurationManager.AppSettings["proxyPort"];
 
                 resXml = formProxyResponseXml(proxyEnable, proxyUsername, proxyPassword, proxyIpAddress, proxyPort,"0");
@@ -396,11 +396,11 @@ namespace PrecisionManagementService
             try
             {
                 XElement root = new XElement("PrecisionManagementClient");
-                root.Add(new XElement("ProxyDetails", new XAttribute("ProxyEnable", proxyEnable),
-                                          new XAttribute("ProxyUsername", proxyUsername),
-                                          new XAttribute("ProxyPassword", proxyPassword),
-                                          new XAttribute("ProxyIpAddress", proxyIpAddress),
-                                          new XAttribute("ProxyPort", proxyPort)));
+                root.Add(new XElement("ProxyDetails", new XAttribute("proxyEnable", proxyEnable),
+                                          new XAttribute("proxyUsername", proxyUsername),
+                                          new XAttribute("proxyPassword", proxyPassword),
+                                          new XAttribute("proxyIpAddress", proxyIpAddress),
+                                          new XAttribute("proxyPort", proxyPort)));
 
                 outxml = root.ToString();
             }

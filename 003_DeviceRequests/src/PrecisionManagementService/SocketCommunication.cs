@@ -49,7 +49,7 @@ namespace PrecisionManagementService
                 {
                     Logger.WriteLog(Logger.LOG_ERROR, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText490() + ex.ToString());
 
-                    throw new Exception(MessageCodes.J + ex.ToString());
+                    throw new Exception(MessageCodes.Error1011 + ex.ToString());
                 }
 
                 netStream = client.GetStream();
@@ -98,7 +98,7 @@ namespace PrecisionManagementService
                 {
                     Logger.WriteLog(Logger.LOG_ERROR, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText495() + ex.ToString());
 
-                    throw new Exception(MessageCodes.j + ex.ToString());
+                    throw new Exception(MessageCodes.Error1012 + ex.ToString());
                 }
             }
             catch (Exception ex)

@@ -1,0 +1,268 @@
+using System;
+using PrecisionManagementHelper;
+using PrecisionManagementService;
+
+namespace DeviceRequests
+{
+    /// <summary>
+    /// The connected scanner and its record in the store, and the requests that register it, rotate
+    /// its key, update it and report key-access violations to the management server.
+    /// </summary>
+    internal class DeviceRegistration
+    {
+        /// <summary>The connected scanner; empty while none is connected.</summary>
+        public static string ScannerSerial = string.Empty;
+        public static string ScannerModel = string.Empty;
+        public static string ScannerIdentifier = string.Empty;
+        /// <summary>Set by the hourly timer: the next Server_Connect also updates the device.</summary>
+        public static bool IsScheduledRequest;
+        /// <summary>Id of the device whose record the service keeps in the store.</summary>
+        public static string CachedRecord = string.Empty;
+        /// <summary>A manual key rotation (nl) or update (nk) was asked for through the local API.</summary>
+        public static bool nl;
+        public static bool nk;
+
+        private const int MaxManualAttempts = 3;
+        private static DateTime lastOwnWrite = DateTime.MinValue;
+
+        /// <summary>
+        /// True for a few seconds after the service wrote the store file itself, so the watcher
+        /// does not take the service's own rewrite for someone else's.
+        /// </summary>
+        public static bool IsUpdating
+        {
+            get { return (DateTime.Now - lastOwnWrite).TotalSeconds < 5; }
+        }
+
+        /// <summary>Store file text to store XML.</summary>
+        public string F(string fileText)
+        {
+            return CustomerRecords.DecodeBase64(fileText);
+        }
+
+        /// <summary>Store XML to store file text; the caller writes it next.</summary>
+        public string f(string content)
+        {
+            lastOwnWrite = DateTime.Now;
+            return new CustomerRecords().EncodeBase64(content);
+        }
+
+        /// <summary>Wire form of a request to the management server, and back for its reply.</summary>
+        public string PrepareRequest(string requestXml)
+        {
+            return new CustomerRecords().EncodeBase64(requestXml);
+        }
+
+        public string ReadResponse(string responseText)
+        {
+            return CustomerRecords.DecodeBase64(responseText);
+        }
+
+        /// <summary>0 when there is no record to protect, 1 when the store holds this record.</summary>
+        public int CheckRecord(string recordId)
+        {
+            if (string.IsNullOrEmpty(recordId))
+            {
+                return MessageCodes.Code0;
+            }
+            return new CustomerRecords().ParseRecord(CustomerRecords.CachedContent, recordId).BusinessCode() == recordId ? 1 : MessageCodes.Code0;
+        }
+
+        /// <summary>
+        /// Adds the connected scanner to the store when it has no record yet, and notes the
+        /// connection in the investigate log.
+        /// </summary>
+        public void RecordDevice(string model, string message)
+        {
+            Logger.WriteInvestigateLog(message + model + " " + ScannerSerial);
+            CustomerRecords records = new CustomerRecords();
+            string xml = records.GetCachedContent();
+            if (string.IsNullOrEmpty(xml) || records.ParseRecord(xml, ScannerIdentifier).BusinessCode() != ScannerIdentifier)
+            {
+                CustomerInfo record = new CustomerInfo(ScannerIdentifier, ScannerSerial, DateTime.Now.ToString(), 0, 0, 0);
+                records.SaveCache(string.IsNullOrEmpty(xml) ? records.SerializeRecord(record) : records.AppendRecordToXml(record, xml));
+            }
+            CachedRecord = ScannerIdentifier;
+        }
+
+        /// <summary>Run on scanner connect and by the hourly timer.</summary>
+        public void Server_Connect()
+        {
+            try
+            {
+                CustomerRecords records = new CustomerRecords();
+                if (!IsRegistered())
+                {
+                    Register(DeviceOperation.devreg);
+                }
+                else if (IsScheduledRequest)
+                {
+                    Update();
+                }
+                if (records.ParseExtendedRecord(records.GetCachedContent()).ApiId() == App.Strings.StringTable.GetText91())
+                {
+                    EndpointInfo access = new EndpointInfo();
+                    access.FourthValue = records.ParseExtendedRecord(records.GetCachedContent()).Value28();
+                    if (Send(DeviceOperation.KeyAccess, null, access) != null)
+                    {
+                        records.SaveCache(records.SetHeaderAttributes(null, null, null, null, MessageCodes.Code0.ToString(), null, records.GetCachedContent()));
+                    }
+                }
+            }
+            finally
+            {
+                IsScheduledRequest = false;
+            }
+        }
+
+        /// <summary>Manual registration: 0 registered now, 1 already registered, else a failure code.</summary>
+        public int F()
+        {
+            if (string.IsNullOrEmpty(ScannerIdentifier))
+            {
+                return MessageCodes.UnsetValue;
+            }
+            return IsRegistered() ? 1 : Register(DeviceOperation.devreg);
+        }
+
+        /// <summary>Manual key rotation of a registered device.</summary>
+        public int e()
+        {
+            if (!IsRegistered())
+            {
+                return MessageCodes.UnsetValue;
+            }
+            if (!CountManualAttempt(nl, 2))
+            {
+                nl = false;
+                return MessageCodes.Error3107;
+            }
+            nl = false;
+            return Register(DeviceOperation.devrot);
+        }
+
+        /// <summary>Manual update of a registered device.</summary>
+        public int d()
+        {
+            if (!IsRegistered())
+            {
+                return MessageCodes.UnsetValue;
+            }
+            if (!CountManualAttempt(nk, 3))
+            {
+                nk = false;
+                return MessageCodes.Error3107;
+            }
+            nk = false;
+            return Update();
+        }
+
+        private bool IsRegistered()
+        {
+            return !string.IsNullOrEmpty(ScannerIdentifier)
+                && new CustomerRecords().ParseTertiaryRecord(CustomerRecords.CachedContent, ScannerIdentifier).ResponseId() == "1";
+        }
+
+        /// <summary>
+        /// Counts a manual attempt in the store (count 2 rotations, 3 updates); false once the
+        /// count has passed the limit. Scheduled runs are not counted.
+        /// </summary>
+        private bool CountManualAttempt(bool manual, int count)
+        {
+            if (!manual)
+            {
+                return true;
+            }
+            CustomerRecords records = new CustomerRecords();
+            CustomerInfo counts = records.ParseMinimalRecord(records.GetCachedContent());
+            int done;
+            int.TryParse(count == 2 ? counts.Value24() : counts.Value25(), out done);
+            if (done > MaxManualAttempts)
+            {
+                return false;
+            }
+            string next = (done + 1).ToString();
+            records.SaveCache(records.SetContactAttributes(null, count == 2 ? next : null, count == 3 ? next : null, records.GetCachedContent()));
+            return true;
+        }
+
+        /// <summary>Registers the device or rotates its key, and stores the key the server signed.</summary>
+        private int Register(DeviceOperation operation)
+        {
+            ClientToken remark = new ClientToken();
+            remark.FirstValue = operation + " " + ScannerModel + " " + ScannerSerial;
+            ServiceResponse response = Send(operation, remark, null);
+            if (response == null)
+            {
+                return MessageCodes.UnsetValue;
+            }
+            int code;
+            if (!int.TryParse(response.B(), out code) || code != 0)
+            {
+                return code == 0 ? MessageCodes.UnsetValue : code;
+            }
+            CustomerRecords records = new CustomerRecords();
+            records.SaveCache(records.SetFlagAttributes(ScannerIdentifier, "1", response.c(), DateTime.Now.ToString(), response.C(), response.a(), response.B(), records.GetCachedContent()));
+            return MessageCodes.Code0;
+        }
+
+        /// <summary>Asks the server for the device's current settings and stores them.</summary>
+        private int Update()
+        {
+            CustomerRecords records = new CustomerRecords();
+            CustomerInfo registration = records.ParseTertiaryRecord(records.GetCachedContent(), ScannerIdentifier);
+            CustomerInfo configuration = records.ParseExtendedRecord(records.GetCachedContent());
+            ServiceResponse response = Send(DeviceOperation.devupdate, null, null, ScannerModel, registration.Value04(), configuration.Value10(), configuration.Value14(), registration.Value08(), registration.Value07());
+            int code;
+            if (response == null || !int.TryParse(response.B(), out code))
+            {
+                return MessageCodes.UnsetValue;
+            }
+            if (code != 0)
+            {
+                return code;
+            }
+            string xml = records.SetHeaderValues(response.F(), response.f(), response.ng(), records.GetCachedContent());
+            xml = records.SetHeaderAttributes(response.G(), response.g(), response.H(), null, null, null, xml);
+            xml = records.SetSecondaryAttributes(ScannerIdentifier, response.K(), response.k(), xml);
+            xml = records.SetTimingAttributes(ScannerIdentifier, response.I(), response.J(), response.j(), null, response.i(), xml);
+            xml = records.SetFlagAttributes(ScannerIdentifier, null, response.D(), response.d(), response.E(), null, response.h(), xml);
+            records.SaveCache(xml);
+            return MessageCodes.Code0;
+        }
+
+        /// <summary>
+        /// Builds the request, sends it through the communication application to the server named
+        /// in the configuration, and reads the reply; null when nothing usable came back.
+        /// </summary>
+        private ServiceResponse Send(DeviceOperation operation, ClientToken remark, EndpointInfo diagnostic, params string[] update)
+        {
+            ConnectionInfo client = new ConnectionInfo();
+            client.FirstValue = Environment.MachineName;
+            client.SecondValue = App.Strings.StringTable.GetText309();
+            client.ThirdValue = Environment.OSVersion.ToString();
+            client.FourthValue = typeof(DeviceRegistration).Assembly.GetName().Version.ToString();
+            ProductInfo product = new ProductInfo();
+            CustomerInfo customer = new CustomerRecords().ParseSecondaryRecord(CustomerRecords.CachedContent, ScannerIdentifier);
+            product.FirstValue = customer.Value17();
+            product.SecondValue = App.Strings.StringTable.GetText304();
+            product.ThirdValue = ScannerModel;
+            product.FourthValue = ScannerSerial;
+            product.FifthValue = customer.Value18();
+            string[] values = new string[6];
+            Array.Copy(update, values, update.Length);
+            string request = new RequestBuilder().BuildRequestXml(client, product, null, remark, operation, ScannerIdentifier, ScannerSerial,
+                values[0], values[1], values[2], values[3], values[4], values[5], null, diagnostic);
+            if (string.IsNullOrEmpty(request))
+            {
+                return null;
+            }
+            ServerConfig server = new ServerConfig();
+            server.LoadConfig();
+            string url = operation == DeviceOperation.devupdate && !string.IsNullOrEmpty(PrecisionManagementClient.clientURL) ? PrecisionManagementClient.clientURL : server.ProxyValue();
+            string reply = ServiceRequestHelper.SendServiceRequest(request, url, server.ProxySecondValue());
+            ServiceResponse response = new RequestBuilder().ParseResponse(reply);
+            return response != null && response.A() == operation.ToString() ? response : null;
+        }
+    }
+}
