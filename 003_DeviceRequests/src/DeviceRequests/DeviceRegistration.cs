@@ -23,15 +23,27 @@ namespace DeviceRequests
         public static bool nk;
 
         private const int MaxManualAttempts = 3;
-        private static DateTime lastOwnWrite = DateTime.MinValue;
+        private static int ownDeletes;
 
         /// <summary>
-        /// True for a few seconds after the service wrote the store file itself, so the watcher
-        /// does not take the service's own rewrite for someone else's.
+        /// True when a deletion of the store file is the service's own rewrite (SaveCache deletes,
+        /// then writes the file), so the watcher does not take it for someone else's. Each
+        /// rewrite answers true once.
         /// </summary>
         public static bool IsUpdating
         {
-            get { return (DateTime.Now - lastOwnWrite).TotalSeconds < 5; }
+            get
+            {
+                lock (typeof(DeviceRegistration))
+                {
+                    if (ownDeletes == 0)
+                    {
+                        return false;
+                    }
+                    ownDeletes--;
+                    return true;
+                }
+            }
         }
 
         /// <summary>Store file text to store XML.</summary>
@@ -43,7 +55,13 @@ namespace DeviceRequests
         /// <summary>Store XML to store file text; the caller writes it next.</summary>
         public string f(string content)
         {
-            lastOwnWrite = DateTime.Now;
+            if (System.IO.File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + App.Strings.StringTable.GetText241()))
+            {
+                lock (typeof(DeviceRegistration))
+                {
+                    ownDeletes++;
+                }
+            }
             return new CustomerRecords().EncodeBase64(content);
         }
 
@@ -65,7 +83,7 @@ namespace DeviceRequests
             {
                 return MessageCodes.Code0;
             }
-            return new CustomerRecords().ParseRecord(CustomerRecords.CachedContent, recordId).BusinessCode() == recordId ? 1 : MessageCodes.Code0;
+            return HasRecord(CustomerRecords.CachedContent, recordId) ? 1 : MessageCodes.Code0;
         }
 
         /// <summary>
@@ -77,7 +95,7 @@ namespace DeviceRequests
             Logger.WriteInvestigateLog(message + model + " " + ScannerSerial);
             CustomerRecords records = new CustomerRecords();
             string xml = records.GetCachedContent();
-            if (string.IsNullOrEmpty(xml) || records.ParseRecord(xml, ScannerIdentifier).BusinessCode() != ScannerIdentifier)
+            if (!HasRecord(xml, ScannerIdentifier))
             {
                 CustomerInfo record = new CustomerInfo(ScannerIdentifier, ScannerSerial, DateTime.Now.ToString(), 0, 0, 0);
                 records.SaveCache(string.IsNullOrEmpty(xml) ? records.SerializeRecord(record) : records.AppendRecordToXml(record, xml));
@@ -155,6 +173,12 @@ namespace DeviceRequests
             }
             nk = false;
             return Update();
+        }
+
+        /// <summary>Every record has a registration status, "0" until the server registered it.</summary>
+        private static bool HasRecord(string xml, string recordId)
+        {
+            return !string.IsNullOrEmpty(new CustomerRecords().ParseTertiaryRecord(xml, recordId).ResponseId());
         }
 
         private bool IsRegistered()

@@ -1,0 +1,167 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Xml.Linq;
+using PrecisionManagementService;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The management-client service started through OnStart, with the management-server and
+    /// communication-application stand-ins running and the scanner stand-in connected.
+    /// </summary>
+    public class ManagementService : IDisposable
+    {
+        public static readonly string Store = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/Precision/ManagementClient/ClientStore";
+        public const string Api = "/PrecisionManagementClient/";
+        public Process Server;
+        private readonly Process peer;
+        public readonly PrecisionManagementClient Service = new PrecisionManagementClient();
+
+        public ManagementService()
+        {
+            Scanner(true, "PBSIM0001");
+            if (File.Exists(Store)) File.Delete(Store);
+            StartServer();
+            peer = Net.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrecisionCommunicationApp"), "PrecisionCommunicationApp.exe 7123");
+            Net.WaitFor(() => Net.Listening(7123));
+            Call("OnStart", new object[] { new string[0] });
+            Net.WaitFor(() => Net.Listening(2672) && Net.Listening(9862));
+        }
+
+        public static void Scanner(bool connected, string serial)
+        {
+            Environment.SetEnvironmentVariable("PB_SCANNER_CONNECTED", connected ? "1" : "0");
+            Environment.SetEnvironmentVariable("PB_SCANNER_SERIAL", serial);
+        }
+
+        public void StartServer()
+        {
+            Server = Net.Start("python3", "../stubs/management_server.py 8765");
+            Net.WaitFor(() => Net.Listening(8765));
+        }
+
+        public void StopServer()
+        {
+            Net.Stop(Server);
+        }
+
+        public void Call(string method, params object[] args)
+        {
+            typeof(PrecisionManagementClient).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Service, args);
+        }
+
+        public static object Registration(string field)
+        {
+            return typeof(PrecisionManagementClient).Assembly.GetType("DeviceRequests.DeviceRegistration").GetField(field).GetValue(null);
+        }
+
+        public static XElement StoreXml()
+        {
+            return XElement.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(File.ReadAllText(Store))));
+        }
+
+        public static XElement Post(string path, string body = "", bool tls = false)
+        {
+            string reply = Net.Body(Net.Send(tls ? 9862 : 2672, "POST", Api + path, body, "localhost", tls));
+            return reply.Length == 0 ? null : XElement.Parse(reply);
+        }
+
+        /// <summary>Waits until the service reports this serial (or none), reconnecting the scanner stand-in.</summary>
+        public static bool Detected(string serial)
+        {
+            return Net.WaitFor(() => (string)Post("devicedetails").Element("DeviceDetails").Attribute("SerialNumber") == serial);
+        }
+
+        public void Dispose()
+        {
+            Call("OnStop");
+            Net.Stop(peer);
+            StopServer();
+            Scanner(true, "PBSIM0001");
+        }
+    }
+
+    public class ServiceTests : IClassFixture<ManagementService>
+    {
+        private readonly ManagementService service;
+
+        public ServiceTests(ManagementService service)
+        {
+            this.service = service;
+            ManagementService.Scanner(true, "PBSIM0001");
+            Assert.True(ManagementService.Detected("PBSIM0001"));
+        }
+
+        [Fact]
+        public void PollerFollowsTheScannerAndDetailsAnswerOnBothPorts()
+        {
+            foreach (bool tls in new[] { false, true })
+            {
+                XElement details = ManagementService.Post("devicedetails", "", tls).Element("DeviceDetails");
+                Assert.Equal("PBSIM0001|PB510|", (string)details.Attribute("SerialNumber") + "|" + (string)details.Attribute("Model") + "|" + (string)details.Attribute("ErrorMsg"));
+            }
+            ManagementService.Scanner(false, "PBSIM0001");
+            Assert.True(ManagementService.Detected(""));
+            Assert.Equal("Scanner not connected, please connect the scanner", (string)ManagementService.Post("devicedetails").Element("DeviceDetails").Attribute("ErrorMsg"));
+            Assert.Equal("", ManagementService.Registration("ScannerIdentifier"));
+        }
+
+        private static string Proxy(string enable, string user, string password, string address, string port)
+        {
+            return "<PrecisionManagementClient><ProxyDetails proxyEnable=\"" + enable + "\" proxyUsername=\"" + user + "\" proxyPassword=\"" + password + "\" proxyIpAddress=\"" + address + "\" proxyPort=\"" + port + "\" /></PrecisionManagementClient>";
+        }
+
+        /// <summary>
+        /// getProxyConfig answers the settings the service started with (Mono does not reload
+        /// appSettings after RefreshSection); setProxyConfig writes the exe's config file.
+        /// </summary>
+        [Fact]
+        public void ProxySettingsAreStoredAndReturned()
+        {
+            Assert.Equal(Proxy("0", "tester", "secret", "127.0.0.5", "3128"), ManagementService.Post("getProxyConfig").ToString(System.Xml.Linq.SaveOptions.DisableFormatting));
+            Assert.Equal("0", (string)ManagementService.Post("setProxyConfig", Proxy("1", "user", "pw", "127.0.0.9", "8080")).Element("ProxyDetails").Attribute("ErrorCode"));
+            var config = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None).AppSettings.Settings;
+            Assert.Equal("1|user|pw|127.0.0.9|8080", string.Join("|", config["proxyEnable"].Value, config["proxyUsername"].Value, config["proxyPassword"].Value, config["proxyIpAddress"].Value, config["proxyPort"].Value));
+            Assert.Equal("-1", (string)ManagementService.Post("setProxyConfig", "<Other />").Element("ProxyDetails").Attribute("ErrorCode"));
+            ManagementService.Post("setProxyConfig", Proxy("0", "tester", "secret", "127.0.0.5", "3128"));
+        }
+
+        [Fact]
+        public void ForeignHostsAndUnknownPathsGetAnEmptyReply()
+        {
+            string foreign = Net.Send(2672, "POST", ManagementService.Api + "devicedetails", "", "example.com");
+            Assert.StartsWith("HTTP/1.1 200 OK", foreign);
+            Assert.Equal("", Net.Body(foreign));
+            Assert.Equal("", Net.Body(Net.Send(2672, "POST", ManagementService.Api + "unknown")));
+            Assert.Equal("", Net.Body(Net.Send(9862, "POST", ManagementService.Api + "unknown", "", "localhost", true)));
+            Assert.Contains("405 MethodNotAllowed", Net.Send(2672, "OPTIONS", ManagementService.Api + "devicedetails"));
+        }
+
+        [Fact]
+        public void DeletedStoreIsWrittenBackWithTheViolationOnce()
+        {
+            Assert.True(Net.WaitFor(() => File.Exists(ManagementService.Store)));
+            PrecisionManagementHelper.Logger.RemoveFileWatcherLog();
+            File.Delete(ManagementService.Store);
+            Assert.True(Net.WaitFor(() => File.Exists(ManagementService.Store) && (string)ManagementService.StoreXml().Element("Configuration").Attribute("KeyAccessStatus") == "1"));
+            Assert.NotEqual("", (string)ManagementService.StoreXml().Element("Configuration").Attribute("KeyAccessTime"));
+            Assert.Contains("Deleted", PrecisionManagementHelper.Logger.GetFileWatcherLog());
+            System.Threading.Thread.Sleep(3000);
+            string settled = PrecisionManagementHelper.Logger.GetFileWatcherLog();
+            System.Threading.Thread.Sleep(3000);
+            Assert.Equal(settled, PrecisionManagementHelper.Logger.GetFileWatcherLog());
+        }
+
+        [Fact]
+        public void InstallerNamesTheService()
+        {
+            var installer = new PrecisionManagementClientInstaller();
+            var serviceInstaller = (System.ServiceProcess.ServiceInstaller)installer.Installers[1];
+            Assert.Equal(service.Service.ServiceName, serviceInstaller.ServiceName);
+        }
+    }
+}
