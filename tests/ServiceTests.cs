@@ -92,8 +92,8 @@ namespace Tests
         public ServiceTests(ManagementService service)
         {
             this.service = service;
-            ManagementService.Scanner(true, "PBSIM0001");
-            Assert.True(ManagementService.Detected("PBSIM0001"));
+            if ((string)ManagementService.Post("devicedetails").Element("DeviceDetails").Attribute("SerialNumber") != "PBSIM0001")
+                Connect("PBSIM0001");
         }
 
         [Fact]
@@ -156,12 +156,126 @@ namespace Tests
             Assert.Equal(settled, PrecisionManagementHelper.Logger.GetFileWatcherLog());
         }
 
+        private static XElement Record(string id, string section)
+        {
+            return ManagementService.StoreXml().Element(id).Element(section);
+        }
+
+        private static string Code(XElement reply, string method)
+        {
+            return (string)reply.Element(method).Attribute("ErrorCode");
+        }
+
+        /// <summary>Connects the scanner stand-in under a new serial and waits until the service has it.</summary>
+        private static string NewScanner()
+        {
+            string serial = "NEW" + DateTime.Now.Ticks;
+            Connect(serial);
+            return "PB510" + serial;
+        }
+
+        /// <summary>Unplugs the scanner stand-in and plugs it in under this serial.</summary>
+        private static void Connect(string serial)
+        {
+            ManagementService.Scanner(false, serial);
+            Assert.True(ManagementService.Detected(""));
+            ManagementService.Scanner(true, serial);
+            Assert.True(ManagementService.Detected(serial));
+        }
+
+        [Fact]
+        public void ManualRegistrationRegistersOnceAndFailsWithoutServer()
+        {
+            service.StopServer();
+            string id = NewScanner();
+            Assert.Equal("-1", Code(ManagementService.Post("registration"), "Registration"));
+            service.StartServer();
+            Assert.Equal("0", Code(ManagementService.Post("registration"), "Registration"));
+            Assert.Equal("1", (string)Record(id, "Registration").Attribute("RegStatus"));
+            Assert.NotEqual("", (string)Record(id, "Registration").Attribute("PublicKey"));
+            Assert.Equal("1", Code(ManagementService.Post("registration"), "Registration"));
+            Assert.Equal("1", Code(ManagementService.Post("registration", "", true), "Registration"));
+        }
+
+        [Fact]
+        public void ConnectedScannerIsRegisteredAndTheScheduledRunUpdatesIt()
+        {
+            string id = NewScanner();
+            Assert.True(Net.WaitFor(() => (string)Record(id, "Registration").Attribute("RegStatus") == "1"));
+            Assert.Equal("", (string)Record(id, "Customer").Attribute("CustName"));
+            string updates = (string)ManagementService.StoreXml().Element("ManualCount").Attribute("UptCount");
+
+            typeof(PrecisionManagementClient).Assembly.GetType("DeviceRequests.DeviceRegistration").GetField("IsScheduledRequest").SetValue(null, true);
+            service.Call("startRequestThread");
+            Assert.Equal("Customer " + id, (string)Record(id, "Customer").Attribute("CustName"));
+            Assert.Equal(updates, (string)ManagementService.StoreXml().Element("ManualCount").Attribute("UptCount"));
+            Assert.False((bool)ManagementService.Registration("IsScheduledRequest"));
+        }
+
+        [Fact]
+        public void KeyRotationAndUpdateOverBothPortsUntilTheLimit()
+        {
+            Assert.True(Net.WaitFor(() => (string)Record("PB510PBSIM0001", "Registration").Attribute("RegStatus") == "1"));
+            string key = (string)Record("PB510PBSIM0001", "Registration").Attribute("PublicKey");
+            Assert.Equal("0", Code(ManagementService.Post("keyrotation"), "KeyRotation"));
+            Assert.NotEqual(key, (string)Record("PB510PBSIM0001", "Registration").Attribute("PublicKey"));
+            Assert.Equal("0", Code(ManagementService.Post("keyrotation", "", true), "KeyRotation"));
+            Assert.Equal("0", Code(ManagementService.Post("update", "", true), "Update"));
+            Assert.Equal("1", (string)ManagementService.StoreXml().Element("Configuration").Attribute("KeyPolicy"));
+
+            Assert.Equal("0", Code(ManagementService.Post("keyrotation"), "KeyRotation"));
+            XElement refused = ManagementService.Post("keyrotation").Element("KeyRotation");
+            Assert.Equal("-3107|Maximum attempts for Manual KeyRotation exceeds", (string)refused.Attribute("ErrorCode") + "|" + (string)refused.Attribute("Errormsg"));
+
+            service.StopServer();
+            Assert.Equal("Update Failed", (string)ManagementService.Post("update").Element("Update").Attribute("Errormsg"));
+            service.StartServer();
+        }
+
+        [Fact]
+        public void CustomerCodesAreAddedToTheDevice()
+        {
+            Assert.Equal("-1", Code(ManagementService.Post("customercode", ""), "Customerinfo"));
+            Assert.True(Net.WaitFor(() => File.Exists(ManagementService.Store)));
+            Assert.Equal("0", Code(ManagementService.Post("customercode", "<Precision><Customerinfo CustCode=\"C1\"/></Precision>"), "Customerinfo"));
+            Assert.Equal("0", Code(ManagementService.Post("customercode", "<Precision><Customerinfo CustCode=\"C2\"/></Precision>"), "Customerinfo"));
+            Assert.Equal("C1,C2", (string)Record("PB510PBSIM0001", "Customer").Attribute("CustCode"));
+
+            ManagementService.Scanner(false, "PBSIM0001");
+            Assert.True(ManagementService.Detected(""));
+            Assert.Equal("-1", Code(ManagementService.Post("customercode", "<Precision><Customerinfo CustCode=\"C3\"/></Precision>"), "Customerinfo"));
+        }
+
         [Fact]
         public void InstallerNamesTheService()
         {
             var installer = new PrecisionManagementClientInstaller();
             var serviceInstaller = (System.ServiceProcess.ServiceInstaller)installer.Installers[1];
             Assert.Equal(service.Service.ServiceName, serviceInstaller.ServiceName);
+        }
+    }
+}
+
+namespace Tests
+{
+    public class ServiceStopTests
+    {
+        [Fact]
+        public void OnStopClosesBothPortsAndEndsTheThreads()
+        {
+            using (var service = new ManagementService())
+            {
+                Assert.True(Net.Listening(2672) && Net.Listening(9862));
+                service.Call("OnStop");
+                Assert.False(Net.Listening(2672));
+                Assert.False(Net.Listening(9862));
+                foreach (var field in typeof(PrecisionManagementService.PrecisionManagementClient).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
+                {
+                    var thread = field.GetValue(service.Service) as System.Threading.Thread;
+                    if (thread != null)
+                        Assert.True(thread.Join(5000), field.Name);
+                }
+            }
         }
     }
 }
