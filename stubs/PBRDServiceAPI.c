@@ -112,9 +112,8 @@ int FormUIDAIData(void)
         size_t n = strlen(pid);
         snprintf(pid + n, sizeof pid - n, "|%d:%d", nfiq[i], nm_points[i]);
     }
-    snprintf(data_xml, sizeof data_xml, "%s", data_format ? "" : "<Data>");
+    data_xml[0] = 0;
     for (i = 0; i < 4; i++) { stub_hex(pid, 10 + i, part); strcat(data_xml, part); }
-    if (!data_format) strcat(data_xml, "</Data>");
     stub_hex(data_xml, 20, hmac_xml);
     snprintf(pid, sizeof pid, "%s|%s", cert, ts);
     stub_hex(pid, 30, session_key);

@@ -211,7 +211,7 @@ namespace RemoteDiagnostics
 
             busyPorts.Sort();
 
-            for (int i = port; i < 11120; i++)
+            for (int i = port; i <= 11120; i++)
             {
                 if (!busyPorts.Contains(i))
                 {

@@ -63,7 +63,6 @@ namespace RemoteDiagnostics
                 // Validation follows the token step, so it sees the filled-in tkn.
                 input.validateparameter(requestType, component);
                 request = input.toString(Constant.EnumDescription(requestType), Constant.EnumDescription(component));
-                SHFensaZoService service = new SHFensaZoService();
                 output = new SocketCommunication(SHFensaZoService.communicationport).sendDataToServer(request);
                 result.parseString(output);
 
