@@ -1,9 +1,44 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
 namespace Tests
 {
+    /// <summary>Drives the reader window's own handlers; a message box it shows is read and closed.</summary>
+    static class Reader
+    {
+        public static string Click(Form form, string handler)
+        {
+            string shown = null;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                {
+                    shown = (string)open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open);
+                    open.Close();
+                }
+            };
+            timer.Start();
+            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+            timer.Stop();
+            return shown;
+        }
+
+        public static string Box(Form form)
+        {
+            return form.Controls.OfType<TextBox>().Single().Text;
+        }
+
+        /// <summary>A text of the window's own string table.</summary>
+        public static string Text(string name)
+        {
+            return (string)typeof(SerialNumberReader.SerialNumberReader).Assembly.GetType("Text.StringTable").GetMethod(name, BindingFlags.Public | BindingFlags.Static).Invoke(null, null);
+        }
+    }
+
     public class ReaderTests
     {
         [Fact]
@@ -16,7 +51,65 @@ namespace Tests
                 Assert.False(string.IsNullOrEmpty(form.Text));
                 Assert.Equal(5, form.Controls.OfType<Label>().Count(l => l.Text.Length > 0));
                 Assert.Equal(2, form.Controls.OfType<Button>().Count(b => b.Enabled && b.Text.Length > 0));
-                Assert.Equal("", form.Controls.OfType<TextBox>().Single().Text);
+                Assert.Equal("", Reader.Box(form));
+            }
+        }
+
+        [Fact]
+        public void WithoutTheServiceTheNoResponseMessageShows()
+        {
+            using (var form = new SerialNumberReader.SerialNumberReader())
+            {
+                form.Show();
+                Assert.Equal(Reader.Text("GetNoResponseText"), Reader.Click(form, "btnRead_Click"));
+                Assert.Equal("", Reader.Box(form));
+            }
+        }
+
+        [Fact]
+        public void EmptyBoxIsNotCopied()
+        {
+            using (var form = new SerialNumberReader.SerialNumberReader())
+            {
+                form.Show();
+                Clipboard.SetText("before");
+                Assert.Equal(Reader.Text("GetNothingToCopyText"), Reader.Click(form, "btnCopyiButton_Click"));
+                Assert.Equal("before", Clipboard.GetText());
+            }
+        }
+    }
+
+    public class ReaderWithServiceTests : IClassFixture<ManagementService>
+    {
+        public ReaderWithServiceTests(ManagementService service)
+        {
+            ManagementService.Scanner(true, "PBSIM0001");
+            Assert.True(ManagementService.Detected("PBSIM0001"));
+        }
+
+        [Fact]
+        public void SerialIsReadAndCopied()
+        {
+            using (var form = new SerialNumberReader.SerialNumberReader())
+            {
+                form.Show();
+                Assert.Null(Reader.Click(form, "btnRead_Click"));
+                Assert.Equal("PB510" + Reader.Text("GetSerialSeparator") + "PBSIM0001", Reader.Box(form));
+                Assert.Null(Reader.Click(form, "btnCopyiButton_Click"));
+                Assert.Equal(Reader.Box(form), Clipboard.GetText());
+            }
+        }
+
+        [Fact]
+        public void UnpluggedScannerShowsTheServiceMessage()
+        {
+            ManagementService.Scanner(false, "PBSIM0001");
+            Assert.True(ManagementService.Detected(""));
+            using (var form = new SerialNumberReader.SerialNumberReader())
+            {
+                form.Show();
+                Assert.Equal("Scanner not connected, please connect the scanner", Reader.Click(form, "btnRead_Click"));
+                Assert.Equal("", Reader.Box(form));
             }
         }
     }

@@ -37,6 +37,7 @@ namespace DeviceRequests
                 FileSystemWatcher.EnableRaisingEvents = true;
                 while (!PrecisionManagementClient.stopthread)
                     Thread.Sleep(1000);
+                FileSystemWatcher.EnableRaisingEvents = false;
             }
             catch (Exception ex)
             {

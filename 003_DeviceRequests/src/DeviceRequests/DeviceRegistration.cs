@@ -23,25 +23,27 @@ namespace DeviceRequests
         public static bool nk;
 
         private const int MaxManualAttempts = 3;
-        private static int ownDeletes;
+        private static readonly System.Collections.Generic.Queue<DateTime> ownDeletes = new System.Collections.Generic.Queue<DateTime>();
 
         /// <summary>
         /// True when a deletion of the store file is the service's own rewrite (SaveCache deletes,
         /// then writes the file), so the watcher does not take it for someone else's. Each
-        /// rewrite answers true once.
+        /// rewrite answers true once, within a few seconds of its write.
         /// </summary>
         public static bool IsUpdating
         {
             get
             {
-                lock (typeof(DeviceRegistration))
+                lock (ownDeletes)
                 {
-                    if (ownDeletes == 0)
+                    while (ownDeletes.Count > 0)
                     {
-                        return false;
+                        if ((DateTime.Now - ownDeletes.Dequeue()).TotalSeconds < 3)
+                        {
+                            return true;
+                        }
                     }
-                    ownDeletes--;
-                    return true;
+                    return false;
                 }
             }
         }
@@ -57,9 +59,9 @@ namespace DeviceRequests
         {
             if (System.IO.File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + App.Strings.StringTable.GetText241()))
             {
-                lock (typeof(DeviceRegistration))
+                lock (ownDeletes)
                 {
-                    ownDeletes++;
+                    ownDeletes.Enqueue(DateTime.Now);
                 }
             }
             return new CustomerRecords().EncodeBase64(content);
