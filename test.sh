@@ -3,7 +3,7 @@
 # Prints "N passed, N failed" and exits non-zero when a step or a test fails.
 set -e
 cd "$(dirname "$0")"
-if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command -v gcc >/dev/null; then
+if ! command -v mono-service >/dev/null || ! command -v resgen >/dev/null || ! command -v xvfb-run >/dev/null || ! command -v xauth >/dev/null || ! command -v gcc >/dev/null || ! command -v openssl >/dev/null; then
     apt-get update -qq
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb xauth gcc openssl >/dev/null
 fi
