@@ -12,7 +12,7 @@ dotnet build Fingerprint.slnx -nologo -v q
 export MONO_IOMAP=all MONO_REGISTRY_PATH="$PWD/bin/registry"
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 set +e
-xvfb-run -a mono "$runner" bin/Tests.dll -noshadow -parallel none -xml bin/results.xml
+timeout 1500 xvfb-run -a mono "$runner" bin/Tests.dll -noshadow -parallel none -xml bin/results.xml
 python3 - bin/results.xml <<'PY'
 import sys, xml.etree.ElementTree as ET
 r = ET.parse(sys.argv[1]).getroot()

@@ -22,7 +22,14 @@ namespace Tests
                 }
             };
             timer.Start();
-            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+            // The click runs inside a message loop, as it does in the running program.
+            var loop = new ApplicationContext();
+            form.BeginInvoke(new Action(() =>
+            {
+                form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+                loop.ExitThread();
+            }));
+            Application.Run(loop);
             timer.Stop();
             return shown;
         }

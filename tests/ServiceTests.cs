@@ -154,6 +154,10 @@ namespace Tests
             string settled = PrecisionManagementHelper.Logger.GetFileWatcherLog();
             System.Threading.Thread.Sleep(3000);
             Assert.Equal(settled, PrecisionManagementHelper.Logger.GetFileWatcherLog());
+
+            // The next request run reports the violation to the management server and clears it.
+            service.Call("startRequestThread");
+            Assert.Equal("0", (string)ManagementService.StoreXml().Element("Configuration").Attribute("KeyAccessStatus"));
         }
 
         private static XElement Record(string id, string section)

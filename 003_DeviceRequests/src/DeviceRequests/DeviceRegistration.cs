@@ -148,33 +148,25 @@ namespace DeviceRequests
         /// <summary>Manual key rotation of a registered device.</summary>
         public int e()
         {
-            if (!IsRegistered())
-            {
-                return MessageCodes.UnsetValue;
-            }
-            if (!CountManualAttempt(nl, 2))
-            {
-                nl = false;
-                return MessageCodes.Error3107;
-            }
-            nl = false;
-            return Register(DeviceOperation.devrot);
+            return Manual(ref nl, 2, () => Register(DeviceOperation.devrot));
         }
 
         /// <summary>Manual update of a registered device.</summary>
         public int d()
         {
+            return Manual(ref nk, 3, Update);
+        }
+
+        /// <summary>Runs a manual request of a registered device unless its count is past the limit.</summary>
+        private int Manual(ref bool requested, int count, Func<int> run)
+        {
             if (!IsRegistered())
             {
                 return MessageCodes.UnsetValue;
             }
-            if (!CountManualAttempt(nk, 3))
-            {
-                nk = false;
-                return MessageCodes.Error3107;
-            }
-            nk = false;
-            return Update();
+            bool allowed = CountManualAttempt(requested, count);
+            requested = false;
+            return allowed ? run() : MessageCodes.Error3107;
         }
 
         /// <summary>Every record has a registration status, "0" until the server registered it.</summary>
