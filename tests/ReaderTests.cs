@@ -39,6 +39,35 @@ namespace Tests
             return form.Controls.OfType<TextBox>().Single().Text;
         }
 
+        /// <summary>
+        /// Runs a test's steps on a thread of their own, as a program's main thread, away from
+        /// the test runner's scheduler.
+        /// </summary>
+        public static void Run(Action<SerialNumberReader.SerialNumberReader> steps)
+        {
+            Exception failure = null;
+            var thread = new System.Threading.Thread(() =>
+            {
+                try
+                {
+                    using (var form = new SerialNumberReader.SerialNumberReader())
+                    {
+                        form.Show();
+                        steps(form);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    failure = ex;
+                }
+            });
+            thread.SetApartmentState(System.Threading.ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (failure != null)
+                throw new Exception("Reader test failed", failure);
+        }
+
         /// <summary>A text of the window's own string table.</summary>
         public static string Text(string name)
         {
@@ -51,38 +80,35 @@ namespace Tests
         [Fact]
         public void WindowOpensWithIconLabelsAndButtons()
         {
-            using (var form = new SerialNumberReader.SerialNumberReader())
+            Reader.Run(form =>
             {
-                form.Show();
                 Assert.NotNull(form.Icon);
                 Assert.False(string.IsNullOrEmpty(form.Text));
                 Assert.Equal(5, form.Controls.OfType<Label>().Count(l => l.Text.Length > 0));
                 Assert.Equal(2, form.Controls.OfType<Button>().Count(b => b.Enabled && b.Text.Length > 0));
                 Assert.Equal("", Reader.Box(form));
-            }
+            });
         }
 
         [Fact]
         public void WithoutTheServiceTheNoResponseMessageShows()
         {
-            using (var form = new SerialNumberReader.SerialNumberReader())
+            Reader.Run(form =>
             {
-                form.Show();
                 Assert.Equal(Reader.Text("GetNoResponseText"), Reader.Click(form, "btnRead_Click"));
                 Assert.Equal("", Reader.Box(form));
-            }
+            });
         }
 
         [Fact]
         public void EmptyBoxIsNotCopied()
         {
-            using (var form = new SerialNumberReader.SerialNumberReader())
+            Reader.Run(form =>
             {
-                form.Show();
                 Clipboard.SetText("before");
                 Assert.Equal(Reader.Text("GetNothingToCopyText"), Reader.Click(form, "btnCopyiButton_Click"));
                 Assert.Equal("before", Clipboard.GetText());
-            }
+            });
         }
     }
 
@@ -97,14 +123,13 @@ namespace Tests
         [Fact]
         public void SerialIsReadAndCopied()
         {
-            using (var form = new SerialNumberReader.SerialNumberReader())
+            Reader.Run(form =>
             {
-                form.Show();
                 Assert.Null(Reader.Click(form, "btnRead_Click"));
                 Assert.Equal("PB510" + Reader.Text("GetSerialSeparator") + "PBSIM0001", Reader.Box(form));
                 Assert.Null(Reader.Click(form, "btnCopyiButton_Click"));
                 Assert.Equal(Reader.Box(form), Clipboard.GetText());
-            }
+            });
         }
 
         [Fact]
@@ -112,12 +137,11 @@ namespace Tests
         {
             ManagementService.Scanner(false, "PBSIM0001");
             Assert.True(ManagementService.Detected(""));
-            using (var form = new SerialNumberReader.SerialNumberReader())
+            Reader.Run(form =>
             {
-                form.Show();
                 Assert.Equal("Scanner not connected, please connect the scanner", Reader.Click(form, "btnRead_Click"));
                 Assert.Equal("", Reader.Box(form));
-            }
+            });
         }
     }
 }
