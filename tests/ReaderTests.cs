@@ -6,9 +6,57 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Drives the reader window's own handlers; a message box it shows is read and closed.</summary>
+    /// <summary>
+    /// Drives the reader window's own handlers on one window thread with a running message loop,
+    /// as in the program; a message box it shows is read and closed.
+    /// </summary>
     static class Reader
     {
+        private static readonly Control ui;
+
+        static Reader()
+        {
+            var ready = new System.Threading.ManualResetEvent(false);
+            Control created = null;
+            var thread = new System.Threading.Thread(() =>
+            {
+                // Under Mono, the window's blocking web request can wait forever for a
+                // continuation posted to a window-thread context: the thread keeps none.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                created = new Control();
+                created.CreateControl();
+                ready.Set();
+                Application.Run();
+            }) { IsBackground = true };
+            thread.SetApartmentState(System.Threading.ApartmentState.STA);
+            thread.Start();
+            ready.WaitOne();
+            ui = created;
+        }
+
+        public static void Run(Action<SerialNumberReader.SerialNumberReader> steps)
+        {
+            Exception failure = null;
+            ui.Invoke(new Action(() =>
+            {
+                try
+                {
+                    System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+                    using (var form = new SerialNumberReader.SerialNumberReader())
+                    {
+                        form.Show();
+                        steps(form);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    failure = ex;
+                }
+            }));
+            if (failure != null)
+                throw new Exception("Reader test failed", failure);
+        }
+
         public static string Click(Form form, string handler)
         {
             string shown = null;
@@ -22,14 +70,7 @@ namespace Tests
                 }
             };
             timer.Start();
-            // The click runs inside a message loop, as it does in the running program.
-            var loop = new ApplicationContext();
-            form.BeginInvoke(new Action(() =>
-            {
-                form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
-                loop.ExitThread();
-            }));
-            Application.Run(loop);
+            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
             timer.Stop();
             return shown;
         }
@@ -37,35 +78,6 @@ namespace Tests
         public static string Box(Form form)
         {
             return form.Controls.OfType<TextBox>().Single().Text;
-        }
-
-        /// <summary>
-        /// Runs a test's steps on a thread of their own, as a program's main thread, away from
-        /// the test runner's scheduler.
-        /// </summary>
-        public static void Run(Action<SerialNumberReader.SerialNumberReader> steps)
-        {
-            Exception failure = null;
-            var thread = new System.Threading.Thread(() =>
-            {
-                try
-                {
-                    using (var form = new SerialNumberReader.SerialNumberReader())
-                    {
-                        form.Show();
-                        steps(form);
-                    }
-                }
-                catch (Exception ex)
-                {
-                    failure = ex;
-                }
-            });
-            thread.SetApartmentState(System.Threading.ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (failure != null)
-                throw new Exception("Reader test failed", failure);
         }
 
         /// <summary>A text of the window's own string table.</summary>
