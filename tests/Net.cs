@@ -42,7 +42,7 @@ namespace Tests
 
         private static bool Complete(string response)
         {
-            var match = System.Text.RegularExpressions.Regex.Match(response, "\r\nContent-Length: (\\d+)\r\n[\\s\\S]*?\r\n\r\n([\\s\\S]*)$");
+            var match = System.Text.RegularExpressions.Regex.Match(response, "\r\nContent-Length: (\\d+)\r\n[\\s\\S]*?\r?\n\r?\n([\\s\\S]*)$");
             return match.Success && Encoding.UTF8.GetByteCount(match.Groups[2].Value) >= int.Parse(match.Groups[1].Value);
         }
 

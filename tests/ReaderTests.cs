@@ -20,9 +20,6 @@ namespace Tests
             Control created = null;
             var thread = new System.Threading.Thread(() =>
             {
-                // Under Mono, the window's blocking web request can wait forever for a
-                // continuation posted to a window-thread context: the thread keeps none.
-                WindowsFormsSynchronizationContext.AutoInstall = false;
                 created = new Control();
                 created.CreateControl();
                 ready.Set();
@@ -41,7 +38,6 @@ namespace Tests
             {
                 try
                 {
-                    System.Threading.SynchronizationContext.SetSynchronizationContext(null);
                     using (var form = new SerialNumberReader.SerialNumberReader())
                     {
                         form.Show();
@@ -137,8 +133,12 @@ namespace Tests
         {
             Reader.Run(form =>
             {
-                Assert.Null(Reader.Click(form, "btnRead_Click"));
-                Assert.Equal("PB510" + Reader.Text("GetSerialSeparator") + "PBSIM0001", Reader.Box(form));
+                // Every read releases its connection, so a third one answers as the first did.
+                for (int read = 0; read < 3; read++)
+                {
+                    Assert.Null(Reader.Click(form, "btnRead_Click"));
+                    Assert.Equal("PB510" + Reader.Text("GetSerialSeparator") + "PBSIM0001", Reader.Box(form));
+                }
                 Assert.Null(Reader.Click(form, "btnCopyiButton_Click"));
                 Assert.Equal(Reader.Box(form), Clipboard.GetText());
             });

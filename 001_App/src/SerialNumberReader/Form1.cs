@@ -189,6 +189,9 @@ namespace SerialNumberReader
                 var readStream = new StreamReader(receiveStream, Encoding.Default);
 
                 strParameters = readStream.ReadToEnd();
+                // Releases the connection: an unclosed reply holds one of the host's two
+                // connections, and the third read would wait for a free one until it times out.
+                responseResult.Close();
 
             }
             catch
