@@ -3,15 +3,16 @@
 # Prints "N passed, N failed" and exits non-zero when a step or a test fails.
 set -e
 cd "$(dirname "$0")"
-if ! command -v mono-service >/dev/null || ! command -v resgen >/dev/null || ! command -v xvfb-run >/dev/null || ! command -v xauth >/dev/null || ! command -v gcc >/dev/null || ! command -v openssl >/dev/null; then
+if ! command -v mono-service >/dev/null || ! command -v resgen >/dev/null || ! command -v xvfb-run >/dev/null || ! command -v xauth >/dev/null || ! command -v gcc >/dev/null; then
     apt-get update -qq
-    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb xauth gcc openssl >/dev/null
+    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb xauth gcc >/dev/null
 fi
 bash stubs/build.sh
 dotnet build Fingerprint.slnx -nologo -v q
 export MONO_IOMAP=all MONO_REGISTRY_PATH="$PWD/bin/registry"
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 set +e
+rm -f bin/results.xml
 timeout 1500 xvfb-run -a mono "$runner" bin/Tests.dll -noshadow -parallel none -xml bin/results.xml
 python3 - bin/results.xml <<'PY'
 import sys, xml.etree.ElementTree as ET
