@@ -38,7 +38,7 @@ namespace DeviceRequests
             {
                 PrecisionManagementHelper.Logger.WriteLog(1, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText154());
 
-                // The record's a() value becomes the element name, so it must be a valid XML name
+                // The record's BusinessCode() value becomes the element name, so it must be a valid XML name
                 // or XElement throws. The 175 and 185 sections are siblings of the record under
                 // the root, so they occur once per document rather than once per record.
                 XElement xmlTree = new XElement(StringTable.GetText155(),
@@ -309,7 +309,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Reads only the A() and c() values, from the same paths as ParseRecord.
+        /// Reads only the CertificateData() and MessageId() values, from the same paths as ParseRecord.
         /// </summary>
         public CustomerInfo ParseBasicRecord(string xml, string recordId)
         {
@@ -348,7 +348,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Reads only I(), J(), j(), O() and i(), from the same paths as ParseRecord.
+        /// Reads only Value17(), Value19(), Value20(), Value29() and Value18(), from the same paths as ParseRecord.
         /// </summary>
         public CustomerInfo ParseSecondaryRecord(string xml, string recordId)
         {
@@ -401,7 +401,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Reads only b(), C(), D(), d(), E() and h(), from the same paths as ParseRecord.
+        /// Reads only Value04(), ResponseId(), Value07(), Value08(), Value09() and Value16(), from the same paths as ParseRecord.
         /// </summary>
         public CustomerInfo ParseTertiaryRecord(string xml, string recordId)
         {
@@ -531,7 +531,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Reads L(), l() and M() without checking any record, so it works on any document
+        /// Reads Value23(), Value24() and Value25() without checking any record, so it works on any document
         /// containing those paths.
         /// </summary>
         public CustomerInfo ParseMinimalRecord(string xml)
@@ -571,7 +571,7 @@ namespace DeviceRequests
 
         /// <summary>
         /// Unlike the other parsers, this does not check that the record node exists first. A
-        /// missing record still just leaves K() and k() unset.
+        /// missing record still just leaves Value21() and Value22() unset.
         /// </summary>
         public CustomerInfo ParseKeyRecord(string xml, string recordId)
         {
@@ -645,7 +645,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Edits the document-wide 185 section, the one written from L(), l() and M(). A null or
+        /// Edits the document-wide 185 section, the one written from Value23(), Value24() and Value25(). A null or
         /// empty value leaves its attribute untouched.
         /// </summary>
         public string SetContactAttributes(string value1, string value2, string value3, string xml)
@@ -679,7 +679,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Edits the record's K() and k() attributes and skips empty values.
+        /// Edits the record's Value21() and Value22() attributes and skips empty values.
         /// </summary>
         public string SetSecondaryAttributes(string recordId, string value1, string value2, string xml)
         {
@@ -712,7 +712,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Edits the record's I(), J(), j(), O() and i() attributes, in that order, and skips empty
+        /// Edits the record's Value17(), Value19(), Value20(), Value29() and Value18() attributes, in that order, and skips empty
         /// values.
         /// </summary>
         public string SetTimingAttributes(string recordId, string value1, string value2, string value3, string value4, string value5, string xml)
@@ -752,8 +752,8 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Attribute names 179 to 184 are the ones SerializeRecord fills from e(), g(), H(), m(),
-        /// N() and n(). SetHeaderValues writes the rest of this element.
+        /// Attribute names 179 to 184 are the ones SerializeRecord fills from Value10(), Value14(), Value15(), Value26(),
+        /// ApiId() and Value28(). SetHeaderValues writes the rest of this element.
         /// </summary>
         public string SetHeaderAttributes(string value1, string value2, string value3, string value4, string value5, string value6, string xml)
         {
@@ -793,7 +793,7 @@ namespace DeviceRequests
 
         /// <summary>
         /// The parameter order does not follow the attribute order. value5 goes to 169, which
-        /// SerializeRecord fills from b(). value1 to value4 go to 170 to 173, and value6 goes to
+        /// SerializeRecord fills from Value04(). value1 to value4 go to 170 to 173, and value6 goes to
         /// 174.
         /// </summary>
         public string SetFlagAttributes(string recordId, string value1, string value2, string value3, string value4, string value5, string value6, string xml)
@@ -835,7 +835,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Writes the attributes SerializeRecord fills from F(), f() and kn() on the same element
+        /// Writes the attributes SerializeRecord fills from Value11(), Value12() and Value13() on the same element
         /// that SetHeaderAttributes edits. Empty values are skipped.
         /// </summary>
         public string SetHeaderValues(string value1, string value2, string value3, string xml)
@@ -1059,7 +1059,7 @@ namespace DeviceRequests
                             
                             userId = element.FirstChild.Name;
                             // The time is read with the same suffix, 198, that ParseRecord uses
-                            // for d().
+                            // for Value08().
                             if (mfpDocument.SelectSingleNode(StringTable.GetText250() + userId + StringTable.GetText198()) != null)
                             {
                                 userLastLoggedOnTime = mfpDocument.SelectSingleNode(StringTable.GetText250() + userId + StringTable.GetText198()).InnerText.ToString().TrimEnd();
