@@ -148,23 +148,23 @@ namespace DeviceRequests
         /// <summary>Manual key rotation of a registered device.</summary>
         public int e()
         {
-            return Manual(ref nl, 2, () => Register(DeviceOperation.devrot));
+            return Manual(ref nl, true, () => Register(DeviceOperation.devrot));
         }
 
         /// <summary>Manual update of a registered device.</summary>
         public int d()
         {
-            return Manual(ref nk, 3, Update);
+            return Manual(ref nk, false, Update);
         }
 
         /// <summary>Runs a manual request of a registered device unless its count is past the limit.</summary>
-        private int Manual(ref bool requested, int count, Func<int> run)
+        private int Manual(ref bool requested, bool rotation, Func<int> run)
         {
             if (!IsRegistered())
             {
                 return MessageCodes.UnsetValue;
             }
-            bool allowed = CountManualAttempt(requested, count);
+            bool allowed = CountManualAttempt(requested, rotation);
             requested = false;
             return allowed ? run() : MessageCodes.Error3107;
         }
@@ -182,10 +182,10 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Counts a manual attempt in the store (count 2 rotations, 3 updates); false once the
-        /// count has passed the limit. Scheduled runs are not counted.
+        /// Counts a manual key rotation or update in the store; false once its count has passed
+        /// the limit. Scheduled runs are not counted.
         /// </summary>
-        private bool CountManualAttempt(bool manual, int count)
+        private bool CountManualAttempt(bool manual, bool rotation)
         {
             if (!manual)
             {
@@ -194,13 +194,13 @@ namespace DeviceRequests
             CustomerRecords records = new CustomerRecords();
             CustomerInfo counts = records.ParseMinimalRecord(records.GetCachedContent());
             int done;
-            int.TryParse(count == 2 ? counts.Value24() : counts.Value25(), out done);
+            int.TryParse(rotation ? counts.Value24() : counts.Value25(), out done);
             if (done > MaxManualAttempts)
             {
                 return false;
             }
             string next = (done + 1).ToString();
-            records.SaveCache(records.SetContactAttributes(null, count == 2 ? next : null, count == 3 ? next : null, records.GetCachedContent()));
+            records.SaveCache(records.SetContactAttributes(null, rotation ? next : null, rotation ? null : next, records.GetCachedContent()));
             return true;
         }
 
@@ -215,9 +215,13 @@ namespace DeviceRequests
                 return MessageCodes.UnsetValue;
             }
             int code;
-            if (!int.TryParse(response.B(), out code) || code != 0)
+            if (!int.TryParse(response.B(), out code))
             {
-                return code == 0 ? MessageCodes.UnsetValue : code;
+                return MessageCodes.UnsetValue;
+            }
+            if (code != 0)
+            {
+                return code;
             }
             CustomerRecords records = new CustomerRecords();
             records.SaveCache(records.SetFlagAttributes(ScannerIdentifier, "1", response.c(), DateTime.Now.ToString(), response.C(), response.a(), response.B(), records.GetCachedContent()));

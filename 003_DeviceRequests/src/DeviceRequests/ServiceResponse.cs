@@ -37,7 +37,6 @@ namespace DeviceRequests
         public string B() { return _errorCode; }
         public void B(string value) { _errorCode = value; }
         /// <summary>ErrorMessage</summary>
-        public string b() { return _errorMessage; }
         public void b(string value) { _errorMessage = value; }
         /// <summary>DeviceId</summary>
         public string a() { return _deviceId; }
