@@ -55,8 +55,15 @@ namespace Tests
         public static bool WaitFor(Func<bool> condition, int seconds = 20)
         {
             for (var watch = Stopwatch.StartNew(); watch.Elapsed.TotalSeconds < seconds; Thread.Sleep(250))
-                if (condition()) return true;
-            return condition();
+                if (Holds(condition)) return true;
+            return Holds(condition);
+        }
+
+        /// <summary>A condition that throws (no store file yet, one half written, no such device yet) does not hold yet.</summary>
+        private static bool Holds(Func<bool> condition)
+        {
+            try { return condition(); }
+            catch (Exception) { return false; }
         }
 
         public static Process Start(string file, string arguments)
