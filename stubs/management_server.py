@@ -3,8 +3,9 @@
 through the communication application. It listens on 127.0.0.1 (port from the first argument,
 default 8765), takes the base64 request body that RequestBuilder writes (root DeviceRequest with
 Operation, DeviceId and SerialNumber) and answers a base64 DeviceResponse that
-RequestBuilder.ParseResponse reads. Every value is computed from the request; nothing is kept."""
-import base64, datetime, hashlib, sys, xml.etree.ElementTree as ET
+RequestBuilder.ParseResponse reads. Every value is computed from the request; nothing is kept: the
+diagnostics parts of a devdia request are printed, one line a part."""
+import base64, datetime, hashlib, json, sys, xml.etree.ElementTree as ET
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 
 
@@ -23,6 +24,10 @@ def answer(body):
                      LockingType='0', LockingKey=digest('lock'), ProKey=digest('pro'), PreProKey=digest('prepro'),
                      StagingKey=digest('staging'), TimeOut='30', KeyPolicy='1', CustName='Customer ' + device,
                      ResultCode='0')
+    elif operation == 'devdia':
+        for part in request.iter():
+            if part.tag in ('Diagnostics', 'DiagnosticLog'):
+                print(operation, device, part.tag + ':', json.dumps(part.text), flush=True)
     elif operation != 'KeyAccess':
         reply.update(ErrorCode='-1', ErrorMessage='Unknown operation')
     return base64.b64encode(ET.tostring(ET.Element('DeviceResponse', reply))).decode()

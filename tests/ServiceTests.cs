@@ -38,9 +38,13 @@ namespace Tests
             Environment.SetEnvironmentVariable("PB_SCANNER_SERIAL", serial);
         }
 
+        /// <summary>What the management-server stand-in printed: the diagnostics parts it took.</summary>
+        public readonly StringBuilder Received = new StringBuilder();
+
         public void StartServer()
         {
             Server = Net.Start("python3", "../stubs/management_server.py 8765");
+            Server.OutputDataReceived += (s, e) => { lock (Received) Received.AppendLine(e.Data); };
             Net.WaitFor(() => Net.Listening(8765));
         }
 
@@ -209,11 +213,35 @@ namespace Tests
             Assert.Equal("", (string)Record(id, "Customer").Attribute("CustName"));
             string updates = (string)ManagementService.StoreXml().Element("ManualCount").Attribute("UptCount");
 
-            typeof(PrecisionManagementClient).Assembly.GetType("DeviceRequests.DeviceRegistration").GetField("IsScheduledRequest").SetValue(null, true);
-            service.Call("startRequestThread");
+            ScheduledRun();
             Assert.Equal("Customer " + id, (string)Record(id, "Customer").Attribute("CustName"));
             Assert.Equal(updates, (string)ManagementService.StoreXml().Element("ManualCount").Attribute("UptCount"));
             Assert.False((bool)ManagementService.Registration("IsScheduledRequest"));
+        }
+
+        [Fact]
+        public void ScheduledRunDeliversBothLogsAndEmptiesThemOnlyWhenTheServerTookThem()
+        {
+            Assert.True(Net.WaitFor(() => (string)Record("PB510PBSIM0001", "Registration").Attribute("RegStatus") == "1"));
+            string investigate = "investigate" + DateTime.Now.Ticks, watcher = "watcher" + DateTime.Now.Ticks;
+            PrecisionManagementHelper.Logger.WriteInvestigateLog(investigate);
+            PrecisionManagementHelper.Logger.writefileLog(watcher);
+            service.StopServer();
+            ScheduledRun();
+            Assert.Contains(investigate, PrecisionManagementHelper.Logger.ReadInvestigateData());
+            Assert.Contains(watcher, PrecisionManagementHelper.Logger.GetFileWatcherLog());
+
+            service.StartServer();
+            ScheduledRun();
+            Assert.True(Net.WaitFor(() => { lock (service.Received) return System.Text.RegularExpressions.Regex.IsMatch(service.Received.ToString(), "devdia PB510PBSIM0001 Diagnostics: .*" + investigate + "[\\s\\S]*devdia PB510PBSIM0001 DiagnosticLog: .*" + watcher); }));
+            Assert.DoesNotContain(investigate, PrecisionManagementHelper.Logger.ReadInvestigateData());
+            Assert.DoesNotContain(watcher, PrecisionManagementHelper.Logger.GetFileWatcherLog());
+        }
+
+        private void ScheduledRun()
+        {
+            typeof(PrecisionManagementClient).Assembly.GetType("DeviceRequests.DeviceRegistration").GetField("IsScheduledRequest").SetValue(null, true);
+            service.Call("startRequestThread");
         }
 
         [Fact]

@@ -6,7 +6,7 @@ namespace DeviceRequests
 {
     /// <summary>
     /// The connected scanner and its record in the store, and the requests that register it, rotate
-    /// its key, update it and report key-access violations to the management server.
+    /// its key, update it and report key-access violations and diagnostics to the management server.
     /// </summary>
     internal class DeviceRegistration
     {
@@ -128,10 +128,36 @@ namespace DeviceRequests
                         records.SaveCache(records.SetHeaderAttributes(null, null, null, null, MessageCodes.Code0.ToString(), null, records.GetCachedContent()));
                     }
                 }
+                if (IsScheduledRequest)
+                {
+                    SendDiagnostics();
+                }
             }
             finally
             {
                 IsScheduledRequest = false;
+            }
+        }
+
+        /// <summary>
+        /// Sends the investigate log and the store-file watcher's log to the server when either
+        /// holds text, and empties both once the server has taken them; else they wait for the next run.
+        /// </summary>
+        private void SendDiagnostics()
+        {
+            ConfigFileWatcher watcher = new ConfigFileWatcher();
+            EndpointInfo diagnostic = new EndpointInfo();
+            diagnostic.FirstValue = Logger.ReadInvestigateData();
+            diagnostic.ThirdValue = watcher.GetWatcherLog();
+            if (string.IsNullOrEmpty(diagnostic.FirstValue + diagnostic.ThirdValue))
+            {
+                return;
+            }
+            ServiceResponse response = Send(DeviceOperation.devdia, null, diagnostic);
+            if (response != null && response.B() == MessageCodes.Code0.ToString())
+            {
+                Logger.RemoveInvestigateData();
+                watcher.ClearWatcherLog();
             }
         }
 
