@@ -76,6 +76,16 @@ namespace Tests
             }
         }
 
+        /// <summary>Bodies that end in a newline, hold a non-ASCII character or come in two parts are read whole.</summary>
+        [Fact]
+        public void CaptureBodiesAreReadWhole()
+        {
+            string accented = Pid.Replace("wadh=\"w\"", "wadh=\"\u00e9\"");
+            Assert.Equal("0", (string)Ask("CAPTURE", "/rd/capture", Pid + "\n").Element("Resp").Attribute("errCode"));
+            Assert.Equal("0", (string)Ask("CAPTURE", "/rd/capture", accented).Element("Resp").Attribute("errCode"));
+            Assert.Equal("0", (string)XElement.Parse(Net.Body(Net.Send(11152, "CAPTURE", "/rd/capture", accented, "127.0.0.1", true, true))).Element("Resp").Attribute("errCode"));
+        }
+
         [Fact]
         public void UnpluggedScannerMakesTheServiceNotReady()
         {
@@ -103,6 +113,7 @@ namespace Tests
             string options = Net.Send(11100, "OPTIONS", "/rd/capture");
             Assert.StartsWith("HTTP/1.1 200 OK", options);
             Assert.Contains("Access-Control-Allow-Methods: RDSERVICE,DEVICEINFO,CAPTURE", options);
+            Assert.True(Net.WaitFor(() => Net.Unclosed(11100) == 0));
         }
 
         /// <summary>ProcessRequest against a device server that answers with another transaction number or a forged token.</summary>

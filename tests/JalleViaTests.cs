@@ -175,6 +175,13 @@ namespace Tests
             Logger.LogStatus = 0;
             Logger.WriteLog(Logger.LOG_TYPE_INFORMATION, "H", "third");
             Assert.DoesNotContain("third", File.ReadAllText(today));
+
+            // Without the key, the caller's level holds.
+            Registry.LocalMachine.DeleteSubKeyTree("SOFTWARE\\Precision\\RDService");
+            Logger.readRegistry(1);
+            Logger.WriteLog(Logger.LOG_TYPE_INFORMATION, "H", "fourth");
+            Logger.LogStatus = 0;
+            Assert.Contains("fourth", File.ReadAllText(today));
         }
     }
 }

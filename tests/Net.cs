@@ -11,7 +11,8 @@ namespace Tests
     /// <summary>Raw HTTP and HTTPS requests, so a test controls every header, and helpers to wait and start programs.</summary>
     static class Net
     {
-        public static string Send(int port, string method, string path, string body = "", string host = "localhost", bool tls = false)
+        /// <summary>split sends the headers and half the body, then the rest 300 ms later.</summary>
+        public static string Send(int port, string method, string path, string body = "", string host = "localhost", bool tls = false, bool split = false)
         {
             using (var client = new TcpClient("127.0.0.1", port))
             {
@@ -22,9 +23,14 @@ namespace Tests
                     ssl.AuthenticateAsClient("localhost", null, System.Security.Authentication.SslProtocols.Tls12, false);
                     stream = ssl;
                 }
-                byte[] request = Encoding.ASCII.GetBytes(method + " " + path + " HTTP/1.1\r\nHost: " + host + ":" + port + "\r\nContent-Type: text/xml\r\nContent-Length: " + body.Length + "\r\n\r\n" + body);
-                stream.Write(request, 0, request.Length);
-                stream.Flush();
+                string head = method + " " + path + " HTTP/1.1\r\nHost: " + host + ":" + port + "\r\nContent-Type: text/xml\r\nContent-Length: " + Encoding.UTF8.GetByteCount(body) + "\r\n\r\n";
+                foreach (string part in split ? new[] { head + body.Substring(0, body.Length / 2), body.Substring(body.Length / 2) } : new[] { head + body })
+                {
+                    byte[] request = Encoding.UTF8.GetBytes(part);
+                    stream.Write(request, 0, request.Length);
+                    stream.Flush();
+                    Thread.Sleep(split ? 300 : 0);
+                }
                 stream.ReadTimeout = 20000;
                 // The reply ends where its Content-Length says, or where the listener closes.
                 var reply = new MemoryStream();
@@ -81,6 +87,18 @@ namespace Tests
         {
             try { using (new TcpClient("127.0.0.1", port)) return true; }
             catch (SocketException) { return false; }
+        }
+
+        /// <summary>Connections on this local port that the peer has closed and this side has not (CLOSE_WAIT).</summary>
+        public static int Unclosed(int port)
+        {
+            int count = 0;
+            foreach (string line in File.ReadAllLines("/proc/net/tcp"))
+            {
+                string[] fields = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (fields[1].EndsWith(":" + port.ToString("X4")) && fields[3] == "08") count++;
+            }
+            return count;
         }
 
         public static void Stop(Process process)

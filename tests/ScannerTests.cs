@@ -57,10 +57,16 @@ namespace Tests
             rd.NClearUIDAIData();
             Assert.Equal("", rd.NFormUIDAIData(input).DataXML);
 
-            // A timeout that is not a number ends the capture in its catch: no error code is set.
+            // A timeout that is not a number ends the capture in its catch, as a failed capture.
             var failed = rd.NCaptureFingerPrint(2, new InputParam { txno = "T4", fCount = "1", timeout = "soon" });
-            Assert.Equal(new OutputParam().ErrorCode, failed.ErrorCode);
+            Assert.Equal(((int)ErrorCode.PB_CAPTURE_FAILED).ToString(), failed.ErrorCode);
             Assert.Equal("", rd.NFormUIDAIData(input).DataXML);
+
+            // An empty timeout and finger count take their defaults: one finger.
+            var defaults = new InputParam { txno = "T5", fCount = "" };
+            Assert.Equal("0", rd.NCaptureFingerPrint(2, defaults).ErrorCode);
+            var single = rd.NFormUIDAIData(defaults);
+            Assert.Equal("0|1", single.ErrorCode + "|" + single.NFIQValue.Split(',').Length);
         }
 
         [Fact]
@@ -96,6 +102,17 @@ namespace Tests
             Assert.Equal(xml, db.getDatbasexml());
             File.Delete(file);
             Assert.Equal("", db.getDatbasexml());
+
+            // A store that cannot be written is reported.
+            Directory.CreateDirectory(file);
+            try
+            {
+                Assert.Equal(999, db.WriteXml(xml));
+            }
+            finally
+            {
+                Directory.Delete(file);
+            }
         }
     }
 }

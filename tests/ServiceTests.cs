@@ -121,17 +121,24 @@ namespace Tests
 
         /// <summary>
         /// getProxyConfig answers the settings the service started with (Mono does not reload
-        /// appSettings after RefreshSection); setProxyConfig writes the exe's config file.
+        /// appSettings after RefreshSection), the test config holding no proxyPort; setProxyConfig
+        /// writes the exe's config file, from a body that ends in a newline and holds a non-ASCII
+        /// character, or that comes over TLS in two parts.
         /// </summary>
         [Fact]
         public void ProxySettingsAreStoredAndReturned()
         {
-            Assert.Equal(Proxy("0", "tester", "secret", "127.0.0.5", "3128"), ManagementService.Post("getProxyConfig").ToString(System.Xml.Linq.SaveOptions.DisableFormatting));
-            Assert.Equal("0", (string)ManagementService.Post("setProxyConfig", Proxy("1", "user", "pw", "127.0.0.9", "8080")).Element("ProxyDetails").Attribute("ErrorCode"));
+            Assert.Equal(Proxy("0", "tester", "secret", "127.0.0.5", ""), ManagementService.Post("getProxyConfig").ToString(System.Xml.Linq.SaveOptions.DisableFormatting));
+            Assert.Equal("0", (string)ManagementService.Post("setProxyConfig", Proxy("1", "us\u00e9r", "pw", "127.0.0.9", "8080") + "\n").Element("ProxyDetails").Attribute("ErrorCode"));
             var config = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None).AppSettings.Settings;
-            Assert.Equal("1|user|pw|127.0.0.9|8080", string.Join("|", config["proxyEnable"].Value, config["proxyUsername"].Value, config["proxyPassword"].Value, config["proxyIpAddress"].Value, config["proxyPort"].Value));
+            Assert.Equal("1|us\u00e9r|pw|127.0.0.9|8080", string.Join("|", config["proxyEnable"].Value, config["proxyUsername"].Value, config["proxyPassword"].Value, config["proxyIpAddress"].Value, config["proxyPort"].Value));
             Assert.Equal("-1", (string)ManagementService.Post("setProxyConfig", "<Other />").Element("ProxyDetails").Attribute("ErrorCode"));
-            ManagementService.Post("setProxyConfig", Proxy("0", "tester", "secret", "127.0.0.5", "3128"));
+
+            string reply = Net.Body(Net.Send(9862, "POST", ManagementService.Api + "setProxyConfig", Proxy("0", "tester", "secr\u00e9t", "127.0.0.5", ""), "localhost", true, true));
+            Assert.Equal("0", (string)XElement.Parse(reply).Element("ProxyDetails").Attribute("ErrorCode"));
+            config = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None).AppSettings.Settings;
+            Assert.Equal("secr\u00e9t", config["proxyPassword"].Value);
+            ManagementService.Post("setProxyConfig", Proxy("0", "tester", "secret", "127.0.0.5", ""));
         }
 
         [Fact]
@@ -142,7 +149,10 @@ namespace Tests
             Assert.Equal("", Net.Body(foreign));
             Assert.Equal("", Net.Body(Net.Send(2672, "POST", ManagementService.Api + "unknown")));
             Assert.Equal("", Net.Body(Net.Send(9862, "POST", ManagementService.Api + "unknown", "", "localhost", true)));
-            Assert.Contains("405 MethodNotAllowed", Net.Send(2672, "OPTIONS", ManagementService.Api + "devicedetails"));
+            string preflight = Net.Send(2672, "OPTIONS", ManagementService.Api + "devicedetails");
+            Assert.StartsWith("HTTP/1.1 200 OK", preflight);
+            Assert.Contains("Access-Control-Allow-Methods: POST, OPTIONS", preflight);
+            Assert.True(Net.WaitFor(() => Net.Unclosed(2672) == 0));
         }
 
         [Fact]
@@ -290,6 +300,65 @@ namespace Tests
 
 namespace Tests
 {
+    /// <summary>Rules the service's jobs rest on, with no service running.</summary>
+    public class ServiceRuleTests
+    {
+        private static readonly System.Type Records = typeof(PrecisionManagementClient).Assembly.GetType("DeviceRequests.CustomerRecords");
+
+        private static object Call(string method, params object[] args)
+        {
+            return Records.GetMethod(method).Invoke(System.Activator.CreateInstance(Records, true), args);
+        }
+
+        /// <summary>The watcher's fallback record is the store's device registered most recently, within 30 days.</summary>
+        [Fact]
+        public void MostRecentRecordIsFoundAmongSeveral()
+        {
+            string device = "<{0}><Registration CreateDate=\"{1}\" /></{0}>";
+            string xml = "<PBDatabase>" + string.Format(device, "OLD", DateTime.Now.AddDays(-40)) + string.Format(device, "NEW", DateTime.Now.AddDays(-2))
+                + string.Format(device, "MID", DateTime.Now.AddDays(-9)) + "<Configuration KeyPolicy=\"1\" /></PBDatabase>";
+            Assert.Equal("NEW", Call("FindMostRecentEntry", xml));
+        }
+
+        [Fact]
+        public void StoreThatCannotBeWrittenIsReported()
+        {
+            if (File.Exists(ManagementService.Store)) File.Delete(ManagementService.Store);
+            Directory.CreateDirectory(ManagementService.Store);
+            try
+            {
+                Assert.Equal(730, Call("SaveCache", "<PBDatabase />"));
+            }
+            finally
+            {
+                Directory.Delete(ManagementService.Store);
+            }
+        }
+
+        /// <summary>The communication application's reply is read whole when it comes in parts.</summary>
+        [Fact]
+        public void ReplyInPartsIsReadWhole()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var server = new System.Threading.Thread(() =>
+            {
+                using (var socket = listener.AcceptSocket())
+                {
+                    socket.Receive(new byte[4096]);
+                    socket.Send(Encoding.ASCII.GetBytes("<PrecisionManagementHelper ReqType=\"X\">"));
+                    System.Threading.Thread.Sleep(500);
+                    socket.Send(Encoding.ASCII.GetBytes("<Responsexml>r</Responsexml></PrecisionManagementHelper>"));
+                    System.Threading.Thread.Sleep(1000);
+                }
+            });
+            server.Start();
+            string reply = new SocketCommunication(((System.Net.IPEndPoint)listener.LocalEndpoint).Port).sendDataToServer("<x />");
+            listener.Stop();
+            Assert.Equal("<PrecisionManagementHelper ReqType=\"X\"><Responsexml>r</Responsexml></PrecisionManagementHelper>", reply);
+        }
+    }
+
     public class ServiceStopTests
     {
         [Fact]

@@ -580,7 +580,7 @@ namespace JalleVia
                             IsGUIRequired(false);
                         }
 
-                        if (int.Parse(objInput.timeout) > 0)
+                        if (objInput.timeout.Length > 0 && int.Parse(objInput.timeout) > 0)
                         {
                             setCapturTimeout(int.Parse(objInput.timeout));
                         }
@@ -629,6 +629,7 @@ namespace JalleVia
                 catch (Exception exception)
                 {
                     Logger.WriteLog(3, Constant.COMMUNICATION_HELPER_HEADER, "Exception in NCaptureFingerprint Function expose in Communication Helper = " + exception.ToString());
+                    objOutput.ErrorCode = ((int)ErrorCode.PB_CAPTURE_FAILED).ToString();
                 }
 
                 Logger.WriteLog(1, Constant.COMMUNICATION_HELPER_HEADER, "NCaptureFingerprint function expose in Communication Helper ends Here ---->");
@@ -673,7 +674,7 @@ namespace JalleVia
                             objOutput.mi = Marshal.PtrToStringAnsi(mi());
                             objOutput.mc = Marshal.PtrToStringAnsi(mc());
 
-                            int fCount = int.Parse(objInput.fCount);
+                            int fCount = objInput.fCount.Length > 0 ? int.Parse(objInput.fCount) : 1;
                             int[] arr = new int[fCount];
                             Marshal.Copy(NFIQValue(), arr, 0, fCount);
 
@@ -723,6 +724,7 @@ namespace JalleVia
                 catch (Exception exception)
                 {
                     Logger.WriteLog(3, Constant.COMMUNICATION_HELPER_HEADER, "Exception in NFormUIDAIData Function expose in Communication Helpe = " + exception.ToString());
+                    objOutput.ErrorCode = ((int)ErrorCode.PB_CAPTURE_FAILED).ToString();
                 }
 
                 Logger.WriteLog(1, Constant.COMMUNICATION_HELPER_HEADER, "NFormUIDAIData Function expose in Communication Helper ends Here ---->");

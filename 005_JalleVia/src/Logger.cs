@@ -46,6 +46,11 @@ namespace JalleVia
                     basePath = registryKey.GetValue(RegistryNode.INSTALLATION_PATH).ToString();
                     registryKey.Close();
                 }
+                else
+                {
+                    // Without the key, the caller's flags alone set the level.
+                    _LogStatus = _logStatus;
+                }
                 // This also runs when the registry key is absent, so the base path falls back to
                 // the user's application data folder.
                 if (String.IsNullOrEmpty(basePath))

@@ -268,8 +268,8 @@ namespace JalleVia
                         {
                             details.customerCode = xmlbody.SelectSingleNode(strmain + @"/" + Constant.CUSTOMER + @"/@" + Constant.CUST_CODE).InnerText.ToString().TrimEnd();
                         }
-                        // From here on, the values are looked up directly under the root, not
-                        // under the device entry.
+                        // From here on, the values are looked up under the configuration element,
+                        // not under the device entry.
                         if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.PRO_KEY) != null)
                         {
                             details.UIDAIProductionKey = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.PRO_KEY).InnerText.ToString().TrimEnd();
@@ -520,8 +520,7 @@ namespace JalleVia
                         {
                             details.isTimeSync = xmlbody.SelectSingleNode(strmain + @"/@" + Constant.TIMESYNC).InnerText.ToString().TrimEnd();
                         }
-                        // These three values are looked up directly under the root, not under the
-                        // configuration element checked above.
+                        // These three values are looked up under the configuration element too.
                         if (xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.DIA_STATUS) != null)
                         {
                             details.diaReportStatus = xmlbody.SelectSingleNode(RootElement + @"/" + Constant.CONFIGURATION + @"/@" + Constant.DIA_STATUS).InnerText.ToString().TrimEnd();
@@ -548,8 +547,8 @@ namespace JalleVia
 
         }
         /// <summary>
-        /// There is no check for a device or section element here. Each count is looked up directly
-        /// under the root, and a missing count stays at its default.
+        /// There is no check for a device or section element here. Each count is looked up in the
+        /// manual-count element under the root, and a missing count stays at its default.
         /// </summary>
         public DataBaseDetails GetManualProcessCount(string strinputxml)
         {
@@ -1034,8 +1033,7 @@ namespace JalleVia
                                     Directory.CreateDirectory(strpath);
                                 strpath = strpath + @"\ConfigStore";
                                 // The old file is deleted before the new text is written. If
-                                // writing then fails, no store file remains, and the failure is
-                                // only logged.
+                                // writing then fails, no store file remains, and 999 is returned.
                                 if (File.Exists(strpath))
                                     File.Delete(strpath);
                                 File.WriteAllText(strpath, EncryptedData);
@@ -1051,9 +1049,10 @@ namespace JalleVia
             catch (Exception e)
             {
                 Logger.WriteLog(3, Constant.COMMUNICATION_HELPER_HEADER, Constant.EXCEPTION_REV + e.ToString());
+                return 999;
             }
 
-            // 0 is returned after exceptions too. Only a failed encryption returns 999.
+            // A failed encryption or a failed write returns 999.
             return 0;
         }
 

@@ -65,6 +65,8 @@ namespace JalleVia
             catch(Exception socketConnectException)
             {
                 Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_HELPER_HEADER, socketConnectException.ToString());
+                if (objSocket != null)
+                    objSocket.Close();
                 // Every connect-stage failure, including a bad address, collapses into this one
                 // code; the details are only in the log.
                 throw new PBException(ErrorCode.PB_UNABLE_CONNECT_PRECISION_BIOMETRIC_COMMUNICATION_APP);

@@ -38,6 +38,7 @@ namespace DeviceRequests
                 while (!PrecisionManagementClient.stopthread)
                     Thread.Sleep(1000);
                 FileSystemWatcher.EnableRaisingEvents = false;
+                FileSystemWatcher.Dispose();
             }
             catch (Exception ex)
             {

@@ -930,8 +930,8 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Returns MessageCodes.Code730 only when f() yields nothing. Every other path returns 0,
-        /// including after a logged exception or a null content, whose Contains call throws.
+        /// Returns MessageCodes.Code730 when f() yields nothing or the save throws, as a null
+        /// content does in its Contains call. Every other path returns 0.
         /// </summary>
         public int SaveCache(string content)
         {
@@ -977,7 +977,8 @@ namespace DeviceRequests
 
 
                         filePath += StringTable.GetText247();
-                        // If writing fails after the delete, no file is left on disk.
+                        // If writing fails after the delete, no file is left on disk and Code730 is
+                        // returned.
                         if (System.IO.File.Exists(filePath))
                         {
                             System.IO.File.Delete(filePath);
@@ -990,6 +991,7 @@ namespace DeviceRequests
             catch (Exception ex)
             {
                 PrecisionManagementHelper.Logger.WriteLog(3, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText248() + ex.ToString());
+                return MessageCodes.Code730;
             }
 
             return 0;
@@ -1047,9 +1049,8 @@ namespace DeviceRequests
                     XmlDocument mfpDocument = new XmlDocument();
                     mfpDocument.LoadXml(xml);
 
-                    // Each element carrying the root name contributes only the name of its first
-                    // child as the user id. A missing first child throws and ends the search.
-                    XmlNodeList nodes = mfpDocument.GetElementsByTagName(StringTable.GetText155());
+                    // Each child element of the root contributes its name as the user id.
+                    XmlNodeList nodes = mfpDocument.DocumentElement.ChildNodes;
                     for (int i = 0; i < nodes.Count; i++)
                     {
                         XmlNode node = nodes.Item(i);
@@ -1057,7 +1058,7 @@ namespace DeviceRequests
                         {
                             XmlElement element = (XmlElement)node;
                             
-                            userId = element.FirstChild.Name;
+                            userId = element.Name;
                             // The time is read with the same suffix, 198, that ParseRecord uses
                             // for Value08().
                             if (mfpDocument.SelectSingleNode(StringTable.GetText250() + userId + StringTable.GetText198()) != null)

@@ -70,7 +70,7 @@ namespace DeviceRequests
         private HttpStatusCode GetStatusCode()
         {
             HttpStatusCode httpStatusCode = HttpStatusCode.InternalServerError;
-            return this.method == HttpMethod.RDSERVICE || this.method == HttpMethod.POST ? HttpStatusCode.OK : HttpStatusCode.MethodNotAllowed;
+            return this.method == HttpMethod.RDSERVICE || this.method == HttpMethod.POST || this.method == HttpMethod.OPTIONS ? HttpStatusCode.OK : HttpStatusCode.MethodNotAllowed;
         }
 
         public override string ToString()

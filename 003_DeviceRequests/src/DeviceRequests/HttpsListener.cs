@@ -44,6 +44,7 @@ internal sealed class HttpsListener
                 {
 
                     PrecisionManagementHelper.Logger.WriteLog(3, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText260() + e.ToString());
+                    listenerSocket.Close();
                     System.Threading.Thread.Sleep(2000);
                 }
             }
@@ -133,6 +134,10 @@ internal sealed class HttpsListener
             {
                 PrecisionManagementHelper.Logger.WriteLog(3, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText262() + ex.InnerException.Message);
             }
+            else
+            {
+                PrecisionManagementHelper.Logger.WriteLog(3, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText262() + ex.ToString());
+            }
         }
         finally
         {
@@ -162,9 +167,9 @@ internal sealed class HttpsListener
             SocketSendStream.Write(sendBytes);
 
         }
-        catch
+        catch (System.Exception e)
         {
-
+            PrecisionManagementHelper.Logger.WriteLog(3, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText262() + e.ToString());
         }
     }
 
@@ -176,16 +181,16 @@ internal sealed class HttpsListener
             int offset = -1;
             int contentlength = 0;
             byte[] recvBytes = new byte[1024];
+            System.Text.Decoder utf8Decoder = System.Text.Encoding.UTF8.GetDecoder();
             do
             {
                 offset = SocketReceiveStream.Read(recvBytes, 0, recvBytes.Length);
 
-                System.Text.Decoder utf8Decoder = System.Text.Encoding.UTF8.GetDecoder();
                 char[] c = new char[utf8Decoder.GetCharCount(recvBytes, 0, offset)];
                 utf8Decoder.GetChars(recvBytes, 0, offset, c, 0);
                 builder.Append(c);
 
-                if (builder.ToString().EndsWith(StringTable.GetText93()))
+                if (builder.ToString().Contains(StringTable.GetText93()))
                 {
                     string[] pair = builder.ToString().Split('\r');
                     string header = StringTable.GetText64();
@@ -200,7 +205,7 @@ internal sealed class HttpsListener
 
                 }
                 string[] spilter = System.Text.RegularExpressions.Regex.Split(builder.ToString(), StringTable.GetText93());
-                if ((spilter != null) && (spilter.Length == 2) && (spilter[1].Length >= contentlength))
+                if ((spilter != null) && (spilter.Length == 2) && (System.Text.Encoding.UTF8.GetByteCount(spilter[1]) >= contentlength))
                 {
                     break;
                 }

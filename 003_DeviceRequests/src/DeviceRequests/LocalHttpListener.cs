@@ -33,6 +33,7 @@ namespace DeviceRequests
                     catch (Exception ex)
                     {
                         Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText112() + ex.ToString());
+                        this.listenerSocket.Close();
                         Thread.Sleep(2000);
                     }
                 }
@@ -64,16 +65,17 @@ namespace DeviceRequests
                 streamReader.Read(buffer, 0, buffer.Length);
                 string m = StringTable.GetText64();
                 string toRead = new string(buffer);
-                string str = toRead.TrimEnd().Replace('\0', ' ').TrimEnd();
+                string str = toRead.TrimEnd('\0').Replace('\0', ' ');
                 RequestHeaders requestHeaders = new RequestHeaders();
                 requestHeaders.Parse(str);
-                while (requestHeaders.GetBody().Length != int.Parse(requestHeaders.GetContentLength()))
+                while (System.Text.Encoding.UTF8.GetByteCount(requestHeaders.GetBody()) < int.Parse(requestHeaders.GetContentLength()))
                 {
                     char[] chArray = new char[clientConnection.ReceiveBufferSize];
-                    streamReader.Read(chArray, 0, chArray.Length);
+                    if (streamReader.Read(chArray, 0, chArray.Length) <= 0)
+                        break;
                     string strBuffer = StringTable.GetText64();
                     string toRead2 = new string(chArray);
-                    string str2 = toRead2.TrimEnd().Replace('\0', ' ').TrimEnd();
+                    string str2 = toRead2.TrimEnd('\0').Replace('\0', ' ');
                     requestHeaders.SetBody(requestHeaders.GetBody() + str2);
                 }
                 string responsexml = StringTable.GetText64();
@@ -111,6 +113,10 @@ namespace DeviceRequests
             catch (Exception ex)
             {
                 Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText124() + ex.ToString());
+            }
+            finally
+            {
+                clientConnection.Close();
             }
         }
 

@@ -296,6 +296,7 @@ namespace PrecisionManagementService
             catch (ConfigurationErrorsException e1)
             {
                 Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_APP_HEADER, "unable to write proxy settings to config file" + e1.BareMessage);
+                throw;
             }
         }
 
@@ -396,11 +397,11 @@ namespace PrecisionManagementService
             try
             {
                 XElement root = new XElement("PrecisionManagementClient");
-                root.Add(new XElement("ProxyDetails", new XAttribute("proxyEnable", proxyEnable),
-                                          new XAttribute("proxyUsername", proxyUsername),
-                                          new XAttribute("proxyPassword", proxyPassword),
-                                          new XAttribute("proxyIpAddress", proxyIpAddress),
-                                          new XAttribute("proxyPort", proxyPort)));
+                root.Add(new XElement("ProxyDetails", new XAttribute("proxyEnable", proxyEnable ?? string.Empty),
+                                          new XAttribute("proxyUsername", proxyUsername ?? string.Empty),
+                                          new XAttribute("proxyPassword", proxyPassword ?? string.Empty),
+                                          new XAttribute("proxyIpAddress", proxyIpAddress ?? string.Empty),
+                                          new XAttribute("proxyPort", proxyPort ?? string.Empty)));
 
                 outxml = root.ToString();
             }

@@ -84,7 +84,7 @@ namespace PrecisionManagementService
                             recvDataTotal=recvDataTotal.TrimEnd();
                         }
 
-                    } while (netStream.DataAvailable);
+                    } while (recvLength > 0 && !recvDataTotal.Contains("</" + XMLConstants.XML_HEADER + ">"));
 
                     Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText493());
                 

@@ -78,8 +78,8 @@ namespace RemoteDiagnostics
 					streamReader.Read(array, 0, array.Length);
 					string text = StringTable.Literal0();
 					text = new string(array);
-					text = text.TrimEnd(new char[0]);
-					text = text.Replace('\0', ' ').TrimEnd(new char[0]);
+					text = text.TrimEnd('\0');
+					text = text.Replace('\0', ' ');
 					HttpRequest request = new HttpRequest();
 					try
 					{									
@@ -97,7 +97,7 @@ namespace RemoteDiagnostics
 					{
 						string receiveData = StringTable.Literal0();
 						int expectedLength = int.Parse(request.d());
-						while (request.D().Length < expectedLength)
+						while (System.Text.Encoding.UTF8.GetByteCount(request.D()) < expectedLength)
 						{
 							array = new char[MSocket.ReceiveBufferSize];
 							if (streamReader.Read(array, 0, array.Length) <= 0)
@@ -106,8 +106,8 @@ namespace RemoteDiagnostics
 							}
 							receiveData = StringTable.Literal0();
 							receiveData = new string(array);
-							receiveData = receiveData.TrimEnd(new char[0]);
-							receiveData = receiveData.Replace('\0', ' ').TrimEnd(new char[0]);
+							receiveData = receiveData.TrimEnd('\0');
+							receiveData = receiveData.Replace('\0', ' ');
 							request.c(request.D() + receiveData);
 						}
 						string text2 = StringTable.Literal0();
@@ -152,6 +152,7 @@ namespace RemoteDiagnostics
 			}
 			finally
 			{
+				MSocket.Close();
 				this.TrimWorkingSet();
 			}
         }

@@ -187,6 +187,10 @@ namespace RemoteDiagnostics
                 Console.WriteLine(StringTable.Literal10() + ex.Message.ToString());
                 Logger.WriteLog(Constant.Logger_Type_ERROR, Constant.COMMUNICATION_APPLICATION_HEADER, ex.ToString());
             }
+            finally
+            {
+                socket.Close();
+            }
         }
 
         public String CreateNullOutput()

@@ -53,6 +53,7 @@ namespace RemoteDiagnostics
                         catch (Exception ex)
                         {
                             JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal123() + ex.ToString());
+                            listenerSocket.Close();
                             Thread.Sleep(2000);
                         }
                     }
@@ -136,6 +137,10 @@ namespace RemoteDiagnostics
                     {
                         JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal116() + ex2.InnerException.Message);
                     }
+                    else
+                    {
+                        JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal116() + ex2.ToString());
+                    }
                 }
                 finally
                 {
@@ -184,16 +189,16 @@ namespace RemoteDiagnostics
                 byte[] array = new byte[1024];
                 int num = -1;
                 int num2 = 0;
+                Decoder decoder = Encoding.UTF8.GetDecoder();
                 do
                 {
                     num = sslStream.Read(array, 0, array.Length);
-                    Decoder decoder = Encoding.UTF8.GetDecoder();
                     char[] array2 = new char[decoder.GetCharCount(array, 0, num)];
                     decoder.GetChars(array, 0, num, array2, 0);
                     stringBuilder.Append(array2);
                     string[] array3;
                     string value;
-                    if (stringBuilder.ToString().EndsWith(StringTable.Literal35()))
+                    if (stringBuilder.ToString().Contains(StringTable.Literal35()))
                     {
                         string[] array4 = stringBuilder.ToString().Split(new char[]
                         {
@@ -214,7 +219,7 @@ namespace RemoteDiagnostics
                         }
                     }
                     array3 = Regex.Split(stringBuilder.ToString(), StringTable.Literal35());
-                    if (array3 != null && array3.Length == 2 && array3[1].Length >= num2)
+                    if (array3 != null && array3.Length == 2 && Encoding.UTF8.GetByteCount(array3[1]) >= num2)
                     {
                         break;
                     }
