@@ -152,6 +152,9 @@ namespace RemoteDiagnostics
 			}
 			finally
 			{
+				// Closed once the client has closed (or after 5 s), so no TIME_WAIT stays on this
+				// port and a restart finds it free again.
+				MSocket.Poll(5000000, SelectMode.SelectRead);
 				MSocket.Close();
 				this.TrimWorkingSet();
 			}
