@@ -14,7 +14,7 @@ namespace FensaZoService
     {
         private Thread plainListenerThread;
 
-        private Thread auxiliaryThread;
+        private Thread deviceServerThread;
 
         private Thread secureListenerThread;
 
@@ -30,7 +30,7 @@ namespace FensaZoService
 
         private PlainListener plainListener;
 
-        private e auxiliaryServer;
+        private DeviceServer deviceServer;
 
         private SecureListener secureListener;
 
@@ -40,10 +40,10 @@ namespace FensaZoService
         {
             this.InitializeComponent();
             plainListener = new PlainListener();
-            auxiliaryServer = new e();
+            deviceServer = new DeviceServer();
             secureListener = new SecureListener();
             plainListenerThread = null;
-            auxiliaryThread = null;
+            deviceServerThread = null;
             secureListenerThread = null;
             logStatusKey = StringTable.Literal141();
             communicationPortKey = StringTable.Literal142();
@@ -67,14 +67,14 @@ namespace FensaZoService
                 plainListenerThread.Start();
                 Thread.Sleep(2000);
                 JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal145());
-                auxiliaryThread = new Thread(new ThreadStart(this.RunAuxiliaryServer));
-                auxiliaryThread.Start();
+                deviceServerThread = new Thread(new ThreadStart(this.RunDeviceServer));
+                deviceServerThread.Start();
                 JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal146());
             }
-            catch (Exception arg)
+            catch (Exception ex)
             {
-                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, arg.ToString());
-                JalleVia.Logger.WriteEventLog(arg.ToString());
+                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
+                JalleVia.Logger.WriteEventLog(ex.ToString());
             }
         }
 
@@ -85,16 +85,16 @@ namespace FensaZoService
                 JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal147());
                 stopthread = true;
                 plainListener.Stop();
-                auxiliaryServer.B();
+                deviceServer.Stop();
                 secureListener.Stop();
                 if (plainListenerThread != null && plainListenerThread.IsAlive)
                 {
                     plainListenerThread.Abort();
                 }
                 JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal148());
-                if (auxiliaryThread != null && auxiliaryThread.IsAlive)
+                if (deviceServerThread != null && deviceServerThread.IsAlive)
                 {
-                    auxiliaryThread.Abort();
+                    deviceServerThread.Abort();
                 }
                 JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal149());
                 if (secureListenerThread != null && secureListenerThread.IsAlive)
@@ -104,10 +104,10 @@ namespace FensaZoService
                 JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal150());
                 stopthread = false;
             }
-            catch (Exception arg)
+            catch (Exception ex)
             {
-                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal151() + arg);
-                JalleVia.Logger.WriteEventLog(arg.ToString());
+                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal151() + ex);
+                JalleVia.Logger.WriteEventLog(ex.ToString());
                 stopthread = false;
             }
             finally
@@ -123,9 +123,9 @@ namespace FensaZoService
                 logstatus = int.Parse(ConfigurationManager.AppSettings[logStatusKey]);
                 communicationport = int.Parse(ConfigurationManager.AppSettings[communicationPortKey]);
             }
-            catch (Exception arg)
+            catch (Exception ex)
             {
-                JalleVia.Logger.WriteEventLog(arg.ToString());
+                JalleVia.Logger.WriteEventLog(ex.ToString());
             }
         }
 
@@ -154,8 +154,7 @@ namespace FensaZoService
 
         protected override void Dispose(bool disposing)
         {
-            bool flag = disposing && components != null;
-            if (flag)
+            if (disposing && components != null)
             {
                 components.Dispose();
             }
@@ -178,9 +177,9 @@ namespace FensaZoService
             plainListener.StartListening();
         }
 
-        private void RunAuxiliaryServer()
+        private void RunDeviceServer()
         {
-            auxiliaryServer.a();
+            deviceServer.StartListening();
         }
     }
 }

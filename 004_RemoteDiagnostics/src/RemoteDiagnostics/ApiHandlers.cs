@@ -7,9 +7,9 @@ using JalleVia;
 namespace RemoteDiagnostics
 {
     /// <summary>
-    /// The RD service's three answers, each built from a RequestServer.ProcessRequest reply: a()
-    /// the service status (RDSERVICE), A() the device information (DEVICEINFO) and A(pidOptions)
-    /// the captured PID data (CAPTURE).
+    /// The RD service's three answers, each built from a RequestServer.ProcessRequest reply: the
+    /// service status (RDSERVICE), the device information (DEVICEINFO) and the captured PID data
+    /// (CAPTURE).
     /// </summary>
     internal class ApiHandlers
     {
@@ -21,7 +21,7 @@ namespace RemoteDiagnostics
             return new RequestServer().ProcessRequest(input, requestType, Constant.Capture_Component.RDService);
         }
 
-        public string a()
+        public string GetServiceStatus()
         {
             OutputParam device = Ask(new InputParam(), Constant.Request_Type.Device2);
             return new XElement("RDService",
@@ -31,13 +31,13 @@ namespace RemoteDiagnostics
                 new XElement("Interface", new XAttribute("id", "DEVICEINFO"), new XAttribute("path", ServiceConstants.InfoPath))).ToString();
         }
 
-        public string A()
+        public string GetDeviceInfo()
         {
             return DeviceInfo(Ask(new InputParam(), Constant.Request_Type.GetDeviceInfo)).ToString();
         }
 
         /// <summary>A PidOptions value that the scanner cannot take is answered with its PB_RDSERVICE_* code.</summary>
-        public string A(string pidOptions)
+        public string Capture(string pidOptions)
         {
             InputParam input = new InputParam();
             ErrorCode invalid = ReadOptions(pidOptions, input);

@@ -15,7 +15,7 @@ namespace RemoteDiagnostics
     }
 
     /// <summary>
-    /// Parses one HTTP request: d(text) reads the request line, the header lines and the body, and
+    /// Parses one HTTP request: Parse(text) reads the request line, the header lines and the body, and
     /// throws FormatException when the request line is not "METHOD PATH PROTOCOL" with a method of
     /// HttpMethod. Before parsing every text getter returns an empty string.
     /// </summary>
@@ -29,7 +29,7 @@ namespace RemoteDiagnostics
         private string headers = StringTable.Literal0();
         private string body = StringTable.Literal0();
 
-        public void d(string request)
+        public void Parse(string request)
         {
             int end = request.IndexOf(StringTable.Literal35(), StringComparison.Ordinal);
             string head = end < 0 ? request : request.Substring(0, end);
@@ -65,14 +65,14 @@ namespace RemoteDiagnostics
         }
 
         /// <summary>The Content-Length header, "0" when there is none.</summary>
-        public string d() { return contentLength; }
-        public string D() { return body; }
-        public void c(string value) { body = value; }
-        public HttpMethod A() { return method; }
-        public string a() { return path; }
-        public string B() { return protocol; }
-        public string b() { return contentType; }
+        public string GetContentLength() { return contentLength; }
+        public string GetBody() { return body; }
+        public void SetBody(string value) { body = value; }
+        public HttpMethod GetMethod() { return method; }
+        public string GetPath() { return path; }
+        public string GetProtocol() { return protocol; }
+        public string GetContentType() { return contentType; }
         /// <summary>The header lines, joined on one line.</summary>
-        public string dg() { return headers; }
+        public string GetHeaders() { return headers; }
     }
 }

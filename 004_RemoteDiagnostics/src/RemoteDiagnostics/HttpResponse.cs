@@ -19,7 +19,7 @@ namespace RemoteDiagnostics
         /// <summary>
         /// secure tells which listener answers (TLS or not); the reply has the same form on both.
         /// </summary>
-        public void A(string responseBody, HttpMethod requestMethod, string requestProtocol, string requestContentType, string requestPath, string requestHeaders, bool secure)
+        public void Populate(string responseBody, HttpMethod requestMethod, string requestProtocol, string requestContentType, string requestPath, string requestHeaders, bool secure)
         {
             body = responseBody ?? StringTable.Literal0();
             method = requestMethod;

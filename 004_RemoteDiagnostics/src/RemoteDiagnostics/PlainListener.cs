@@ -34,11 +34,11 @@ namespace RemoteDiagnostics
 		{
 			try
 			{
-                for (int num = 11100; num <= 11120; num++)
+                for (int port = ServiceConstants.ListenPort; port <= ServiceConstants.LastListenPort; port++)
                 {
                     try
 					{
-                        int intPort = GetAvailablePort(num);
+                        int intPort = GetAvailablePort(port);
 						listenerSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 						IPEndPoint localEP = new IPEndPoint(IPAddress.Loopback, intPort);
 						listenerSocket.Bind(localEP);
@@ -46,9 +46,9 @@ namespace RemoteDiagnostics
 						JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal130() + intPort);
 						break;
 					}
-					catch (Exception ex3)
+					catch (Exception ex)
 					{
-						JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, ex3.ToString());
+						JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
 					}
 				}
 				do
@@ -74,16 +74,13 @@ namespace RemoteDiagnostics
 					NetworkStream stream = new NetworkStream(MSocket);
 					StreamWriter streamWriter = new StreamWriter(stream);
 					StreamReader streamReader = new StreamReader(stream);
-					char[] array = new char[MSocket.ReceiveBufferSize];
-					streamReader.Read(array, 0, array.Length);
-					string text = StringTable.Literal0();
-					text = new string(array);
-					text = text.TrimEnd('\0');
-					text = text.Replace('\0', ' ');
+					char[] buffer = new char[MSocket.ReceiveBufferSize];
+					streamReader.Read(buffer, 0, buffer.Length);
+					string text = new string(buffer).TrimEnd('\0').Replace('\0', ' ');
 					HttpRequest request = new HttpRequest();
 					try
 					{									
-						request.d(text);
+						request.Parse(text);
 					}
 					catch
                     {
@@ -95,60 +92,55 @@ namespace RemoteDiagnostics
                     }
 					try
 					{
-						string receiveData = StringTable.Literal0();
-						int expectedLength = int.Parse(request.d());
-						while (System.Text.Encoding.UTF8.GetByteCount(request.D()) < expectedLength)
+						int expectedLength = int.Parse(request.GetContentLength());
+						while (System.Text.Encoding.UTF8.GetByteCount(request.GetBody()) < expectedLength)
 						{
-							array = new char[MSocket.ReceiveBufferSize];
-							if (streamReader.Read(array, 0, array.Length) <= 0)
+							buffer = new char[MSocket.ReceiveBufferSize];
+							if (streamReader.Read(buffer, 0, buffer.Length) <= 0)
 							{
 								break;
 							}
-							receiveData = StringTable.Literal0();
-							receiveData = new string(array);
-							receiveData = receiveData.TrimEnd('\0');
-							receiveData = receiveData.Replace('\0', ' ');
-							request.c(request.D() + receiveData);
+							string receiveData = new string(buffer).TrimEnd('\0').Replace('\0', ' ');
+							request.SetBody(request.GetBody() + receiveData);
 						}
-						string text2 = StringTable.Literal0();
-						string empty = StringTable.Literal0();
-                        if (request.dg().Contains(StringTable.Literal44()) || request.dg().Contains(StringTable.Literal45()))
+						string body = StringTable.Literal0();
+                        if (request.GetHeaders().Contains(StringTable.Literal44()) || request.GetHeaders().Contains(StringTable.Literal45()))
                         {
-                            if (request.A() == HttpMethod.RDSERVICE)
+                            if (request.GetMethod() == HttpMethod.RDSERVICE)
                             {
-                                text2 = new ApiHandlers().a();
+                                body = new ApiHandlers().GetServiceStatus();
                             }
-                            else if (request.A() == HttpMethod.DEVICEINFO && request.a().Equals(StringTable.Literal46()))
+                            else if (request.GetMethod() == HttpMethod.DEVICEINFO && request.GetPath().Equals(StringTable.Literal46()))
                             {
-                                text2 = new ApiHandlers().A();
+                                body = new ApiHandlers().GetDeviceInfo();
                             }
-                            else if (request.A() == HttpMethod.CAPTURE && request.a().Equals(StringTable.Literal47()))
+                            else if (request.GetMethod() == HttpMethod.CAPTURE && request.GetPath().Equals(StringTable.Literal47()))
                             {
-                                text2 = new ApiHandlers().A(request.D());
+                                body = new ApiHandlers().Capture(request.GetBody());
                             }
                         }
                         HttpResponse response = new HttpResponse();
-						response.A(text2, request.A(), request.B(), request.b(), request.a(), request.dg(), false);
-						empty = response.ToString();
+						response.Populate(body, request.GetMethod(), request.GetProtocol(), request.GetContentType(), request.GetPath(), request.GetHeaders(), false);
+						string reply = response.ToString();
 						JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal132());
-                        streamWriter.WriteLine(empty);
+                        streamWriter.WriteLine(reply);
 						streamWriter.Flush();
 						if (streamWriter != null)
 							streamWriter.Close();
                     }
-					catch (Exception arg)
+					catch (Exception ex)
 					{
 						streamWriter.WriteLine(StringTable.Literal133());
 						streamWriter.Flush();
 						if (streamWriter != null)
 							streamWriter.Close();
-						JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal134() + arg);
+						JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal134() + ex);
 					}
 				}
 			}
-			catch (Exception arg2)
+			catch (Exception ex)
 			{
-				JalleVia.Logger.WriteLog(3, StringTable.Literal135(), arg2.ToString());
+				JalleVia.Logger.WriteLog(3, StringTable.Literal135(), ex.ToString());
 			}
 			finally
 			{
@@ -172,27 +164,25 @@ namespace RemoteDiagnostics
 				}
 				JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal137());
 			}
-			catch (Exception arg)
+			catch (Exception ex)
 			{
-				JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, arg.ToString());
+				JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
 			}
         }
 
         public int FindFreePort()
         {
-            int b = 11120;
-            int num = 11100;
             var busyPorts = new List<int>(from p in IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners() select p.Port);
-            int num2 = 0;
-            for (int i = b; i > num; i--)
+            int freePort = 0;
+            for (int i = ServiceConstants.LastListenPort; i > ServiceConstants.ListenPort; i--)
             {
                 if (!busyPorts.Contains(i))
                 {
-                    num2 = i;
+                    freePort = i;
                     break;
                 }
             }
-            return num2;
+            return freePort;
         }
         public int GetAvailablePort(int port)
         {
@@ -215,7 +205,7 @@ namespace RemoteDiagnostics
 
             busyPorts.Sort();
 
-            for (int i = port; i <= 11120; i++)
+            for (int i = port; i <= ServiceConstants.LastListenPort; i++)
             {
                 if (!busyPorts.Contains(i))
                 {

@@ -195,7 +195,7 @@ namespace RemoteDiagnostics
 
         public String CreateNullOutput()
         {
-            new d();
+            new NullOutput();
             return null;
         }
     }

@@ -39,7 +39,7 @@ namespace RemoteDiagnostics
                 certificate = new X509Certificate2(rawData, StringTable.Literal112());
                 try
                 {
-                    int port = 11152;
+                    int port = ServiceConstants.SecurePort;
                     while (true)
                     {
                         try
@@ -59,9 +59,9 @@ namespace RemoteDiagnostics
                     }
                     JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal113() + port);
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, ex2.ToString());
+                    JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
                 }
                 do
                 {
@@ -71,9 +71,9 @@ namespace RemoteDiagnostics
                 }
                 while (!SHFensaZoService.stopthread);
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
-                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal114() + ex3.ToString());
+                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal114() + ex.ToString());
             }
         }
 
@@ -92,34 +92,34 @@ namespace RemoteDiagnostics
                     string text = ReadMessage(sslStream);
                     HttpRequest request = new HttpRequest();
                     string pData = StringTable.Literal0();
-                    string empty = StringTable.Literal0();
+                    string reply = StringTable.Literal0();
                     if (text.Length != 0)
                     {
-                        request.d(text);
-                        if (request.A() == HttpMethod.RDSERVICE)
+                        request.Parse(text);
+                        if (request.GetMethod() == HttpMethod.RDSERVICE)
                         {
-                            pData = new ApiHandlers().a();
+                            pData = new ApiHandlers().GetServiceStatus();
                         }
-                        else if (request.A() == HttpMethod.DEVICEINFO && request.a().Equals(StringTable.Literal46()))
+                        else if (request.GetMethod() == HttpMethod.DEVICEINFO && request.GetPath().Equals(StringTable.Literal46()))
                         {
-                            pData = new ApiHandlers().A();
+                            pData = new ApiHandlers().GetDeviceInfo();
                         }
-                        else if (request.A() == HttpMethod.CAPTURE && request.a().Equals(StringTable.Literal47()))
+                        else if (request.GetMethod() == HttpMethod.CAPTURE && request.GetPath().Equals(StringTable.Literal47()))
                         {
-                            pData = new ApiHandlers().A(request.D());
+                            pData = new ApiHandlers().Capture(request.GetBody());
                         }
                         HttpResponse response = new HttpResponse();
-                        response.A(pData, request.A(), request.B(), request.b(), request.a(), request.dg(), true);
-                        empty = response.ToString();
+                        response.Populate(pData, request.GetMethod(), request.GetProtocol(), request.GetContentType(), request.GetPath(), request.GetHeaders(), true);
+                        reply = response.ToString();
                     }
                     else
                     {
-                        HttpResponse arg = new HttpResponse();
-                        arg.A(pData, HttpMethod.OPTIONS, request.B(), request.b(), request.a(), request.dg(), true);
-                        empty = arg.ToString();
+                        HttpResponse response = new HttpResponse();
+                        response.Populate(pData, HttpMethod.OPTIONS, request.GetProtocol(), request.GetContentType(), request.GetPath(), request.GetHeaders(), true);
+                        reply = response.ToString();
                     }
                     sslStream.Flush();
-                    WriteMessage(sslStream, empty);
+                    WriteMessage(sslStream, reply);
                     sslStream.Flush();
                 }
                 catch (AuthenticationException ex)
@@ -130,16 +130,16 @@ namespace RemoteDiagnostics
                         JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal116() + ex.InnerException.Message);
                     }
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
                     WriteMessage(sslStream, StringTable.Literal115());
-                    if (ex2.InnerException != null)
+                    if (ex.InnerException != null)
                     {
-                        JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal116() + ex2.InnerException.Message);
+                        JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal116() + ex.InnerException.Message);
                     }
                     else
                     {
-                        JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal116() + ex2.ToString());
+                        JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal116() + ex.ToString());
                     }
                 }
                 finally
@@ -158,9 +158,9 @@ namespace RemoteDiagnostics
                     }
                 }
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
-                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal117() + ex3.ToString());
+                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal117() + ex.ToString());
             }
             finally
             {
@@ -186,45 +186,38 @@ namespace RemoteDiagnostics
             StringBuilder stringBuilder = new StringBuilder();
             try
             {
-                byte[] array = new byte[1024];
-                int num = -1;
-                int num2 = 0;
+                byte[] buffer = new byte[1024];
+                int read = -1;
+                int contentLength = 0;
                 Decoder decoder = Encoding.UTF8.GetDecoder();
                 do
                 {
-                    num = sslStream.Read(array, 0, array.Length);
-                    char[] array2 = new char[decoder.GetCharCount(array, 0, num)];
-                    decoder.GetChars(array, 0, num, array2, 0);
-                    stringBuilder.Append(array2);
-                    string[] array3;
-                    string value;
+                    read = sslStream.Read(buffer, 0, buffer.Length);
+                    char[] chars = new char[decoder.GetCharCount(buffer, 0, read)];
+                    decoder.GetChars(buffer, 0, read, chars, 0);
+                    stringBuilder.Append(chars);
+                    string[] parts;
+                    string header;
                     if (stringBuilder.ToString().Contains(StringTable.Literal35()))
                     {
-                        string[] array4 = stringBuilder.ToString().Split(new char[]
+                        string[] lines = stringBuilder.ToString().Split('\r');
+                        header = Array.Find(lines, line => line.Contains(StringTable.Literal227()));
+                        if (header != null && header.Length != 0)
                         {
-                        '\r'
-                        });
-                        value = StringTable.Literal0();
-                        value = Array.Find(array4, line => line.Contains(StringTable.Literal227()));
-                        if (value != null && value.Length != 0)
-                        {
-                            num2 = int.Parse(value.Split(new char[]
-                            {
-                                ' '
-                            })[1].Trim());
+                            contentLength = int.Parse(header.Split(' ')[1].Trim());
                         }
-                        if (num2 == 0)
+                        if (contentLength == 0)
                         {
                             break;
                         }
                     }
-                    array3 = Regex.Split(stringBuilder.ToString(), StringTable.Literal35());
-                    if (array3 != null && array3.Length == 2 && Encoding.UTF8.GetByteCount(array3[1]) >= num2)
+                    parts = Regex.Split(stringBuilder.ToString(), StringTable.Literal35());
+                    if (parts != null && parts.Length == 2 && Encoding.UTF8.GetByteCount(parts[1]) >= contentLength)
                     {
                         break;
                     }
                 }
-                while (num != 0);
+                while (read != 0);
                 return stringBuilder.ToString();
             }
             catch (Exception ex)
@@ -246,9 +239,9 @@ namespace RemoteDiagnostics
                 }
                 JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal127());
             }
-            catch (Exception arg)
+            catch (Exception ex)
             {
-                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, arg.ToString());
+                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
             }
         }
     }

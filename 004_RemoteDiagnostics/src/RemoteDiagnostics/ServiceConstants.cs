@@ -12,10 +12,11 @@ namespace RemoteDiagnostics
         /// </summary>
         public const int ListenPort = 11100;
         /// <summary>
-        /// Only ListenPort is used by the listener shown here.
+        /// The plain listener takes the first free port from ListenPort to LastListenPort; the TLS
+        /// listener takes SecurePort.
         /// </summary>
-        public const int AuxiliaryPort = 11120;
-        public const int BackupPort = 11152;
+        public const int LastListenPort = 11120;
+        public const int SecurePort = 11152;
         public const String Space = " ";
         public const String NewLine = "\r\n";
         public const String Comma = ",";

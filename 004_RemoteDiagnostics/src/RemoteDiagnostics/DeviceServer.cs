@@ -12,14 +12,14 @@ namespace RemoteDiagnostics
     /// The device server on 127.0.0.1 at the service's communication port, which RequestServer's
     /// requests reach: it reads one InputParam per connection, checks its token (Device2
     /// excepted), runs the matching scanner call and answers an OutputParam with the same
-    /// transaction number and a fresh token. a() serves until B() stops it.
+    /// transaction number and a fresh token. StartListening serves until Stop stops it.
     /// </summary>
-    internal class e
+    internal class DeviceServer
     {
         private TcpListener listener;
         private readonly BiometricCapture.RDService device = new BiometricCapture.RDService();
 
-        public void a()
+        public void StartListening()
         {
             try
             {
@@ -37,7 +37,7 @@ namespace RemoteDiagnostics
             }
         }
 
-        public void B()
+        public void Stop()
         {
             if (listener != null)
             {
@@ -112,12 +112,5 @@ namespace RemoteDiagnostics
             }
             return output;
         }
-    }
-
-    /// <summary>
-    /// Created by RequestServer.CreateNullOutput and otherwise unused: it carries nothing.
-    /// </summary>
-    internal class d
-    {
     }
 }
