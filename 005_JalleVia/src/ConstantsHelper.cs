@@ -7,7 +7,7 @@ namespace SecugenCaptureHelper
     {
         public static string EMPTY_STRING = "";
         public static string ZERO = "0";
-        public static string XML_260 = "/";
-        public static string XM_264 = "/@";
+        public static string XML_PATH_HEADER = "/";
+        public static string XML_PATH_ATTRIBUTE = "/@";
     }
 }

@@ -798,7 +798,7 @@ namespace JalleVia
                 objDoc.LoadXml(strInputString);
 
                 //Request Type
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XM_264 + XMLConstant.XML_REQUEST_TYPE;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_ATTRIBUTE + XMLConstant.XML_REQUEST_TYPE;
                 // The request type path uses a different joining constant than the element paths
                 // below, because it addresses an attribute of the root rather than a child
                 // element.
@@ -810,7 +810,7 @@ namespace JalleVia
                 }
 
                 //Feature
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_FEATURE;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_FEATURE;
                 // Element lookups are by name under the root, so the order of elements in the
                 // input does not matter. If a name appears twice, only the first match is read.
                 if (objDoc.SelectSingleNode(Data2Search) != null)
@@ -822,133 +822,133 @@ namespace JalleVia
                 }
 
                 //String Image
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_STRING_IMAGE;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_STRING_IMAGE;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     StringImage = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //Local File Path
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_LOCAL_FILE_PATH;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_LOCAL_FILE_PATH;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     LocalFilePath = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //Version Number
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_VERSION_NUMBER;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_VERSION_NUMBER;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     VersionNumber = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //fCount
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_FCOUNT;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_FCOUNT;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     fCount = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //fType
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_FTYPE;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_FTYPE;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     fType = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //iCount
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_ICOUNT;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_ICOUNT;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     iCount = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //iType
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_ITYPE;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_ITYPE;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     iType = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //pCount
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_PCOUNT;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_PCOUNT;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     pCount = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //pType
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_PTYPE;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_PTYPE;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     pType = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //Save Image
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_SAVE_IMAGE;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_SAVE_IMAGE;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     SaveImage = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //NFIQ Value
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_NFIQ_VALUE;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_NFIQ_VALUE;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     NFIQValue = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //Serial Number
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_SERIAL_NUMBER;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_SERIAL_NUMBER;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     SerialNumber = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //User Serial Number
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_USER_SERIAL_NUMBER;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_USER_SERIAL_NUMBER;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     UserSerialNumber = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //Device Model
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_DEVICE_MODEL;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_DEVICE_MODEL;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     ScannerModel = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //Device Make
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_DEVICE_MAKE;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_DEVICE_MAKE;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     ScannerMake = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //Computer MAC ID
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_COMPUTER_MAC_ID;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_COMPUTER_MAC_ID;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     ComputerMacID = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //Image Data
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_BMP_IMAGE_DATA;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_BMP_IMAGE_DATA;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     BMPImageData = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //Saved Image Path
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_SAVED_IMAGE_PATH;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_SAVED_IMAGE_PATH;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     SavedImagePath = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //Error Code
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_ERROR_CODE;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_ERROR_CODE;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     // ErrorCode is read as text and not checked. A non-numeric or empty value is
@@ -957,42 +957,42 @@ namespace JalleVia
                 }
 
                 //Error Msg
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_ERROR_MSG;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_ERROR_MSG;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     ErrorMsg = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //Dll Data
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_DLL_DATA;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_DLL_DATA;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     DllData = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //Capture Attempt
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_CAPTURE_ATTEMPT;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_CAPTURE_ATTEMPT;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     CaptureAttempt = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //Time Stamp
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_TIME_STAMP;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_TIME_STAMP;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     TimeStamp = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //DataXmlType
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_DATA_TYPE_XML;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_DATA_TYPE_XML;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     DataXMLType = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //DataXML
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_DATA_XML;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_DATA_XML;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     // InnerText joins all text beneath the element. If the input holds DataXML as
@@ -1002,7 +1002,7 @@ namespace JalleVia
                 }
 
                 //HmacXMLType
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_HMAC_XML;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HMAC_XML;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     HmacXML = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
@@ -1010,7 +1010,7 @@ namespace JalleVia
 
                 
                 //UIDAIEncSessionKey
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_UIDAI_ENC_SESSION_KEY;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_UIDAI_ENC_SESSION_KEY;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     // The key is stored exactly as received, apart from trailing whitespace.
@@ -1020,105 +1020,105 @@ namespace JalleVia
                 }
 
                 //LSEncSessionKey
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_LS_SESSION_KEY;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_LS_SESSION_KEY;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     LSEncSessionKey = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //UIDAI Cert Expiry Date
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_UIDAI_CERT_EXPIRY_DATE;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_UIDAI_CERT_EXPIRY_DATE;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     UIDAICertExpiryDate = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //TerminalID
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_TERMINAL_ID;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_TERMINAL_ID;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     TerminalID = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //BFDCaptureStatus
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_BFD_CAPTURE_STATUS;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_BFD_CAPTURE_STATUS;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     BFDCaptureStatus = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //DE63Data
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_DE63_DATA;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_DE63_DATA;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     DE63Data = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //DE127PartialData
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_DE127_PARTIAL_DATA;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_DE127_PARTIAL_DATA;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     DE127PartialData = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //rdsId
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_RDSERVICE_ID;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_RDSERVICE_ID;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     rdsId = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //rdsVer
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_RDSERVICE_VER;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_RDSERVICE_VER;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     rdsVer = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //dc
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_DC;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_DC;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     dc = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //dpId
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_DPID;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_DPID;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     dpId = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //mi
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_MI;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_MI;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     mi = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //mc
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_MC;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_MC;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     mc = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //nmPoints
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_NM_POINTS;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_NM_POINTS;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     nmPoints = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //Token
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_TOKEN;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_TOKEN;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     tkn = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
                 }
 
                 //TxNo
-                Data2Search = ConstantsHelper.XML_260 + XMLConstant.XML_HEADER + ConstantsHelper.XML_260 + XMLConstant.XML_TXN_NO;
+                Data2Search = ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_HEADER + ConstantsHelper.XML_PATH_HEADER + XMLConstant.XML_TXN_NO;
                 if (objDoc.SelectSingleNode(Data2Search) != null)
                 {
                     txno = objDoc.SelectSingleNode(Data2Search).InnerText.ToString().TrimEnd();
