@@ -3,334 +3,334 @@ using App.Strings;
 namespace DeviceRequests {
 internal sealed class CustomerInfo
 {
-    private string certificateData;
-    private string businessCode;
-    private string deviceId;
-    private string value04;
-    private string responseId;
-    private string messageId;
-    private string value07;
-    private string value08;
-    private string value09;
-    private string value10;
-    private string value11;
-    private string value12;
-    private string value13;
-    private string value14;
-    private string value15;
-    private string value16;
+    private string synchDate;
+    private string internalId;
+    private string serialNumber;
+    private string uuid;
+    private string registerStatus;
+    private string isSynch;
+    private string certExpiryDate;
+    private string certCreateDate;
+    private string signedPublicKey;
+    private string keyPolicy;
+    private string productionKey;
+    private string preProductionKey;
+    private string stagingKey;
+    private string timeOut;
+    private string isTimeSync;
+    private string errorCode;
 
-    private string value17;
-    private string value18;
-    private string value19;
-    private string value20;
-    private string value21;
-    private string value22;
-    private string value23;
-    private string value24;
-    private string value25;
-    private string value26;
-    private string apiId;
-    private string value28;
-    private string value29;
+    private string customerName;
+    private string customerCode;
+    private string lockingKey;
+    private string lockingType;
+    private string uniqueIdName;
+    private string uniqueIdValue;
+    private string regCount;
+    private string rotCount;
+    private string uptCount;
+    private string diaReportStatus;
+    private string keyAccessViolationStatus;
+    private string keyAccessedTime;
+    private string isLockingReq;
 
-    public string CertificateData()
+    public string SynchDate()
     {
-        return certificateData;
+        return synchDate;
     }
-    public void CertificateData(string value)
+    public void SynchDate(string value)
     {
-        certificateData = value;
+        synchDate = value;
     }
-    public string BusinessCode()
+    public string InternalID()
     {
-        return businessCode;
+        return internalId;
     }
-    public void BusinessCode(string value)
+    public void InternalID(string value)
     {
-        businessCode = value;
+        internalId = value;
     }
-    public string DeviceId()
+    public string SerialNumber()
     {
-        return deviceId;
+        return serialNumber;
     }
-    public void DeviceId(string value)
+    public void SerialNumber(string value)
     {
-        deviceId = value;
+        serialNumber = value;
     }
-    public string Value04()
+    public string UUID()
     {
-        return value04;
+        return uuid;
     }
-    public void Value04(string value)
+    public void UUID(string value)
     {
-        value04 = value;
+        uuid = value;
     }
-    public string ResponseId()
+    public string RegisterStatus()
     {
-        return responseId;
+        return registerStatus;
     }
-    public void ResponseId(string value)
+    public void RegisterStatus(string value)
     {
-        responseId = value;
+        registerStatus = value;
     }
-    public string MessageId()
+    public string IsSynch()
     {
-        return messageId;
+        return isSynch;
     }
-    public void MessageId(string value)
+    public void IsSynch(string value)
     {
-        messageId = value;
+        isSynch = value;
     }
-    public string Value07()
+    public string CertExpiryDate()
     {
-        return value07;
+        return certExpiryDate;
     }
-    public void Value07(string value)
+    public void CertExpiryDate(string value)
     {
-        value07 = value;
+        certExpiryDate = value;
     }
-    public string Value08()
+    public string CertCreateDate()
     {
-        return value08;
+        return certCreateDate;
     }
-    public void Value08(string value)
+    public void CertCreateDate(string value)
     {
-        value08 = value;
+        certCreateDate = value;
     }
-    public string Value09()
+    public string SignedPublicKey()
     {
-        return value09;
+        return signedPublicKey;
     }
-    public void Value09(string value)
+    public void SignedPublicKey(string value)
     {
-        value09 = value;
+        signedPublicKey = value;
     }
-    public string Value10()
+    public string KeyPolicy()
     {
-        return value10;
+        return keyPolicy;
     }
-    public void Value10(string value)
+    public void KeyPolicy(string value)
     {
-        value10 = value;
+        keyPolicy = value;
     }
-    public string Value11()
+    public string ProductionKey()
     {
-        return value11;
+        return productionKey;
     }
-    public void Value11(string value)
+    public void ProductionKey(string value)
     {
-        value11 = value;
+        productionKey = value;
     }
-    public string Value12()
+    public string PreProductionKey()
     {
-        return value12;
+        return preProductionKey;
     }
-    public void Value12(string value)
+    public void PreProductionKey(string value)
     {
-        value12 = value;
+        preProductionKey = value;
     }
-    public string Value13()
+    public string StagingKey()
     {
-        return value13;
+        return stagingKey;
     }
-    public void Value13(string value)
+    public void StagingKey(string value)
     {
-        value13 = value;
+        stagingKey = value;
     }
-    public string Value14()
+    public string TimeOut()
     {
-        return value14;
+        return timeOut;
     }
-    public void Value14(string value)
+    public void TimeOut(string value)
     {
-        value14 = value;
+        timeOut = value;
     }
-    public string Value15()
+    public string IsTimeSync()
     {
-        return value15;
+        return isTimeSync;
     }
-    public void Value15(string value)
+    public void IsTimeSync(string value)
     {
-        value15 = value;
+        isTimeSync = value;
     }
-    public string Value16()
+    public string ErrorCode()
     {
-        return value16;
+        return errorCode;
     }
-    public void Value16(string value)
+    public void ErrorCode(string value)
     {
-        value16 = value;
+        errorCode = value;
     }
-    public string Value17()
+    public string CustomerName()
     {
-        return value17;
+        return customerName;
     }
-    public void Value17(string value)
+    public void CustomerName(string value)
     {
-        value17 = value;
+        customerName = value;
     }
-    public string Value18()
+    public string CustomerCode()
     {
-        return value18;
+        return customerCode;
     }
-    public void Value18(string value)
+    public void CustomerCode(string value)
     {
-        value18 = value;
+        customerCode = value;
     }
-    public string Value19()
+    public string LockingKey()
     {
-        return value19;
+        return lockingKey;
     }
-    public void Value19(string value)
+    public void LockingKey(string value)
     {
-        value19 = value;
+        lockingKey = value;
     }
-    public string Value20()
+    public string LockingType()
     {
-        return value20;
+        return lockingType;
     }
-    public void Value20(string value)
+    public void LockingType(string value)
     {
-        value20 = value;
+        lockingType = value;
     }
-    public string Value21()
+    public string UniqueIDName()
     {
-        return value21;
+        return uniqueIdName;
     }
-    public void Value21(string value)
+    public void UniqueIDName(string value)
     {
-        value21 = value;
+        uniqueIdName = value;
     }
-    public string Value22()
+    public string UniqueIDValue()
     {
-        return value22;
+        return uniqueIdValue;
     }
-    public void Value22(string value)
+    public void UniqueIDValue(string value)
     {
-        value22 = value;
+        uniqueIdValue = value;
     }
-    public string Value23()
+    public string RegCount()
     {
-        return value23;
+        return regCount;
     }
-    public void Value23(string value)
+    public void RegCount(string value)
     {
-        value23 = value;
+        regCount = value;
     }
-    public string Value24()
+    public string RotCount()
     {
-        return value24;
+        return rotCount;
     }
-    public void Value24(string value)
+    public void RotCount(string value)
     {
-        value24 = value;
+        rotCount = value;
     }
-    public string Value25()
+    public string UptCount()
     {
-        return value25;
+        return uptCount;
     }
-    public void Value25(string value)
+    public void UptCount(string value)
     {
-        value25 = value;
+        uptCount = value;
     }
-    public string Value26()
+    public string DiaReportStatus()
     {
-        return value26;
+        return diaReportStatus;
     }
-    public void Value26(string value)
+    public void DiaReportStatus(string value)
     {
-        value26 = value;
+        diaReportStatus = value;
     }
-    public string ApiId()
+    public string KeyAccessViolationStatus()
     {
-        return apiId;
+        return keyAccessViolationStatus;
     }
-    public void ApiId(string value)
+    public void KeyAccessViolationStatus(string value)
     {
-        apiId = value;
+        keyAccessViolationStatus = value;
     }
-    public string Value28()
+    public string KeyAccessedTime()
     {
-        return value28;
+        return keyAccessedTime;
     }
-    public void Value28(string value)
+    public void KeyAccessedTime(string value)
     {
-        value28 = value;
+        keyAccessedTime = value;
     }
-    public string Value29()
+    public string IsLockingReq()
     {
-        return value29;
+        return isLockingReq;
     }
-    public void Value29(string value)
+    public void IsLockingReq(string value)
     {
-        value29 = value;
+        isLockingReq = value;
     }
 
     public CustomerInfo()
     {
-        this.CertificateData(StringTable.GetText64());
-        this.BusinessCode(StringTable.GetText64());
-        this.DeviceId(StringTable.GetText64());
-        this.Value04(StringTable.GetText64());
-        this.ResponseId(StringTable.GetText64());
-        this.MessageId(StringTable.GetText64());
-        this.Value07(StringTable.GetText64());
-        this.Value08(StringTable.GetText64());
-        this.Value09(StringTable.GetText64());
-        this.Value10(StringTable.GetText64());
-        this.Value11(StringTable.GetText64());
-        this.Value12(StringTable.GetText64());
-        Value13(StringTable.GetText64());
-        this.Value14(StringTable.GetText64());
-        this.Value16(StringTable.GetText64());
-        this.Value17(StringTable.GetText64());
-        this.Value18(StringTable.GetText64());
-        this.Value19(StringTable.GetText64());
-        this.Value20(StringTable.GetText64());
-        this.Value21(StringTable.GetText64());
-        this.Value22(StringTable.GetText64());
-        this.Value23(StringTable.GetText64());
-        this.Value24(StringTable.GetText91());
-        this.Value25(StringTable.GetText91());
-        Value26(StringTable.GetText64());
-        ApiId(StringTable.GetText64());
-        Value28(StringTable.GetText64());
-        Value29(StringTable.GetText64());
-        this.Value15(StringTable.GetText64());
+        this.SynchDate(StringTable.GetText64());
+        this.InternalID(StringTable.GetText64());
+        this.SerialNumber(StringTable.GetText64());
+        this.UUID(StringTable.GetText64());
+        this.RegisterStatus(StringTable.GetText64());
+        this.IsSynch(StringTable.GetText64());
+        this.CertExpiryDate(StringTable.GetText64());
+        this.CertCreateDate(StringTable.GetText64());
+        this.SignedPublicKey(StringTable.GetText64());
+        this.KeyPolicy(StringTable.GetText64());
+        this.ProductionKey(StringTable.GetText64());
+        this.PreProductionKey(StringTable.GetText64());
+        StagingKey(StringTable.GetText64());
+        this.TimeOut(StringTable.GetText64());
+        this.ErrorCode(StringTable.GetText64());
+        this.CustomerName(StringTable.GetText64());
+        this.CustomerCode(StringTable.GetText64());
+        this.LockingKey(StringTable.GetText64());
+        this.LockingType(StringTable.GetText64());
+        this.UniqueIDName(StringTable.GetText64());
+        this.UniqueIDValue(StringTable.GetText64());
+        this.RegCount(StringTable.GetText64());
+        this.RotCount(StringTable.GetText91());
+        this.UptCount(StringTable.GetText91());
+        DiaReportStatus(StringTable.GetText64());
+        KeyAccessViolationStatus(StringTable.GetText64());
+        KeyAccessedTime(StringTable.GetText64());
+        IsLockingReq(StringTable.GetText64());
+        this.IsTimeSync(StringTable.GetText64());
     }
-    public CustomerInfo(string businesscode, string deviceid, string certificatedata, int messageid, int responseid, int apiid)
+    public CustomerInfo(string internalId, string serialNumber, string synchDate, int isSynch, int registerStatus, int keyAccessViolationStatus)
     {
-        this.BusinessCode(businesscode);
-        this.DeviceId(deviceid);
-        this.CertificateData(certificatedata);
-        this.MessageId(messageid.ToString());
-        this.ResponseId(responseid.ToString());
-        ApiId(apiid.ToString());
+        this.InternalID(internalId);
+        this.SerialNumber(serialNumber);
+        this.SynchDate(synchDate);
+        this.IsSynch(isSynch.ToString());
+        this.RegisterStatus(registerStatus.ToString());
+        KeyAccessViolationStatus(keyAccessViolationStatus.ToString());
 
-        this.Value04(StringTable.GetText64());
-        this.Value15(StringTable.GetText64());
-        this.Value07(StringTable.GetText64());
-        this.Value08(StringTable.GetText64());
-        this.Value09(StringTable.GetText64());
-        this.Value10(StringTable.GetText64());
-        this.Value11(StringTable.GetText64());
-        this.Value12(StringTable.GetText64());
-        Value13(StringTable.GetText64());
-        this.Value14(StringTable.GetText64());
-        this.Value16(StringTable.GetText64());
-        this.Value17(StringTable.GetText64());
-        this.Value18(StringTable.GetText64());
-        this.Value19(StringTable.GetText64());
-        this.Value20(StringTable.GetText64());
-        this.Value21(StringTable.GetText64());
-        this.Value22(StringTable.GetText64());
-        this.Value23(StringTable.GetText64());
-        this.Value24(StringTable.GetText91());
-        this.Value25(StringTable.GetText91());
-        Value26(StringTable.GetText64());
-        Value28(StringTable.GetText64());
-        Value29(StringTable.GetText64());
+        this.UUID(StringTable.GetText64());
+        this.IsTimeSync(StringTable.GetText64());
+        this.CertExpiryDate(StringTable.GetText64());
+        this.CertCreateDate(StringTable.GetText64());
+        this.SignedPublicKey(StringTable.GetText64());
+        this.KeyPolicy(StringTable.GetText64());
+        this.ProductionKey(StringTable.GetText64());
+        this.PreProductionKey(StringTable.GetText64());
+        StagingKey(StringTable.GetText64());
+        this.TimeOut(StringTable.GetText64());
+        this.ErrorCode(StringTable.GetText64());
+        this.CustomerName(StringTable.GetText64());
+        this.CustomerCode(StringTable.GetText64());
+        this.LockingKey(StringTable.GetText64());
+        this.LockingType(StringTable.GetText64());
+        this.UniqueIDName(StringTable.GetText64());
+        this.UniqueIDValue(StringTable.GetText64());
+        this.RegCount(StringTable.GetText64());
+        this.RotCount(StringTable.GetText91());
+        this.UptCount(StringTable.GetText91());
+        DiaReportStatus(StringTable.GetText64());
+        KeyAccessedTime(StringTable.GetText64());
+        IsLockingReq(StringTable.GetText64());
     }
 }
 }

@@ -38,48 +38,48 @@ namespace DeviceRequests
             {
                 PrecisionManagementHelper.Logger.WriteLog(1, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText154());
 
-                // The record's BusinessCode() value becomes the element name, so it must be a valid XML name
+                // The record's InternalID() value becomes the element name, so it must be a valid XML name
                 // or XElement throws. The 175 and 185 sections are siblings of the record under
                 // the root, so they occur once per document rather than once per record.
                 XElement xmlTree = new XElement(StringTable.GetText155(),
-                    new XElement(record.BusinessCode(),
+                    new XElement(record.InternalID(),
                     new XElement(StringTable.GetText156(),
-                        new XAttribute(StringTable.GetText157(), record.CertificateData()),
-                        new XAttribute(StringTable.GetText158(), record.MessageId())
+                        new XAttribute(StringTable.GetText157(), record.SynchDate()),
+                        new XAttribute(StringTable.GetText158(), record.IsSynch())
                     ),
                     new XElement(StringTable.GetText159(),
-                        new XAttribute(StringTable.GetText160(), record.Value21()),
-                        new XAttribute(StringTable.GetText161(), record.Value22())
+                        new XAttribute(StringTable.GetText160(), record.UniqueIDName()),
+                        new XAttribute(StringTable.GetText161(), record.UniqueIDValue())
                     ),
                     new XElement(StringTable.GetText162(),
-                        new XAttribute(StringTable.GetText163(), record.Value17()),
-                        new XAttribute(StringTable.GetText164(), record.Value19()),
-                        new XAttribute(StringTable.GetText165(), record.Value20()),
-                        new XAttribute(StringTable.GetText166(), record.Value29()),
-                        new XAttribute(StringTable.GetText167(), record.Value18())
+                        new XAttribute(StringTable.GetText163(), record.CustomerName()),
+                        new XAttribute(StringTable.GetText164(), record.LockingKey()),
+                        new XAttribute(StringTable.GetText165(), record.LockingType()),
+                        new XAttribute(StringTable.GetText166(), record.IsLockingReq()),
+                        new XAttribute(StringTable.GetText167(), record.CustomerCode())
                     ),
                     new XElement(StringTable.GetText168(),
-                        new XAttribute(StringTable.GetText169(), record.Value04()),
-                        new XAttribute(StringTable.GetText170(), record.ResponseId()),
-                        new XAttribute(StringTable.GetText171(), record.Value07()),
-                        new XAttribute(StringTable.GetText172(), record.Value08()),
-                        new XAttribute(StringTable.GetText173(), record.Value09()),
-                        new XAttribute(StringTable.GetText174(), record.Value16())
+                        new XAttribute(StringTable.GetText169(), record.UUID()),
+                        new XAttribute(StringTable.GetText170(), record.RegisterStatus()),
+                        new XAttribute(StringTable.GetText171(), record.CertExpiryDate()),
+                        new XAttribute(StringTable.GetText172(), record.CertCreateDate()),
+                        new XAttribute(StringTable.GetText173(), record.SignedPublicKey()),
+                        new XAttribute(StringTable.GetText174(), record.ErrorCode())
                     )),
                     new XElement(StringTable.GetText175(),
-                        new XAttribute(StringTable.GetText176(), record.Value11()),
-                        new XAttribute(StringTable.GetText177(), record.Value12()),
-                        new XAttribute(StringTable.GetText178(), record.Value13()),
-                        new XAttribute(StringTable.GetText179(), record.Value10()),
-                        new XAttribute(StringTable.GetText180(), record.Value14()),
-                        new XAttribute(StringTable.GetText181(), record.Value15()),
-                        new XAttribute(StringTable.GetText182(), record.Value26()),
-                        new XAttribute(StringTable.GetText183(), record.ApiId()),
-                        new XAttribute(StringTable.GetText184(), record.Value28())),
+                        new XAttribute(StringTable.GetText176(), record.ProductionKey()),
+                        new XAttribute(StringTable.GetText177(), record.PreProductionKey()),
+                        new XAttribute(StringTable.GetText178(), record.StagingKey()),
+                        new XAttribute(StringTable.GetText179(), record.KeyPolicy()),
+                        new XAttribute(StringTable.GetText180(), record.TimeOut()),
+                        new XAttribute(StringTable.GetText181(), record.IsTimeSync()),
+                        new XAttribute(StringTable.GetText182(), record.DiaReportStatus()),
+                        new XAttribute(StringTable.GetText183(), record.KeyAccessViolationStatus()),
+                        new XAttribute(StringTable.GetText184(), record.KeyAccessedTime())),
                     new XElement(StringTable.GetText185(),
-                        new XAttribute(StringTable.GetText186(), record.Value23()),
-                        new XAttribute(StringTable.GetText187(), record.Value24()),
-                        new XAttribute(StringTable.GetText188(), record.Value25())));
+                        new XAttribute(StringTable.GetText186(), record.RegCount()),
+                        new XAttribute(StringTable.GetText187(), record.RotCount()),
+                        new XAttribute(StringTable.GetText188(), record.UptCount())));
 
                 // Gives the root element as indented text with no XML declaration.
                 rStr = xmlTree.ToString();
@@ -111,29 +111,29 @@ namespace DeviceRequests
                 // Nothing checks for an existing entry with the same id. Later lookups use
                 // SelectSingleNode, so they read the first match.
                 xmlTree.Add(
-                    new XElement(record.BusinessCode(),
+                    new XElement(record.InternalID(),
                     new XElement(StringTable.GetText156(),
-                        new XAttribute(StringTable.GetText157(), record.CertificateData()),
-                        new XAttribute(StringTable.GetText158(), record.MessageId())
+                        new XAttribute(StringTable.GetText157(), record.SynchDate()),
+                        new XAttribute(StringTable.GetText158(), record.IsSynch())
                     ),
                     new XElement(StringTable.GetText159(),
-                        new XAttribute(StringTable.GetText160(), record.Value21()),
-                        new XAttribute(StringTable.GetText161(), record.Value22())
+                        new XAttribute(StringTable.GetText160(), record.UniqueIDName()),
+                        new XAttribute(StringTable.GetText161(), record.UniqueIDValue())
                     ),
                     new XElement(StringTable.GetText162(),
-                        new XAttribute(StringTable.GetText163(), record.Value17()),
-                        new XAttribute(StringTable.GetText164(), record.Value19()),
-                        new XAttribute(StringTable.GetText165(), record.Value20()),
-                        new XAttribute(StringTable.GetText166(), record.Value29()),
-                        new XAttribute(StringTable.GetText167(), record.Value18())
+                        new XAttribute(StringTable.GetText163(), record.CustomerName()),
+                        new XAttribute(StringTable.GetText164(), record.LockingKey()),
+                        new XAttribute(StringTable.GetText165(), record.LockingType()),
+                        new XAttribute(StringTable.GetText166(), record.IsLockingReq()),
+                        new XAttribute(StringTable.GetText167(), record.CustomerCode())
                     ),
                     new XElement(StringTable.GetText168(),
-                        new XAttribute(StringTable.GetText169(), record.Value04()),
-                        new XAttribute(StringTable.GetText170(), record.ResponseId()),
-                        new XAttribute(StringTable.GetText171(), record.Value07()),
-                        new XAttribute(StringTable.GetText172(), record.Value08()),
-                        new XAttribute(StringTable.GetText173(), record.Value09()),
-                        new XAttribute(StringTable.GetText174(), record.Value16()))));
+                        new XAttribute(StringTable.GetText169(), record.UUID()),
+                        new XAttribute(StringTable.GetText170(), record.RegisterStatus()),
+                        new XAttribute(StringTable.GetText171(), record.CertExpiryDate()),
+                        new XAttribute(StringTable.GetText172(), record.CertCreateDate()),
+                        new XAttribute(StringTable.GetText173(), record.SignedPublicKey()),
+                        new XAttribute(StringTable.GetText174(), record.ErrorCode()))));
 
                 // Only the root element is returned, so any declaration or content outside the
                 // root is dropped.
@@ -175,70 +175,70 @@ namespace DeviceRequests
                         {
                             // InnerText of a selected attribute is its value. TrimEnd strips
                             // trailing whitespace only, and leading whitespace is kept.
-                            rMfp.CertificateData(xmlDocument.SelectSingleNode(xPath + StringTable.GetText191()).InnerText.ToString().TrimEnd());
+                            rMfp.SynchDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText191()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()) != null)
                         {
-                            rMfp.MessageId(xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()).InnerText.ToString().TrimEnd());
+                            rMfp.IsSynch(xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()) != null)
                         {
-                            rMfp.Value21(xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()).InnerText.ToString().TrimEnd());
+                            rMfp.UniqueIDName(xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()) != null)
                         {
-                            rMfp.Value22(xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()).InnerText.ToString().TrimEnd());
+                            rMfp.UniqueIDValue(xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()) != null)
                         {
-                            rMfp.Value04(xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()).InnerText.ToString().TrimEnd());
+                            rMfp.UUID(xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()) != null)
                         {
-                            rMfp.ResponseId(xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()).InnerText.ToString().TrimEnd());
+                            rMfp.RegisterStatus(xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()) != null)
                         {
-                            rMfp.Value07(xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()).InnerText.ToString().TrimEnd());
+                            rMfp.CertExpiryDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()) != null)
                         {
-                            rMfp.Value08(xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()).InnerText.ToString().TrimEnd());
+                            rMfp.CertCreateDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()) != null)
                         {
-                            rMfp.Value09(xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()).InnerText.ToString().TrimEnd());
+                            rMfp.SignedPublicKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()) != null)
                         {
-                            rMfp.Value16(xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()).InnerText.ToString().TrimEnd());
+                            rMfp.ErrorCode(xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()) != null)
                         {
-                            rMfp.Value17(xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()).InnerText.ToString().TrimEnd());
+                            rMfp.CustomerName(xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()) != null)
                         {
-                            rMfp.Value19(xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()).InnerText.ToString().TrimEnd());
+                            rMfp.LockingKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()) != null)
                         {
-                            rMfp.Value20(xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()).InnerText.ToString().TrimEnd());
+                            rMfp.LockingType(xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()) != null)
                         {
-                            rMfp.Value29(xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()).InnerText.ToString().TrimEnd());
+                            rMfp.IsLockingReq(xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()) != null)
                         {
-                            rMfp.Value18(xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()).InnerText.ToString().TrimEnd());
+                            rMfp.CustomerCode(xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()).InnerText.ToString().TrimEnd());
                         }
 
 
@@ -246,56 +246,56 @@ namespace DeviceRequests
                         // record id. They are still read only when the record itself exists.
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText206()) != null)
                         {
-                            rMfp.Value11(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText206()).InnerText.ToString().TrimEnd());
+                            rMfp.ProductionKey(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText206()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText207()) != null)
                         {
-                            rMfp.Value12(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText207()).InnerText.ToString().TrimEnd());
+                            rMfp.PreProductionKey(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText207()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText208()) != null)
                         {
-                            rMfp.Value13(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText208()).InnerText.ToString().TrimEnd());
+                            rMfp.StagingKey(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText208()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText209()) != null)
                         {
-                            rMfp.Value10(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText209()).InnerText.ToString().TrimEnd());
+                            rMfp.KeyPolicy(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText209()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText210()) != null)
                         {
-                            rMfp.Value14(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText210()).InnerText.ToString().TrimEnd());
+                            rMfp.TimeOut(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText210()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText211()) != null)
                         {
-                            rMfp.Value15(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText211()).InnerText.ToString().TrimEnd());
+                            rMfp.IsTimeSync(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText211()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()) != null)
                         {
-                            rMfp.Value26(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()).InnerText.ToString().TrimEnd());
+                            rMfp.DiaReportStatus(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()) != null)
                         {
-                            rMfp.ApiId(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()).InnerText.ToString().TrimEnd());
+                            rMfp.KeyAccessViolationStatus(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()) != null)
                         {
-                            rMfp.Value28(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()).InnerText.ToString().TrimEnd());
+                            rMfp.KeyAccessedTime(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()) != null)
                         {
-                            rMfp.Value23(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()).InnerText.ToString().TrimEnd());
+                            rMfp.RegCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()) != null)
                         {
-                            rMfp.Value24(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()).InnerText.ToString().TrimEnd());
+                            rMfp.RotCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()) != null)
                         {
-                            rMfp.Value25(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()).InnerText.ToString().TrimEnd());
+                            rMfp.UptCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }
@@ -309,7 +309,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Reads only the CertificateData() and MessageId() values, from the same paths as ParseRecord.
+        /// Reads only the SynchDate() and IsSynch() values, from the same paths as ParseRecord.
         /// </summary>
         public CustomerInfo ParseBasicRecord(string xml, string recordId)
         {
@@ -330,11 +330,11 @@ namespace DeviceRequests
                     {
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText191()) != null)
                         {
-                            rMfp.CertificateData(xmlDocument.SelectSingleNode(xPath + StringTable.GetText191()).InnerText.ToString().TrimEnd());
+                            rMfp.SynchDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText191()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()) != null)
                         {
-                            rMfp.MessageId(xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()).InnerText.ToString().TrimEnd());
+                            rMfp.IsSynch(xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }
@@ -348,7 +348,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Reads only Value17(), Value19(), Value20(), Value29() and Value18(), from the same paths as ParseRecord.
+        /// Reads only CustomerName(), LockingKey(), LockingType(), IsLockingReq() and CustomerCode(), from the same paths as ParseRecord.
         /// </summary>
         public CustomerInfo ParseSecondaryRecord(string xml, string recordId)
         {
@@ -369,25 +369,25 @@ namespace DeviceRequests
                     {
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()) != null)
                         {
-                            rMfp.Value17(xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()).InnerText.ToString().TrimEnd());
+                            rMfp.CustomerName(xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()) != null)
                         {
-                            rMfp.Value19(xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()).InnerText.ToString().TrimEnd());
+                            rMfp.LockingKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()) != null)
                         {
-                            rMfp.Value20(xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()).InnerText.ToString().TrimEnd());
+                            rMfp.LockingType(xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()) != null)
                         {
-                            rMfp.Value29(xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()).InnerText.ToString().TrimEnd());
+                            rMfp.IsLockingReq(xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()) != null)
                         {
-                            rMfp.Value18(xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()).InnerText.ToString().TrimEnd());
+                            rMfp.CustomerCode(xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }
@@ -401,7 +401,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Reads only Value04(), ResponseId(), Value07(), Value08(), Value09() and Value16(), from the same paths as ParseRecord.
+        /// Reads only UUID(), RegisterStatus(), CertExpiryDate(), CertCreateDate(), SignedPublicKey() and ErrorCode(), from the same paths as ParseRecord.
         /// </summary>
         public CustomerInfo ParseTertiaryRecord(string xml, string recordId)
         {
@@ -422,29 +422,29 @@ namespace DeviceRequests
                     {
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()) != null)
                         {
-                            rMfp.Value04(xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()).InnerText.ToString().TrimEnd());
+                            rMfp.UUID(xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()) != null)
                         {
-                            rMfp.ResponseId(xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()).InnerText.ToString().TrimEnd());
+                            rMfp.RegisterStatus(xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()) != null)
                         {
-                            rMfp.Value07(xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()).InnerText.ToString().TrimEnd());
+                            rMfp.CertExpiryDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()) != null)
                         {
-                            rMfp.Value08(xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()).InnerText.ToString().TrimEnd());
+                            rMfp.CertCreateDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()) != null)
                         {
-                            rMfp.Value09(xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()).InnerText.ToString().TrimEnd());
+                            rMfp.SignedPublicKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()) != null)
                         {
-                            rMfp.Value16(xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()).InnerText.ToString().TrimEnd());
+                            rMfp.ErrorCode(xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }
@@ -480,44 +480,44 @@ namespace DeviceRequests
                     {
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText223()) != null)
                         {
-                            rMfp.Value11(xmlDocument.SelectSingleNode(xPath + StringTable.GetText223()).InnerText.ToString().TrimEnd());
+                            rMfp.ProductionKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText223()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText224()) != null)
                         {
-                            rMfp.Value12(xmlDocument.SelectSingleNode(xPath + StringTable.GetText224()).InnerText.ToString().TrimEnd());
+                            rMfp.PreProductionKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText224()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText225()) != null)
                         {
-                            rMfp.Value13(xmlDocument.SelectSingleNode(xPath + StringTable.GetText225()).InnerText.ToString().TrimEnd());
+                            rMfp.StagingKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText225()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText226()) != null)
                         {
-                            rMfp.Value10(xmlDocument.SelectSingleNode(xPath + StringTable.GetText226()).InnerText.ToString().TrimEnd());
+                            rMfp.KeyPolicy(xmlDocument.SelectSingleNode(xPath + StringTable.GetText226()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText227()) != null)
                         {
-                            rMfp.Value14(xmlDocument.SelectSingleNode(xPath + StringTable.GetText227()).InnerText.ToString().TrimEnd());
+                            rMfp.TimeOut(xmlDocument.SelectSingleNode(xPath + StringTable.GetText227()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText228()) != null)
                         {
-                            rMfp.Value15(xmlDocument.SelectSingleNode(xPath + StringTable.GetText228()).InnerText.ToString().TrimEnd());
+                            rMfp.IsTimeSync(xmlDocument.SelectSingleNode(xPath + StringTable.GetText228()).InnerText.ToString().TrimEnd());
                         }
 
                         // These three are looked up from XPathPrefix, not from xPath.
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()) != null)
                         {
-                            rMfp.Value26(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()).InnerText.ToString().TrimEnd());
+                            rMfp.DiaReportStatus(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()) != null)
                         {
-                            rMfp.ApiId(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()).InnerText.ToString().TrimEnd());
+                            rMfp.KeyAccessViolationStatus(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()) != null)
                         {
-                            rMfp.Value28(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()).InnerText.ToString().TrimEnd());
+                            rMfp.KeyAccessedTime(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }
@@ -531,7 +531,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Reads Value23(), Value24() and Value25() without checking any record, so it works on any document
+        /// Reads RegCount(), RotCount() and UptCount() without checking any record, so it works on any document
         /// containing those paths.
         /// </summary>
         public CustomerInfo ParseMinimalRecord(string xml)
@@ -549,15 +549,15 @@ namespace DeviceRequests
 
                     if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()) != null)
                     {
-                        rMfp.Value23(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()).InnerText.ToString().TrimEnd());
+                        rMfp.RegCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()).InnerText.ToString().TrimEnd());
                     }
                     if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()) != null)
                     {
-                        rMfp.Value24(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()).InnerText.ToString().TrimEnd());
+                        rMfp.RotCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()).InnerText.ToString().TrimEnd());
                     }
                     if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()) != null)
                     {
-                        rMfp.Value25(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()).InnerText.ToString().TrimEnd());
+                        rMfp.UptCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()).InnerText.ToString().TrimEnd());
                     }
                 }
             }
@@ -571,7 +571,7 @@ namespace DeviceRequests
 
         /// <summary>
         /// Unlike the other parsers, this does not check that the record node exists first. A
-        /// missing record still just leaves Value21() and Value22() unset.
+        /// missing record still just leaves UniqueIDName() and UniqueIDValue() unset.
         /// </summary>
         public CustomerInfo ParseKeyRecord(string xml, string recordId)
         {
@@ -590,11 +590,11 @@ namespace DeviceRequests
 
                     if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()) != null)
                     {
-                        rMfp.Value21(xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()).InnerText.ToString().TrimEnd());
+                        rMfp.UniqueIDName(xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()).InnerText.ToString().TrimEnd());
                     }
                     if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()) != null)
                     {
-                        rMfp.Value22(xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()).InnerText.ToString().TrimEnd());
+                        rMfp.UniqueIDValue(xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()).InnerText.ToString().TrimEnd());
                     }
                 }
             }
@@ -645,7 +645,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Edits the document-wide 185 section, the one written from Value23(), Value24() and Value25(). A null or
+        /// Edits the document-wide 185 section, the one written from RegCount(), RotCount() and UptCount(). A null or
         /// empty value leaves its attribute untouched.
         /// </summary>
         public string SetContactAttributes(string value1, string value2, string value3, string xml)
@@ -679,7 +679,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Edits the record's Value21() and Value22() attributes and skips empty values.
+        /// Edits the record's UniqueIDName() and UniqueIDValue() attributes and skips empty values.
         /// </summary>
         public string SetSecondaryAttributes(string recordId, string value1, string value2, string xml)
         {
@@ -712,7 +712,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Edits the record's Value17(), Value19(), Value20(), Value29() and Value18() attributes, in that order, and skips empty
+        /// Edits the record's CustomerName(), LockingKey(), LockingType(), IsLockingReq() and CustomerCode() attributes, in that order, and skips empty
         /// values.
         /// </summary>
         public string SetTimingAttributes(string recordId, string value1, string value2, string value3, string value4, string value5, string xml)
@@ -752,8 +752,8 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Attribute names 179 to 184 are the ones SerializeRecord fills from Value10(), Value14(), Value15(), Value26(),
-        /// ApiId() and Value28(). SetHeaderValues writes the rest of this element.
+        /// Attribute names 179 to 184 are the ones SerializeRecord fills from KeyPolicy(), TimeOut(), IsTimeSync(), DiaReportStatus(),
+        /// KeyAccessViolationStatus() and KeyAccessedTime(). SetHeaderValues writes the rest of this element.
         /// </summary>
         public string SetHeaderAttributes(string value1, string value2, string value3, string value4, string value5, string value6, string xml)
         {
@@ -793,7 +793,7 @@ namespace DeviceRequests
 
         /// <summary>
         /// The parameter order does not follow the attribute order. value5 goes to 169, which
-        /// SerializeRecord fills from Value04(). value1 to value4 go to 170 to 173, and value6 goes to
+        /// SerializeRecord fills from UUID(). value1 to value4 go to 170 to 173, and value6 goes to
         /// 174.
         /// </summary>
         public string SetFlagAttributes(string recordId, string value1, string value2, string value3, string value4, string value5, string value6, string xml)
@@ -835,7 +835,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Writes the attributes SerializeRecord fills from Value11(), Value12() and Value13() on the same element
+        /// Writes the attributes SerializeRecord fills from ProductionKey(), PreProductionKey() and StagingKey() on the same element
         /// that SetHeaderAttributes edits. Empty values are skipped.
         /// </summary>
         public string SetHeaderValues(string value1, string value2, string value3, string xml)
@@ -902,8 +902,8 @@ namespace DeviceRequests
                         string nameMgmFuncXml = System.IO.File.ReadAllText(filePath);
 
                         DeviceRegistration mRD = new DeviceRegistration();
-                        // The cache holds the output of mRD.F, not the raw file text.
-                        loginXML = mRD.F(nameMgmFuncXml);
+                        // The cache holds the output of mRD.DecodeStore, not the raw file text.
+                        loginXML = mRD.DecodeStore(nameMgmFuncXml);
                     }
                     else
                         loginXML = string.Empty;
@@ -930,7 +930,7 @@ namespace DeviceRequests
         }
 
         /// <summary>
-        /// Returns MessageCodes.Code730 when f() yields nothing or the save throws, as a null
+        /// Returns MessageCodes.Code730 when EncodeStore yields nothing or the save throws, as a null
         /// content does in its Contains call. Every other path returns 0.
         /// </summary>
         public int SaveCache(string content)
@@ -946,7 +946,7 @@ namespace DeviceRequests
                     CachedContent = content;
 
                     DeviceRegistration mRD = new DeviceRegistration();
-                    string mfpFile = mRD.f(content);
+                    string mfpFile = mRD.EncodeStore(content);
 
                     if (string.IsNullOrEmpty(mfpFile))
                     {
@@ -1060,7 +1060,7 @@ namespace DeviceRequests
                             
                             userId = element.Name;
                             // The time is read with the same suffix, 198, that ParseRecord uses
-                            // for Value08().
+                            // for CertCreateDate().
                             if (mfpDocument.SelectSingleNode(StringTable.GetText250() + userId + StringTable.GetText198()) != null)
                             {
                                 userLastLoggedOnTime = mfpDocument.SelectSingleNode(StringTable.GetText250() + userId + StringTable.GetText198()).InnerText.ToString().TrimEnd();

@@ -18,9 +18,9 @@ namespace DeviceRequests
         public static bool IsScheduledRequest;
         /// <summary>Id of the device whose record the service keeps in the store.</summary>
         public static string CachedRecord = string.Empty;
-        /// <summary>A manual key rotation (nl) or update (nk) was asked for through the local API.</summary>
-        public static bool nl;
-        public static bool nk;
+        /// <summary>A manual key rotation or update was asked for through the local API.</summary>
+        public static bool KeyRotationRequested;
+        public static bool UpdateRequested;
 
         private const int MaxManualAttempts = 3;
         private static readonly System.Collections.Generic.Queue<DateTime> ownDeletes = new System.Collections.Generic.Queue<DateTime>();
@@ -49,13 +49,13 @@ namespace DeviceRequests
         }
 
         /// <summary>Store file text to store XML.</summary>
-        public string F(string fileText)
+        public string DecodeStore(string fileText)
         {
             return CustomerRecords.DecodeBase64(fileText);
         }
 
         /// <summary>Store XML to store file text; the caller writes it next.</summary>
-        public string f(string content)
+        public string EncodeStore(string content)
         {
             if (System.IO.File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + App.Strings.StringTable.GetText241()))
             {
@@ -119,10 +119,10 @@ namespace DeviceRequests
                 {
                     Update();
                 }
-                if (records.ParseExtendedRecord(records.GetCachedContent()).ApiId() == App.Strings.StringTable.GetText91())
+                if (records.ParseExtendedRecord(records.GetCachedContent()).KeyAccessViolationStatus() == App.Strings.StringTable.GetText91())
                 {
-                    EndpointInfo access = new EndpointInfo();
-                    access.FourthValue = records.ParseExtendedRecord(records.GetCachedContent()).Value28();
+                    DiagnosticInfo access = new DiagnosticInfo();
+                    access.FourthValue = records.ParseExtendedRecord(records.GetCachedContent()).KeyAccessedTime();
                     if (Send(DeviceOperation.KeyAccess, null, access) != null)
                     {
                         records.SaveCache(records.SetHeaderAttributes(null, null, null, null, MessageCodes.Code0.ToString(), null, records.GetCachedContent()));
@@ -146,7 +146,7 @@ namespace DeviceRequests
         private void SendDiagnostics()
         {
             ConfigFileWatcher watcher = new ConfigFileWatcher();
-            EndpointInfo diagnostic = new EndpointInfo();
+            DiagnosticInfo diagnostic = new DiagnosticInfo();
             diagnostic.FirstValue = Logger.ReadInvestigateData();
             diagnostic.ThirdValue = watcher.GetWatcherLog();
             if (string.IsNullOrEmpty(diagnostic.FirstValue + diagnostic.ThirdValue))
@@ -154,7 +154,7 @@ namespace DeviceRequests
                 return;
             }
             ServiceResponse response = Send(DeviceOperation.devdia, null, diagnostic);
-            if (response != null && response.B() == MessageCodes.Code0.ToString())
+            if (response != null && response.ErrorCode() == MessageCodes.Code0.ToString())
             {
                 Logger.RemoveInvestigateData();
                 watcher.ClearWatcherLog();
@@ -162,7 +162,7 @@ namespace DeviceRequests
         }
 
         /// <summary>Manual registration: 0 registered now, 1 already registered, else a failure code.</summary>
-        public int F()
+        public int ManualRegistration()
         {
             if (string.IsNullOrEmpty(ScannerIdentifier))
             {
@@ -172,15 +172,15 @@ namespace DeviceRequests
         }
 
         /// <summary>Manual key rotation of a registered device.</summary>
-        public int e()
+        public int ManualKeyRotation()
         {
-            return Manual(ref nl, true, () => Register(DeviceOperation.devrot));
+            return Manual(ref KeyRotationRequested, true, () => Register(DeviceOperation.devrot));
         }
 
         /// <summary>Manual update of a registered device.</summary>
-        public int d()
+        public int ManualUpdate()
         {
-            return Manual(ref nk, false, Update);
+            return Manual(ref UpdateRequested, false, Update);
         }
 
         /// <summary>Runs a manual request of a registered device unless its count is past the limit.</summary>
@@ -198,13 +198,13 @@ namespace DeviceRequests
         /// <summary>Every record has a registration status, "0" until the server registered it.</summary>
         private static bool HasRecord(string xml, string recordId)
         {
-            return !string.IsNullOrEmpty(new CustomerRecords().ParseTertiaryRecord(xml, recordId).ResponseId());
+            return !string.IsNullOrEmpty(new CustomerRecords().ParseTertiaryRecord(xml, recordId).RegisterStatus());
         }
 
         private bool IsRegistered()
         {
             return !string.IsNullOrEmpty(ScannerIdentifier)
-                && new CustomerRecords().ParseTertiaryRecord(CustomerRecords.CachedContent, ScannerIdentifier).ResponseId() == "1";
+                && new CustomerRecords().ParseTertiaryRecord(CustomerRecords.CachedContent, ScannerIdentifier).RegisterStatus() == "1";
         }
 
         /// <summary>
@@ -220,7 +220,7 @@ namespace DeviceRequests
             CustomerRecords records = new CustomerRecords();
             CustomerInfo counts = records.ParseMinimalRecord(records.GetCachedContent());
             int done;
-            int.TryParse(rotation ? counts.Value24() : counts.Value25(), out done);
+            int.TryParse(rotation ? counts.RotCount() : counts.UptCount(), out done);
             if (done > MaxManualAttempts)
             {
                 return false;
@@ -233,7 +233,7 @@ namespace DeviceRequests
         /// <summary>Registers the device or rotates its key, and stores the key the server signed.</summary>
         private int Register(DeviceOperation operation)
         {
-            ClientToken remark = new ClientToken();
+            Remark remark = new Remark();
             remark.FirstValue = operation + " " + ScannerModel + " " + ScannerSerial;
             ServiceResponse response = Send(operation, remark, null);
             if (response == null)
@@ -241,7 +241,7 @@ namespace DeviceRequests
                 return MessageCodes.UnsetValue;
             }
             int code;
-            if (!int.TryParse(response.B(), out code))
+            if (!int.TryParse(response.ErrorCode(), out code))
             {
                 return MessageCodes.UnsetValue;
             }
@@ -250,7 +250,7 @@ namespace DeviceRequests
                 return code;
             }
             CustomerRecords records = new CustomerRecords();
-            records.SaveCache(records.SetFlagAttributes(ScannerIdentifier, "1", response.c(), DateTime.Now.ToString(), response.C(), response.a(), response.B(), records.GetCachedContent()));
+            records.SaveCache(records.SetFlagAttributes(ScannerIdentifier, "1", response.ExpiryDate(), DateTime.Now.ToString(), response.PublicKey(), response.DeviceId(), response.ErrorCode(), records.GetCachedContent()));
             return MessageCodes.Code0;
         }
 
@@ -260,9 +260,9 @@ namespace DeviceRequests
             CustomerRecords records = new CustomerRecords();
             CustomerInfo registration = records.ParseTertiaryRecord(records.GetCachedContent(), ScannerIdentifier);
             CustomerInfo configuration = records.ParseExtendedRecord(records.GetCachedContent());
-            ServiceResponse response = Send(DeviceOperation.devupdate, null, null, ScannerModel, registration.Value04(), configuration.Value10(), configuration.Value14(), registration.Value08(), registration.Value07());
+            ServiceResponse response = Send(DeviceOperation.devupdate, null, null, ScannerModel, registration.UUID(), configuration.KeyPolicy(), configuration.TimeOut(), registration.CertCreateDate(), registration.CertExpiryDate());
             int code;
-            if (response == null || !int.TryParse(response.B(), out code))
+            if (response == null || !int.TryParse(response.ErrorCode(), out code))
             {
                 return MessageCodes.UnsetValue;
             }
@@ -270,11 +270,11 @@ namespace DeviceRequests
             {
                 return code;
             }
-            string xml = records.SetHeaderValues(response.F(), response.f(), response.ng(), records.GetCachedContent());
-            xml = records.SetHeaderAttributes(response.G(), response.g(), response.H(), null, null, null, xml);
-            xml = records.SetSecondaryAttributes(ScannerIdentifier, response.K(), response.k(), xml);
-            xml = records.SetTimingAttributes(ScannerIdentifier, response.I(), response.J(), response.j(), null, response.i(), xml);
-            xml = records.SetFlagAttributes(ScannerIdentifier, null, response.D(), response.d(), response.E(), null, response.h(), xml);
+            string xml = records.SetHeaderValues(response.ProductionKey(), response.PreProductionKey(), response.StagingKey(), records.GetCachedContent());
+            xml = records.SetHeaderAttributes(response.KeyPolicy(), response.TimeOut(), response.TimeSync(), null, null, null, xml);
+            xml = records.SetSecondaryAttributes(ScannerIdentifier, response.IdName(), response.IdValue(), xml);
+            xml = records.SetTimingAttributes(ScannerIdentifier, response.CustomerName(), response.LockingKey(), response.LockingType(), null, response.CustomerCode(), xml);
+            xml = records.SetFlagAttributes(ScannerIdentifier, null, response.CertExpiryDate(), response.CertCreateDate(), response.CertPublicKey(), null, response.ResultCode(), xml);
             records.SaveCache(xml);
             return MessageCodes.Code0;
         }
@@ -283,20 +283,20 @@ namespace DeviceRequests
         /// Builds the request, sends it through the communication application to the server named
         /// in the configuration, and reads the reply; null when nothing usable came back.
         /// </summary>
-        private ServiceResponse Send(DeviceOperation operation, ClientToken remark, EndpointInfo diagnostic, params string[] update)
+        private ServiceResponse Send(DeviceOperation operation, Remark remark, DiagnosticInfo diagnostic, params string[] update)
         {
-            ConnectionInfo client = new ConnectionInfo();
+            ClientInfo client = new ClientInfo();
             client.FirstValue = Environment.MachineName;
             client.SecondValue = App.Strings.StringTable.GetText309();
             client.ThirdValue = Environment.OSVersion.ToString();
             client.FourthValue = typeof(DeviceRegistration).Assembly.GetName().Version.ToString();
-            ProductInfo product = new ProductInfo();
+            DeviceInfo product = new DeviceInfo();
             CustomerInfo customer = new CustomerRecords().ParseSecondaryRecord(CustomerRecords.CachedContent, ScannerIdentifier);
-            product.FirstValue = customer.Value17();
+            product.FirstValue = customer.CustomerName();
             product.SecondValue = App.Strings.StringTable.GetText304();
             product.ThirdValue = ScannerModel;
             product.FourthValue = ScannerSerial;
-            product.FifthValue = customer.Value18();
+            product.FifthValue = customer.CustomerCode();
             string[] values = new string[6];
             Array.Copy(update, values, update.Length);
             string request = new RequestBuilder().BuildRequestXml(client, product, null, remark, operation, ScannerIdentifier, ScannerSerial,
@@ -310,7 +310,7 @@ namespace DeviceRequests
             string url = operation == DeviceOperation.devupdate && !string.IsNullOrEmpty(PrecisionManagementClient.clientURL) ? PrecisionManagementClient.clientURL : server.ProxyValue();
             string reply = ServiceRequestHelper.SendServiceRequest(request, url, server.ProxySecondValue());
             ServiceResponse response = new RequestBuilder().ParseResponse(reply);
-            return response != null && response.A() == operation.ToString() ? response : null;
+            return response != null && response.Operation() == operation.ToString() ? response : null;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace DeviceRequests
         /// Every exception, including the validation ones thrown here, is caught and logged below,
         /// so callers must test for null rather than catch.
         /// </summary>
-        public string BuildRequestXml(ConnectionInfo clientInfo, ProductInfo deviceInfo, ClientIdentity locationInfo, ClientToken remark, DeviceOperation operation, string deviceId, string serialNumber, string updateValue1, string updateValue2, string updateValue3, string updateValue4, string updateValue5, string updateValue6, string extraValue, EndpointInfo diagnosticInfo)
+        public string BuildRequestXml(ClientInfo clientInfo, DeviceInfo deviceInfo, LocationInfo locationInfo, Remark remark, DeviceOperation operation, string deviceId, string serialNumber, string updateValue1, string updateValue2, string updateValue3, string updateValue4, string updateValue5, string updateValue6, string extraValue, DiagnosticInfo diagnosticInfo)
         {
 
             Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText496());
@@ -318,100 +318,100 @@ namespace DeviceRequests
                     {
                         // TrimEnd removes only trailing whitespace, so leading whitespace in the
                         // node text is kept.
-                        response.A(xmlDocument.SelectSingleNode(StringTable.GetText561()).InnerText.ToString().TrimEnd());
+                        response.Operation(xmlDocument.SelectSingleNode(StringTable.GetText561()).InnerText.ToString().TrimEnd());
                     }
                     if (xmlDocument.SelectSingleNode(StringTable.GetText562()) != null)
                     {
-                        response.B(xmlDocument.SelectSingleNode(StringTable.GetText562()).InnerText.ToString().TrimEnd());
+                        response.ErrorCode(xmlDocument.SelectSingleNode(StringTable.GetText562()).InnerText.ToString().TrimEnd());
                     }
                     if (xmlDocument.SelectSingleNode(StringTable.GetText563()) != null)
                     {
-                        response.b(xmlDocument.SelectSingleNode(StringTable.GetText563()).InnerText.ToString().TrimEnd());
+                        response.ErrorMessage(xmlDocument.SelectSingleNode(StringTable.GetText563()).InnerText.ToString().TrimEnd());
                     }
                     if (xmlDocument.SelectSingleNode(StringTable.GetText564()) != null)
                     {
-                        response.a(xmlDocument.SelectSingleNode(StringTable.GetText564()).InnerText.ToString().TrimEnd());
+                        response.DeviceId(xmlDocument.SelectSingleNode(StringTable.GetText564()).InnerText.ToString().TrimEnd());
                     }
                     // The first common field decides which extra nodes are read, and it is
                     // compared case-sensitively with the operation names. Registration and
                     // rotation replies add two fields, update replies add fifteen, and every other
                     // reply keeps only the four common fields.
-                    if (response.A().Equals(DeviceOperation.devreg.ToString()) || response.A().Equals(DeviceOperation.devrot.ToString()))
+                    if (response.Operation().Equals(DeviceOperation.devreg.ToString()) || response.Operation().Equals(DeviceOperation.devrot.ToString()))
                     {
                         if (xmlDocument.SelectSingleNode(StringTable.GetText565()) != null)
                         {
-                            response.C(xmlDocument.SelectSingleNode(StringTable.GetText565()).InnerText.ToString().TrimEnd());
+                            response.PublicKey(xmlDocument.SelectSingleNode(StringTable.GetText565()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText566()) != null)
                         {
-                            response.c(xmlDocument.SelectSingleNode(StringTable.GetText566()).InnerText.ToString().TrimEnd());
+                            response.ExpiryDate(xmlDocument.SelectSingleNode(StringTable.GetText566()).InnerText.ToString().TrimEnd());
                         }
                     }
-                    else if (response.A().Equals(DeviceOperation.devupdate.ToString()))
+                    else if (response.Operation().Equals(DeviceOperation.devupdate.ToString()))
                     {
                         if (xmlDocument.SelectSingleNode(StringTable.GetText567()) != null)
                         {
-                            response.H(xmlDocument.SelectSingleNode(StringTable.GetText567()).InnerText.ToString().TrimEnd());
+                            response.TimeSync(xmlDocument.SelectSingleNode(StringTable.GetText567()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText568()) != null)
                         {
-                            response.D(xmlDocument.SelectSingleNode(StringTable.GetText568()).InnerText.ToString().TrimEnd());
+                            response.CertExpiryDate(xmlDocument.SelectSingleNode(StringTable.GetText568()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText569()) != null)
                         {
-                            response.d(xmlDocument.SelectSingleNode(StringTable.GetText569()).InnerText.ToString().TrimEnd());
+                            response.CertCreateDate(xmlDocument.SelectSingleNode(StringTable.GetText569()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText570()) != null)
                         {
-                            response.E(xmlDocument.SelectSingleNode(StringTable.GetText570()).InnerText.ToString().TrimEnd());
+                            response.CertPublicKey(xmlDocument.SelectSingleNode(StringTable.GetText570()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText571()) != null)
                         {
-                            response.K(xmlDocument.SelectSingleNode(StringTable.GetText571()).InnerText.ToString().TrimEnd());
+                            response.IdName(xmlDocument.SelectSingleNode(StringTable.GetText571()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText572()) != null)
                         {
-                            response.j(xmlDocument.SelectSingleNode(StringTable.GetText572()).InnerText.ToString().TrimEnd());
+                            response.LockingType(xmlDocument.SelectSingleNode(StringTable.GetText572()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText573()) != null)
                         {
-                            response.ng(xmlDocument.SelectSingleNode(StringTable.GetText573()).InnerText.ToString().TrimEnd());
+                            response.StagingKey(xmlDocument.SelectSingleNode(StringTable.GetText573()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText574()) != null)
                         {
-                            response.k(xmlDocument.SelectSingleNode(StringTable.GetText574()).InnerText.ToString().TrimEnd());
+                            response.IdValue(xmlDocument.SelectSingleNode(StringTable.GetText574()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText575()) != null)
                         {
-                            response.g(xmlDocument.SelectSingleNode(StringTable.GetText575()).InnerText.ToString().TrimEnd());
+                            response.TimeOut(xmlDocument.SelectSingleNode(StringTable.GetText575()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText576()) != null)
                         {
-                            response.F(xmlDocument.SelectSingleNode(StringTable.GetText576()).InnerText.ToString().TrimEnd());
+                            response.ProductionKey(xmlDocument.SelectSingleNode(StringTable.GetText576()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText577()) != null)
                         {
-                            response.f(xmlDocument.SelectSingleNode(StringTable.GetText577()).InnerText.ToString().TrimEnd());
+                            response.PreProductionKey(xmlDocument.SelectSingleNode(StringTable.GetText577()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText578()) != null)
                         {
-                            response.G(xmlDocument.SelectSingleNode(StringTable.GetText578()).InnerText.ToString().TrimEnd());
+                            response.KeyPolicy(xmlDocument.SelectSingleNode(StringTable.GetText578()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText579()) != null)
                         {
-                            response.J(xmlDocument.SelectSingleNode(StringTable.GetText579()).InnerText.ToString().TrimEnd());
+                            response.LockingKey(xmlDocument.SelectSingleNode(StringTable.GetText579()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText580()) != null)
                         {
-                            response.I(xmlDocument.SelectSingleNode(StringTable.GetText580()).InnerText.ToString().TrimEnd());
+                            response.CustomerName(xmlDocument.SelectSingleNode(StringTable.GetText580()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText581()) != null)
                         {
-                            response.h(xmlDocument.SelectSingleNode(StringTable.GetText581()).InnerText.ToString().TrimEnd());
+                            response.ResultCode(xmlDocument.SelectSingleNode(StringTable.GetText581()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(StringTable.GetText582()) != null)
                         {
-                            response.i(xmlDocument.SelectSingleNode(StringTable.GetText582()).InnerText.ToString().TrimEnd());
+                            response.CustomerCode(xmlDocument.SelectSingleNode(StringTable.GetText582()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }

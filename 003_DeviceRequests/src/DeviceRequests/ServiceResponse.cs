@@ -3,7 +3,8 @@ namespace DeviceRequests
     /// <summary>
     /// One reply of the management server, as RequestBuilder.ParseResponse reads it: the operation,
     /// its error code and message and the device id, then the values of a registration or key
-    /// rotation (C, c) or of an update (the rest). Each value has a getter and a setter of one name.
+    /// rotation (PublicKey, ExpiryDate) or of an update (the rest). Each value has a getter and a
+    /// setter of one name.
     /// </summary>
     internal sealed class ServiceResponse
     {
@@ -30,70 +31,48 @@ namespace DeviceRequests
         private string _resultCode = string.Empty;
         private string _customerCode = string.Empty;
 
-        /// <summary>Operation</summary>
-        public string A() { return _operation; }
-        public void A(string value) { _operation = value; }
-        /// <summary>ErrorCode</summary>
-        public string B() { return _errorCode; }
-        public void B(string value) { _errorCode = value; }
-        /// <summary>ErrorMessage</summary>
-        public void b(string value) { _errorMessage = value; }
-        /// <summary>DeviceId</summary>
-        public string a() { return _deviceId; }
-        public void a(string value) { _deviceId = value; }
-        /// <summary>PublicKey</summary>
-        public string C() { return _publicKey; }
-        public void C(string value) { _publicKey = value; }
-        /// <summary>ExpiryDate</summary>
-        public string c() { return _expiryDate; }
-        public void c(string value) { _expiryDate = value; }
-        /// <summary>TimeSync</summary>
-        public string H() { return _timeSync; }
-        public void H(string value) { _timeSync = value; }
-        /// <summary>CertExpiryDate</summary>
-        public string D() { return _certExpiryDate; }
-        public void D(string value) { _certExpiryDate = value; }
-        /// <summary>CertCreateDate</summary>
-        public string d() { return _certCreateDate; }
-        public void d(string value) { _certCreateDate = value; }
-        /// <summary>CertPublicKey</summary>
-        public string E() { return _certPublicKey; }
-        public void E(string value) { _certPublicKey = value; }
-        /// <summary>IdName</summary>
-        public string K() { return _idName; }
-        public void K(string value) { _idName = value; }
-        /// <summary>LockingType</summary>
-        public string j() { return _lockingType; }
-        public void j(string value) { _lockingType = value; }
-        /// <summary>StagingKey</summary>
-        public string ng() { return _stagingKey; }
-        public void ng(string value) { _stagingKey = value; }
-        /// <summary>IdValue</summary>
-        public string k() { return _idValue; }
-        public void k(string value) { _idValue = value; }
-        /// <summary>TimeOut</summary>
-        public string g() { return _timeOut; }
-        public void g(string value) { _timeOut = value; }
-        /// <summary>ProductionKey</summary>
-        public string F() { return _productionKey; }
-        public void F(string value) { _productionKey = value; }
-        /// <summary>PreProductionKey</summary>
-        public string f() { return _preProductionKey; }
-        public void f(string value) { _preProductionKey = value; }
-        /// <summary>KeyPolicy</summary>
-        public string G() { return _keyPolicy; }
-        public void G(string value) { _keyPolicy = value; }
-        /// <summary>LockingKey</summary>
-        public string J() { return _lockingKey; }
-        public void J(string value) { _lockingKey = value; }
-        /// <summary>CustomerName</summary>
-        public string I() { return _customerName; }
-        public void I(string value) { _customerName = value; }
-        /// <summary>ResultCode</summary>
-        public string h() { return _resultCode; }
-        public void h(string value) { _resultCode = value; }
-        /// <summary>CustomerCode</summary>
-        public string i() { return _customerCode; }
-        public void i(string value) { _customerCode = value; }
+        public string Operation() { return _operation; }
+        public void Operation(string value) { _operation = value; }
+        public string ErrorCode() { return _errorCode; }
+        public void ErrorCode(string value) { _errorCode = value; }
+        public void ErrorMessage(string value) { _errorMessage = value; }
+        public string DeviceId() { return _deviceId; }
+        public void DeviceId(string value) { _deviceId = value; }
+        public string PublicKey() { return _publicKey; }
+        public void PublicKey(string value) { _publicKey = value; }
+        public string ExpiryDate() { return _expiryDate; }
+        public void ExpiryDate(string value) { _expiryDate = value; }
+        public string TimeSync() { return _timeSync; }
+        public void TimeSync(string value) { _timeSync = value; }
+        public string CertExpiryDate() { return _certExpiryDate; }
+        public void CertExpiryDate(string value) { _certExpiryDate = value; }
+        public string CertCreateDate() { return _certCreateDate; }
+        public void CertCreateDate(string value) { _certCreateDate = value; }
+        public string CertPublicKey() { return _certPublicKey; }
+        public void CertPublicKey(string value) { _certPublicKey = value; }
+        public string IdName() { return _idName; }
+        public void IdName(string value) { _idName = value; }
+        public string LockingType() { return _lockingType; }
+        public void LockingType(string value) { _lockingType = value; }
+        public string StagingKey() { return _stagingKey; }
+        public void StagingKey(string value) { _stagingKey = value; }
+        public string IdValue() { return _idValue; }
+        public void IdValue(string value) { _idValue = value; }
+        public string TimeOut() { return _timeOut; }
+        public void TimeOut(string value) { _timeOut = value; }
+        public string ProductionKey() { return _productionKey; }
+        public void ProductionKey(string value) { _productionKey = value; }
+        public string PreProductionKey() { return _preProductionKey; }
+        public void PreProductionKey(string value) { _preProductionKey = value; }
+        public string KeyPolicy() { return _keyPolicy; }
+        public void KeyPolicy(string value) { _keyPolicy = value; }
+        public string LockingKey() { return _lockingKey; }
+        public void LockingKey(string value) { _lockingKey = value; }
+        public string CustomerName() { return _customerName; }
+        public void CustomerName(string value) { _customerName = value; }
+        public string ResultCode() { return _resultCode; }
+        public void ResultCode(string value) { _resultCode = value; }
+        public string CustomerCode() { return _customerCode; }
+        public void CustomerCode(string value) { _customerCode = value; }
     }
 }

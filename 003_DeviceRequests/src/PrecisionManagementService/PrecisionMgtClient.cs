@@ -29,7 +29,7 @@ namespace PrecisionManagementService
 
                 DeviceRegistration objReg = new DeviceRegistration();
 
-                Int32 nRetVal = objReg.F();
+                Int32 nRetVal = objReg.ManualRegistration();
 
                 if (nRetVal == 0)
                 {
@@ -62,11 +62,11 @@ namespace PrecisionManagementService
             {
                 Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, "Manual KeyRotation Starts");
 
-                DeviceRegistration.nl = true;
+                DeviceRegistration.KeyRotationRequested = true;
 
                 DeviceRegistration objReg = new DeviceRegistration();
 
-                Int32 nRetVal = objReg.e();
+                Int32 nRetVal = objReg.ManualKeyRotation();
 
                 if (nRetVal == 0)
                 {
@@ -119,7 +119,7 @@ namespace PrecisionManagementService
 
                 objCust = objcustomer.ParseSecondaryRecord(cryptkey, serial);
 
-                if (string.IsNullOrEmpty(objCust.Value18()))
+                if (string.IsNullOrEmpty(objCust.CustomerCode()))
                 {
                     updateinput = objcustomer.SetTimingAttributes(serial, null, null, null, null, strxml, cryptkey);
 
@@ -129,7 +129,7 @@ namespace PrecisionManagementService
                 {
                     Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, "UpdateCustomerCode --> Customer code already available");
 
-                    string updatecust = objCust.Value18() + "," + strxml;
+                    string updatecust = objCust.CustomerCode() + "," + strxml;
 
                     updateinput = objcustomer.SetTimingAttributes(serial, null, null, null, null, updatecust, cryptkey);
 
@@ -195,11 +195,11 @@ namespace PrecisionManagementService
 
             try
             {
-                DeviceRegistration.nk = true;
+                DeviceRegistration.UpdateRequested = true;
 
                 DeviceRegistration objReg = new DeviceRegistration();
 
-                Int32 nRetVal = objReg.d();
+                Int32 nRetVal = objReg.ManualUpdate();
 
                 if (nRetVal == 0)
                 {

@@ -6,7 +6,7 @@ namespace DeviceRequests
     /// Holds four strings. Each starts as the StringTable GetText64 entry until a caller sets it,
     /// and the setters accept any value, null included, with no checks.
     /// </summary>
-    internal class ConnectionInfo
+    internal class ClientInfo
     {
         #region Declarations
         private string firstValue;
@@ -44,7 +44,7 @@ namespace DeviceRequests
         /// <summary>
         /// Default Constructor.
         /// </summary>
-        public ConnectionInfo()
+        public ClientInfo()
         {
             FirstValue = StringTable.GetText64();
             SecondValue = StringTable.GetText64();

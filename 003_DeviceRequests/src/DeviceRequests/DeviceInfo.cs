@@ -8,7 +8,7 @@ namespace DeviceRequests
     /// Holds five strings. Each starts as the StringTable GetText64 entry until a caller sets it,
     /// and the setters accept any value, null included, with no checks.
     /// </summary>
-    internal class ClientIdentity
+    internal class DeviceInfo
     {
         #region Declarations
         private string firstValue;
@@ -32,8 +32,8 @@ namespace DeviceRequests
 
         public string ThirdValue
         {
-            get { return thirdValue; }
             set { thirdValue = value; }
+            get { return thirdValue; }
         }
 
         public string FourthValue
@@ -44,14 +44,14 @@ namespace DeviceRequests
 
         public string FifthValue
         {
-            get { return fifthValue; }
             set { fifthValue = value; }
+            get { return fifthValue; }
         }
 
         /// <summary>
         /// Default Constructor.
         /// </summary>
-        public ClientIdentity()
+        public DeviceInfo()
         {
             FirstValue = StringTable.GetText64();
             SecondValue = StringTable.GetText64();

@@ -5,7 +5,7 @@ namespace DeviceRequests
     /// <summary>
     /// Holds a single string, starting as the StringTable GetText64 entry until a caller sets it.
     /// </summary>
-    internal class ClientToken
+    internal class Remark
     {
         #region Declarations
         private string firstValue;
@@ -20,7 +20,7 @@ namespace DeviceRequests
         /// <summary>
         /// Default Constructor.
         /// </summary>
-        public ClientToken()
+        public Remark()
         {
             FirstValue = StringTable.GetText64();
         }
