@@ -18,9 +18,9 @@ namespace DeviceRequests
         {
             try
             {
-                Logger.WriteLog((uint)1, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText143());
+                Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText143());
                 string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-                Logger.WriteLog((uint)1, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText144() + folderPath);
+                Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText144() + folderPath);
                 string path = folderPath + StringTable.GetText145();
                 while (!Directory.Exists(path))
                     Thread.Sleep(1000);
@@ -42,93 +42,93 @@ namespace DeviceRequests
             }
             catch (Exception ex)
             {
-                Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText147() + ex.ToString());
+                Logger.WriteLog(Logger.LOG_ERROR, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText147() + ex.ToString());
             }
         }      
 
-        private void OnChanged(object m, FileSystemEventArgs n)
+        private void OnChanged(object sender, FileSystemEventArgs e)
         {
-            Logger.WriteLog((uint)1, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText148());
-            this.WriteWatcherLog(StringTable.GetText149() + n.FullPath + StringTable.GetText102() + n.ChangeType);
+            Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText148());
+            this.WriteWatcherLog(StringTable.GetText149() + e.FullPath + StringTable.GetText102() + e.ChangeType);
         }
 
-        private void OnDeleted(object m, FileSystemEventArgs n)
+        private void OnDeleted(object sender, FileSystemEventArgs e)
         {
-            Logger.WriteLog((uint)1, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText150());
-            this.WriteWatcherLog(StringTable.GetText149() + n.FullPath + StringTable.GetText102() + n.ChangeType);
+            Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText150());
+            this.WriteWatcherLog(StringTable.GetText149() + e.FullPath + StringTable.GetText102() + e.ChangeType);
             if (DeviceRegistration.IsUpdating)
                 return;
-            CustomerRecords customerRecords = (CustomerRecords)null;
-            DeviceRegistration registration = (DeviceRegistration)null;
+            CustomerRecords customerRecords = null;
+            DeviceRegistration registration = null;
             string input = string.Empty;
             try
             {
-                int job_id = -1;
+                int recordCheck = -1;
                 customerRecords = new CustomerRecords();
                 registration = new DeviceRegistration();
                 if (!string.IsNullOrEmpty(DeviceRegistration.CachedRecord))
                 {
-                    job_id = registration.CheckRecord(DeviceRegistration.CachedRecord);
+                    recordCheck = registration.CheckRecord(DeviceRegistration.CachedRecord);
                 }
                 else
                 {
                     string record = customerRecords.FindMostRecentEntry(customerRecords.GetCachedContent());
-                    job_id = registration.CheckRecord(record);
+                    recordCheck = registration.CheckRecord(record);
                 }
-                if (job_id != 0)
+                if (recordCheck != 0)
                 {
-                    input = customerRecords.SetHeaderAttributes((string)null, (string)null, (string)null, (string)null, StringTable.GetText91(), DateTime.Now.ToString(), customerRecords.GetCachedContent());
+                    input = customerRecords.SetHeaderAttributes(null, null, null, null, StringTable.GetText91(), DateTime.Now.ToString(), customerRecords.GetCachedContent());
                     customerRecords.SaveCache(input);
                 }
             }
             catch (Exception ex)
             {
-                Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText151() + ex.ToString());
+                Logger.WriteLog(Logger.LOG_ERROR, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText151() + ex.ToString());
             }
             finally
             {
-                customerRecords = (CustomerRecords)null;
+                customerRecords = null;
                 input = string.Empty;
-                registration = (DeviceRegistration)null;
+                registration = null;
             }
         }
 
-        private void OnRenamed(object m, RenamedEventArgs n)
+        private void OnRenamed(object sender, RenamedEventArgs e)
         {
-            Logger.WriteLog((uint)1, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText152());
-            this.WriteWatcherLog(StringTable.GetText149() + n.OldFullPath + StringTable.GetText153() + n.FullPath);
-            CustomerRecords customerRecords = (CustomerRecords)null;
-            DeviceRegistration registration = (DeviceRegistration)null;
+            Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText152());
+            this.WriteWatcherLog(StringTable.GetText149() + e.OldFullPath + StringTable.GetText153() + e.FullPath);
+            CustomerRecords customerRecords = null;
+            DeviceRegistration registration = null;
             string input = string.Empty;
             try
             {
-                int job_id = -1;
+                int recordCheck = -1;
                 customerRecords = new CustomerRecords();
                 registration = new DeviceRegistration();
                 if (!string.IsNullOrEmpty(DeviceRegistration.CachedRecord))
                 {
-                    job_id = registration.CheckRecord(DeviceRegistration.CachedRecord);
+                    recordCheck = registration.CheckRecord(DeviceRegistration.CachedRecord);
                 }
                 else
                 {
                     string record = customerRecords.FindMostRecentEntry(customerRecords.GetCachedContent());
-                    job_id = registration.CheckRecord(record);
+                    recordCheck = registration.CheckRecord(record);
                 }
-                if (job_id != 0)
+                if (recordCheck != 0)
                 {
-                    input = customerRecords.SetHeaderAttributes((string)null, (string)null, (string)null, (string)null, StringTable.GetText91(), DateTime.Now.ToString(), customerRecords.GetCachedContent());
+                    input = customerRecords.SetHeaderAttributes(null, null, null, null, StringTable.GetText91(), DateTime.Now.ToString(), customerRecords.GetCachedContent());
                     customerRecords.SaveCache(input);
                 }
             }
             catch (Exception ex)
             {
-                Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText151() + ex.ToString());
+                Logger.WriteLog(Logger.LOG_ERROR, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText151() + ex.ToString());
             }
             finally
             {
-                customerRecords = (CustomerRecords)null;
+                customerRecords = null;
                 input = string.Empty;
-                registration = (DeviceRegistration)null;
+                registration = null;
             }
         }
 

@@ -307,8 +307,8 @@ namespace DeviceRequests
             }
             ServerConfig server = new ServerConfig();
             server.LoadConfig();
-            string url = operation == DeviceOperation.devupdate && !string.IsNullOrEmpty(PrecisionManagementClient.clientURL) ? PrecisionManagementClient.clientURL : server.ProxyValue();
-            string reply = ServiceRequestHelper.SendServiceRequest(request, url, server.ProxySecondValue());
+            string url = operation == DeviceOperation.devupdate && !string.IsNullOrEmpty(PrecisionManagementClient.clientURL) ? PrecisionManagementClient.clientURL : server.ServerUrl();
+            string reply = ServiceRequestHelper.SendServiceRequest(request, url, server.Timeout());
             ServiceResponse response = new RequestBuilder().ParseResponse(reply);
             return response != null && response.Operation() == operation.ToString() ? response : null;
         }

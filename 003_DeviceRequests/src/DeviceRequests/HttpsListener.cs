@@ -193,8 +193,7 @@ internal sealed class HttpsListener
                 if (builder.ToString().Contains(StringTable.GetText93()))
                 {
                     string[] pair = builder.ToString().Split('\r');
-                    string header = StringTable.GetText64();
-                    header = System.Array.Find(pair, x => x.Contains(StringTable.GetText586()));
+                    string header = System.Array.Find(pair, x => x.Contains(StringTable.GetText586()));
                     if ((header != null) && (header.Length != 0))
                     {
                         contentlength = int.Parse(header.Split(' ')[1].Trim());
@@ -204,8 +203,8 @@ internal sealed class HttpsListener
                         break;
 
                 }
-                string[] spilter = System.Text.RegularExpressions.Regex.Split(builder.ToString(), StringTable.GetText93());
-                if ((spilter != null) && (spilter.Length == 2) && (System.Text.Encoding.UTF8.GetByteCount(spilter[1]) >= contentlength))
+                string[] parts = System.Text.RegularExpressions.Regex.Split(builder.ToString(), StringTable.GetText93());
+                if ((parts != null) && (parts.Length == 2) && (System.Text.Encoding.UTF8.GetByteCount(parts[1]) >= contentlength))
                 {
                     break;
                 }

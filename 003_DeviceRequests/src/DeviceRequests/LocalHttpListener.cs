@@ -25,14 +25,14 @@ namespace DeviceRequests
                         int httpport = PrecisionManagementClient.httpport;
                         this.listenerSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                         IPEndPoint localEP = new IPEndPoint(IPAddress.Loopback, httpport);
-                        this.listenerSocket.Bind((EndPoint)localEP);
+                        this.listenerSocket.Bind(localEP);
                         this.listenerSocket.Listen(10);
-                        Logger.WriteLog((uint)1, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText111() + (object)httpport);
+                        Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText111() + httpport);
                         break;
                     }
                     catch (Exception ex)
                     {
-                        Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText112() + ex.ToString());
+                        Logger.WriteLog(Logger.LOG_ERROR, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText112() + ex.ToString());
                         this.listenerSocket.Close();
                         Thread.Sleep(2000);
                     }
@@ -48,7 +48,7 @@ namespace DeviceRequests
             }
             catch (Exception ex)
             {
-                Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText113() + ex.ToString());
+                Logger.WriteLog(Logger.LOG_ERROR, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText113() + ex.ToString());
             }
         }
 
@@ -59,24 +59,20 @@ namespace DeviceRequests
                 if (!clientConnection.Connected)
                     return;
                 NetworkStream stream = new NetworkStream(clientConnection);
-                StreamWriter outputStream = new StreamWriter((Stream)stream);
-                StreamReader streamReader = new StreamReader((Stream)stream);
+                StreamWriter outputStream = new StreamWriter(stream);
+                StreamReader streamReader = new StreamReader(stream);
                 char[] buffer = new char[clientConnection.ReceiveBufferSize];
                 streamReader.Read(buffer, 0, buffer.Length);
-                string m = StringTable.GetText64();
-                string toRead = new string(buffer);
-                string str = toRead.TrimEnd('\0').Replace('\0', ' ');
+                string request = new string(buffer).TrimEnd('\0').Replace('\0', ' ');
                 RequestHeaders requestHeaders = new RequestHeaders();
-                requestHeaders.Parse(str);
+                requestHeaders.Parse(request);
                 while (System.Text.Encoding.UTF8.GetByteCount(requestHeaders.GetBody()) < int.Parse(requestHeaders.GetContentLength()))
                 {
                     char[] chArray = new char[clientConnection.ReceiveBufferSize];
                     if (streamReader.Read(chArray, 0, chArray.Length) <= 0)
                         break;
-                    string strBuffer = StringTable.GetText64();
-                    string toRead2 = new string(chArray);
-                    string str2 = toRead2.TrimEnd('\0').Replace('\0', ' ');
-                    requestHeaders.SetBody(requestHeaders.GetBody() + str2);
+                    string more = new string(chArray).TrimEnd('\0').Replace('\0', ' ');
+                    requestHeaders.SetBody(requestHeaders.GetBody() + more);
                 }
                 string responsexml = StringTable.GetText64();
                 string statusCode = StringTable.GetText64();
@@ -102,9 +98,9 @@ namespace DeviceRequests
                 }
                 HttpResponseBuilder httpResponse = new HttpResponseBuilder();
                 httpResponse.Populate(responsexml, requestHeaders.GetMethod(), requestHeaders.GetProtocol(), requestHeaders.GetContentType(), requestHeaders.GetPath(), requestHeaders.GetHeaders());
-                string str3 = httpResponse.ToString();
-                Logger.WriteLog((uint)1, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText123());
-                outputStream.WriteLine(str3);
+                string response = httpResponse.ToString();
+                Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText123());
+                outputStream.WriteLine(response);
                 outputStream.Flush();
                 if (outputStream == null)
                     return;
@@ -112,7 +108,7 @@ namespace DeviceRequests
             }
             catch (Exception ex)
             {
-                Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText124() + ex.ToString());
+                Logger.WriteLog(Logger.LOG_ERROR, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText124() + ex.ToString());
             }
             finally
             {
@@ -124,18 +120,18 @@ namespace DeviceRequests
         {
             try
             {
-                Logger.WriteLog((uint)1, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText125());
+                Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText125());
                 if (this.listenerSocket != null)
                 {
-                    Logger.WriteLog((uint)1, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText126());
+                    Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText126());
                     this.listenerSocket.Close();
-                    this.listenerSocket = (Socket)null;
+                    this.listenerSocket = null;
                 }
-                Logger.WriteLog((uint)1, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText127());
+                Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText127());
             }
             catch (Exception ex)
             {
-                Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText128() + ex.ToString());
+                Logger.WriteLog(Logger.LOG_ERROR, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText128() + ex.ToString());
             }
         }
 

@@ -4,29 +4,29 @@ using App.Strings;
 namespace DeviceRequests {
 internal sealed class ServerConfig
 {
-    private string proxyValue;
-    private string proxySecondValue;
-    public string ProxyValue()
+    private string serverUrl;
+    private string timeout;
+    public string ServerUrl()
     {
-        return proxyValue;
+        return serverUrl;
     }
-    public void ProxyValue(string value)
+    public void ServerUrl(string value)
     {
-        proxyValue = value;
+        serverUrl = value;
     }
-    public string ProxySecondValue()
+    public string Timeout()
     {
-        return proxySecondValue;
+        return timeout;
     }
-    public void ProxySecondValue(string value)
+    public void Timeout(string value)
     {
-        proxySecondValue = value;
+        timeout = value;
     }
 
     public ServerConfig()
     {
-        this.ProxySecondValue(StringTable.GetText64());
-        this.ProxyValue(StringTable.GetText64());
+        this.Timeout(StringTable.GetText64());
+        this.ServerUrl(StringTable.GetText64());
     }
 
     #region Public Methods
@@ -57,17 +57,17 @@ internal sealed class ServerConfig
             System.Xml.XmlDocument document = new System.Xml.XmlDocument();
             document.XmlResolver = null;
             document.LoadXml(filecontent);
-            string baseProxyNode = StringTable.GetText272();
-            if (document.SelectSingleNode(baseProxyNode) != null)
+            string serverNode = StringTable.GetText272();
+            if (document.SelectSingleNode(serverNode) != null)
             {
-                if (document.SelectSingleNode(baseProxyNode + StringTable.GetText273()) != null)
+                if (document.SelectSingleNode(serverNode + StringTable.GetText273()) != null)
                 {
-                    this.ProxyValue(document.SelectSingleNode(baseProxyNode + StringTable.GetText273()).InnerText.ToString().TrimEnd(new char[0]));
+                    this.ServerUrl(document.SelectSingleNode(serverNode + StringTable.GetText273()).InnerText.ToString().TrimEnd(new char[0]));
                 }
 
-                if (document.SelectSingleNode(baseProxyNode + StringTable.GetText274()) != null)
+                if (document.SelectSingleNode(serverNode + StringTable.GetText274()) != null)
                 {
-                    this.ProxySecondValue(document.SelectSingleNode(baseProxyNode + StringTable.GetText274()).InnerText.ToString().TrimEnd(new char[0]));
+                    this.Timeout(document.SelectSingleNode(serverNode + StringTable.GetText274()).InnerText.ToString().TrimEnd(new char[0]));
                 }
             }
         }

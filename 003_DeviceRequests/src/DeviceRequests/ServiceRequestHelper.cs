@@ -21,12 +21,11 @@ namespace DeviceRequests
 
         public static string SendServiceRequest(string requestData, string url, string timeout)
         {
-            string str1 = string.Empty;
-            string str2 = string.Empty;
-            InputParm inParm = (InputParm)null;
-            OutputParam outParm = (OutputParam)null;
-            SocketRequestSender sender = (SocketRequestSender)null;
-            DeviceRegistration registration = (DeviceRegistration)null;
+            string response = string.Empty;
+            InputParm inParm = null;
+            OutputParam outParm = null;
+            SocketRequestSender sender = null;
+            DeviceRegistration registration = null;
             try
             {
                 if (IsConnectedToInternet())
@@ -49,7 +48,7 @@ namespace DeviceRequests
                     }
                     catch (Exception ex)
                     {
-                        Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText135() + ex.ToString());
+                        Logger.WriteLog(Logger.LOG_ERROR, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText135() + ex.ToString());
                         inParm.ProxyEnable = StringTable.GetText64();
                         inParm.ProxyUsername = StringTable.GetText64();
                         inParm.ProxyPassword = StringTable.GetText64();
@@ -57,21 +56,21 @@ namespace DeviceRequests
                         inParm.ProxyPort = StringTable.GetText64();
                     }
                     outParm = sender.SendRequest(inParm.toString());
-                    str1 = !string.IsNullOrEmpty(outParm.Responsexml) && outParm.Responsexml != PMH_STRING_CONSTANTS.NA ? registration.ReadResponse(outParm.Responsexml) : StringTable.GetText64();
+                    response = !string.IsNullOrEmpty(outParm.Responsexml) && outParm.Responsexml != PMH_STRING_CONSTANTS.NA ? registration.ReadResponse(outParm.Responsexml) : StringTable.GetText64();
                 }
             }
             catch (Exception ex)
             {
-                Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText136() + ex.ToString());
+                Logger.WriteLog(Logger.LOG_ERROR, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText136() + ex.ToString());
             }
             finally
             {
-                inParm = (InputParm)null;
-                outParm = (OutputParam)null;
-                sender = (SocketRequestSender)null;
-                registration = (DeviceRegistration)null;
+                inParm = null;
+                outParm = null;
+                sender = null;
+                registration = null;
             }
-            return str1;
+            return response;
         }
 
         [DllImport("wininet.dll")]

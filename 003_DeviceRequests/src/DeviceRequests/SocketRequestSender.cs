@@ -8,22 +8,22 @@ namespace DeviceRequests
 {
     internal class SocketRequestSender
     {
-        public OutputParam SendRequest(string m)
+        public OutputParam SendRequest(string request)
         {
             string input = StringTable.GetText64();
-            OutputParam outputParam = (OutputParam)null;
+            OutputParam outputParam = null;
             try
             {
                 SocketCommunication socketCommunication = new SocketCommunication(PrecisionManagementClient.communicationport);
-                input = socketCommunication.sendDataToServer(m);
+                input = socketCommunication.sendDataToServer(request);
                 outputParam = new OutputParam();
                 outputParam.parseString(input);
-                Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText65());
+                Logger.WriteLog(Logger.LOG_ERROR, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText65());
                 return outputParam;
             }
             catch (Exception ex)
             {
-                Logger.WriteLog((uint)3, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText66() + ex.ToString());
+                Logger.WriteLog(Logger.LOG_ERROR, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText66() + ex.ToString());
                 return outputParam;
             }
         }

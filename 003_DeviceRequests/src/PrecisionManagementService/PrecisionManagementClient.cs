@@ -27,13 +27,13 @@ namespace PrecisionManagementService
         Thread _scannerStatusThread = null;
         Thread _scannerRequestThread = null;
         Thread _startTimerThread = null;
-        Thread _startSecurityClientThread = null;
-        Thread _startSecurityServerThread = null;
-        Thread _updateThread = null;
+        Thread _httpListenerThread = null;
+        Thread _httpsListenerThread = null;
+        Thread _watcherThread = null;
 
-        LocalHttpListener _frmEClient = null;
-        HttpsListener _frmApp = null;
-        DeviceRegistration _trapClient;
+        LocalHttpListener _httpListener = null;
+        HttpsListener _httpsListener = null;
+        DeviceRegistration _registration;
 
         string _lslKeySWCommunicationPort;
         string _lslKeyHTTPPort;
@@ -98,8 +98,8 @@ namespace PrecisionManagementService
             httpport = 2672;
             httpsport = 9862;
             logstatus = 0;
-            _frmEClient = new LocalHttpListener();
-            _frmApp = new HttpsListener();
+            _httpListener = new LocalHttpListener();
+            _httpsListener = new HttpsListener();
         }
         #endregion Constructor
 
@@ -122,7 +122,7 @@ namespace PrecisionManagementService
                 // configured communication port.
                 ReadConfigFile();
 
-                _trapClient = new DeviceRegistration();
+                _registration = new DeviceRegistration();
 
                 Logger.readRegistry(logstatus);
 
@@ -138,20 +138,20 @@ namespace PrecisionManagementService
                 _startTimerThread.Start();
                 Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText283());
 
-                _startSecurityClientThread = new Thread(new ThreadStart(StartSecurityClientThread));
-                _startSecurityClientThread.Start();
+                _httpListenerThread = new Thread(new ThreadStart(StartHttpListenerThread));
+                _httpListenerThread.Start();
                 Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText284());
 
-                _startSecurityServerThread = new Thread(new ThreadStart(StartSecurityServerThread));
-                _startSecurityServerThread.Start();
+                _httpsListenerThread = new Thread(new ThreadStart(StartHttpsListenerThread));
+                _httpsListenerThread.Start();
                 Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText285());
 
                 // StartWatching runs on this thread rather than on the service start thread.
-                _updateThread = new Thread(delegate()
+                _watcherThread = new Thread(delegate()
                 {
                     new ConfigFileWatcher().StartWatching();
                 });
-                _updateThread.Start();
+                _watcherThread.Start();
                 Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText286());
             }
             catch (Exception ex)
@@ -181,22 +181,22 @@ namespace PrecisionManagementService
 
                 // The listeners are stopped before their threads are aborted, so StartListening
                 // can return without the abort.
-                _frmEClient.StopListening();
-                _frmApp.Stop();
+                _httpListener.StopListening();
+                _httpsListener.Stop();
 
                 // Gives threads two seconds to see stopthread and return. Only threads still alive
                 // afterwards are aborted.
                 Thread.Sleep(2000);
-                if (_startSecurityClientThread != null && _startSecurityClientThread.IsAlive)
+                if (_httpListenerThread != null && _httpListenerThread.IsAlive)
                 {
-                    _startSecurityClientThread.Abort();
+                    _httpListenerThread.Abort();
                 }
 
                 Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText289());
 
-                if (_startSecurityServerThread != null && _startSecurityServerThread.IsAlive)
+                if (_httpsListenerThread != null && _httpsListenerThread.IsAlive)
                 {
-                    _startSecurityServerThread.Abort();
+                    _httpsListenerThread.Abort();
                 }
 
                 Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText290());
@@ -222,9 +222,9 @@ namespace PrecisionManagementService
 
                 Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText293());
 
-                if (_updateThread != null && _updateThread.IsAlive)
+                if (_watcherThread != null && _watcherThread.IsAlive)
                 {
-                    _updateThread.Abort();
+                    _watcherThread.Abort();
                 }
 
                 // Lowered so a later OnStart, or a thread started afterwards, does not see a stale
@@ -290,8 +290,8 @@ namespace PrecisionManagementService
                         // The identifier is the model followed by the serial, e.g. model "A1" and
                         // serial "123" give "A1123".
                         DeviceRegistration.ScannerIdentifier = DeviceRegistration.ScannerModel + DeviceRegistration.ScannerSerial;
-                        _trapClient = new DeviceRegistration();
-                        _trapClient.RecordDevice(DeviceRegistration.ScannerModel, LogMessages.DeviceConnected);
+                        _registration = new DeviceRegistration();
+                        _registration.RecordDevice(DeviceRegistration.ScannerModel, LogMessages.DeviceConnected);
 
                         if (_scannerRequestThread == null)
                         {
@@ -353,8 +353,8 @@ namespace PrecisionManagementService
                 Logger.WriteLog(1u, Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText300());
 
                 // Every request uses a new DeviceRegistration instance.
-                _trapClient = new DeviceRegistration();
-                _trapClient.Server_Connect();
+                _registration = new DeviceRegistration();
+                _registration.Server_Connect();
             }
             catch (Exception ex)
             {
@@ -542,17 +542,17 @@ namespace PrecisionManagementService
         /// <summary>
         /// StartListening runs on this thread until StopListening in OnStop or an abort ends it.
         /// </summary>
-        private void StartSecurityClientThread()
+        private void StartHttpListenerThread()
         {
-            _frmEClient.StartListening();
+            _httpListener.StartListening();
         }
 
         /// <summary>
         /// Runs on this thread until Stop in OnStop or an abort ends it.
         /// </summary>
-        private void StartSecurityServerThread()
+        private void StartHttpsListenerThread()
         {
-            _frmApp.StartListening();
+            _httpsListener.StartListening();
         }
         #endregion ComponentDesignerUserCode
     }
