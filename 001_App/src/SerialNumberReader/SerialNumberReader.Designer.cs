@@ -67,7 +67,7 @@ namespace SerialNumberReader
             this.txtIButton.ReadOnly = true;
             this.txtIButton.Size = new System.Drawing.Size(326, 44);
             this.txtIButton.TabIndex = 2;
-            this.txtIButton.TextChanged += new System.EventHandler(this.groupBox2_Enter);
+            this.txtIButton.TextChanged += new System.EventHandler(this.txtIButton_TextChanged);
             // 
             // lblTitle
             // 

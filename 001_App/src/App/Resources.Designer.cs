@@ -3,14 +3,14 @@ namespace App
     #region Strongly typed resources
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal class Resources2
+    internal class Resources
     #endregion
     {
         private static global::System.Resources.ResourceManager resourceMan;
 
         private static global::System.Globalization.CultureInfo resourceCulture;
 
-        internal Resources2()
+        internal Resources()
         {
         }
 
@@ -21,7 +21,7 @@ namespace App
             {
                 if (resourceMan == null)
                 {
-                    resourceMan = new global::System.Resources.ResourceManager("App.Resources2", typeof(Resources2).Assembly);
+                    resourceMan = new global::System.Resources.ResourceManager("App.Resources", typeof(Resources).Assembly);
                 }
                 return resourceMan;
             }

@@ -281,7 +281,7 @@ namespace SerialNumberReader
         }
 
 
-        private void groupBox2_Enter(object sender, EventArgs e)
+        private void txtIButton_TextChanged(object sender, EventArgs e)
         {
 
 
