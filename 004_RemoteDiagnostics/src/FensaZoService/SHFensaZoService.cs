@@ -55,25 +55,25 @@ namespace FensaZoService
         {
             try
             {
-                JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal143());
+                JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal143());
                 stopthread = false;
                 this.ReadConfiguration();
                 JalleVia.Logger.readRegistry(logstatus);
                 secureListenerThread = new Thread(new ThreadStart(this.RunSecureListener));
                 secureListenerThread.Start();
                 Thread.Sleep(1000);
-                JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal144());
+                JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal144());
                 plainListenerThread = new Thread(new ThreadStart(this.RunPlainListener));
                 plainListenerThread.Start();
                 Thread.Sleep(2000);
-                JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal145());
+                JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal145());
                 deviceServerThread = new Thread(new ThreadStart(this.RunDeviceServer));
                 deviceServerThread.Start();
-                JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal146());
+                JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal146());
             }
             catch (Exception ex)
             {
-                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
+                JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
                 JalleVia.Logger.WriteEventLog(ex.ToString());
             }
         }
@@ -82,7 +82,7 @@ namespace FensaZoService
         {
             try
             {
-                JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal147());
+                JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal147());
                 stopthread = true;
                 plainListener.Stop();
                 deviceServer.Stop();
@@ -91,22 +91,22 @@ namespace FensaZoService
                 {
                     plainListenerThread.Abort();
                 }
-                JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal148());
+                JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal148());
                 if (deviceServerThread != null && deviceServerThread.IsAlive)
                 {
                     deviceServerThread.Abort();
                 }
-                JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal149());
+                JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal149());
                 if (secureListenerThread != null && secureListenerThread.IsAlive)
                 {
                     secureListenerThread.Abort();
                 }
-                JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal150());
+                JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal150());
                 stopthread = false;
             }
             catch (Exception ex)
             {
-                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal151() + ex);
+                JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal151() + ex);
                 JalleVia.Logger.WriteEventLog(ex.ToString());
                 stopthread = false;
             }
@@ -147,7 +147,7 @@ namespace FensaZoService
             catch (Exception ex)
             {
                 result = string.Empty;
-                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal140() + ex);
+                JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal140() + ex);
             }
             return result;
         }

@@ -43,12 +43,12 @@ namespace RemoteDiagnostics
 						IPEndPoint localEP = new IPEndPoint(IPAddress.Loopback, intPort);
 						listenerSocket.Bind(localEP);
 						listenerSocket.Listen(10);
-						JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal130() + intPort);
+						JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal130() + intPort);
 						break;
 					}
 					catch (Exception ex)
 					{
-						JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
+						JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
 					}
 				}
 				do
@@ -61,7 +61,7 @@ namespace RemoteDiagnostics
             }
 			catch (Exception ex)
 			{
-                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
+                JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
             }
 		}
 
@@ -122,7 +122,7 @@ namespace RemoteDiagnostics
                         HttpResponse response = new HttpResponse();
 						response.Populate(body, request.GetMethod(), request.GetProtocol(), request.GetContentType(), request.GetPath(), request.GetHeaders(), false);
 						string reply = response.ToString();
-						JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal132());
+						JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal132());
                         streamWriter.WriteLine(reply);
 						streamWriter.Flush();
 						if (streamWriter != null)
@@ -134,13 +134,13 @@ namespace RemoteDiagnostics
 						streamWriter.Flush();
 						if (streamWriter != null)
 							streamWriter.Close();
-						JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal134() + ex);
+						JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal134() + ex);
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				JalleVia.Logger.WriteLog(3, StringTable.Literal135(), ex.ToString());
+				JalleVia.Logger.WriteLog(LogLevel.Error, StringTable.Literal135(), ex.ToString());
 			}
 			finally
 			{
@@ -156,17 +156,17 @@ namespace RemoteDiagnostics
 		{
 			try
 			{
-				JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal136());
+				JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal136());
 				if (listenerSocket != null)
 				{
 					listenerSocket.Close();
 					listenerSocket = null;
 				}
-				JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal137());
+				JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal137());
 			}
 			catch (Exception ex)
 			{
-				JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
+				JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
 			}
         }
 
@@ -235,7 +235,7 @@ namespace RemoteDiagnostics
             catch (Exception ex)
             {
                 serialNumber = string.Empty;
-                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal140() + ex);
+                JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal140() + ex);
             }
 
             return serialNumber;

@@ -53,7 +53,7 @@ namespace RemoteDiagnostics
                     }
                     else
                     {
-                        Logger.WriteLog(2u, Constant.COMMUNICATION_APPLICATION_HEADER, StringTable.Literal1());
+                        Logger.WriteLog(Logger.LOG_TYPE_LOGICAL_ERROR, Constant.COMMUNICATION_APPLICATION_HEADER, StringTable.Literal1());
                         result.ErrorCode = ((int)Constant.ErrorCode.GENERIC_ERROR).ToString();
                         result.ErrorMsg = StringTable.Literal2();
                         return result;
@@ -102,7 +102,7 @@ namespace RemoteDiagnostics
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(1u, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal4());
+                Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal4());
                 Logger.WriteLog(Constant.Logger_Type_ERROR, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
                 // result is assigned first inside the try block, so it is normally non-null here.
                 // Any fields parsed before the failure stay set.
@@ -155,13 +155,13 @@ namespace RemoteDiagnostics
             {
                 if (socket.Connected)
                 {
-                    Logger.WriteLog(1u, Constant.COMMUNICATION_APPLICATION_HEADER, StringTable.Literal5());
+                    Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_APPLICATION_HEADER, StringTable.Literal5());
                     NetworkStream stream = new NetworkStream(socket);
 
                     writer = new StreamWriter(stream);
                     StreamReader reader = new StreamReader(stream);
 
-                    Logger.WriteLog(1u, Constant.COMMUNICATION_APPLICATION_HEADER, StringTable.Literal6());
+                    Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_APPLICATION_HEADER, StringTable.Literal6());
                     Char[] buffer = new Char[socket.ReceiveBufferSize];
                     // One Read may return only part of the message. The rest of the buffer keeps
                     // its zero characters.
@@ -171,11 +171,11 @@ namespace RemoteDiagnostics
                     // whitespace.
                     input = (new string(buffer)).TrimEnd();
 
-                    Logger.WriteLog(1u, Constant.COMMUNICATION_APPLICATION_HEADER, StringTable.Literal7());
+                    Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_APPLICATION_HEADER, StringTable.Literal7());
                     output = StringTable.Literal8();
                     writer.WriteLine(output);
 
-                    Logger.WriteLog(1u, Constant.COMMUNICATION_APPLICATION_HEADER, StringTable.Literal9());
+                    Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_APPLICATION_HEADER, StringTable.Literal9());
                     // Flush sends the reply before Close releases the stream.
                     writer.Flush();
                     if (writer != null)

@@ -33,9 +33,9 @@ namespace RemoteDiagnostics
         {
             try
             {
-                JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal122());
+                JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal122());
                 byte[] rawData = File.ReadAllBytes(AppDomain.CurrentDomain.BaseDirectory + StringTable.Literal110());
-                JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal111());
+                JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal111());
                 certificate = new X509Certificate2(rawData, StringTable.Literal112());
                 try
                 {
@@ -52,16 +52,16 @@ namespace RemoteDiagnostics
                         }
                         catch (Exception ex)
                         {
-                            JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal123() + ex.ToString());
+                            JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal123() + ex.ToString());
                             listenerSocket.Close();
                             Thread.Sleep(2000);
                         }
                     }
-                    JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal113() + port);
+                    JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal113() + port);
                 }
                 catch (Exception ex)
                 {
-                    JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
+                    JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
                 }
                 do
                 {
@@ -73,7 +73,7 @@ namespace RemoteDiagnostics
             }
             catch (Exception ex)
             {
-                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal114() + ex.ToString());
+                JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal114() + ex.ToString());
             }
         }
 
@@ -127,7 +127,7 @@ namespace RemoteDiagnostics
                     WriteMessage(sslStream, StringTable.Literal115());
                     if (ex.InnerException != null)
                     {
-                        JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal116() + ex.InnerException.Message);
+                        JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal116() + ex.InnerException.Message);
                     }
                 }
                 catch (Exception ex)
@@ -135,11 +135,11 @@ namespace RemoteDiagnostics
                     WriteMessage(sslStream, StringTable.Literal115());
                     if (ex.InnerException != null)
                     {
-                        JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal116() + ex.InnerException.Message);
+                        JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal116() + ex.InnerException.Message);
                     }
                     else
                     {
-                        JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal116() + ex.ToString());
+                        JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal116() + ex.ToString());
                     }
                 }
                 finally
@@ -160,7 +160,7 @@ namespace RemoteDiagnostics
             }
             catch (Exception ex)
             {
-                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal117() + ex.ToString());
+                JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal117() + ex.ToString());
             }
             finally
             {
@@ -177,7 +177,7 @@ namespace RemoteDiagnostics
             }
             catch (Exception ex)
             {
-                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal124() + ex.ToString());
+                JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal124() + ex.ToString());
             }
         }
 
@@ -222,7 +222,7 @@ namespace RemoteDiagnostics
             }
             catch (Exception ex)
             {
-                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal125() + ex.ToString());
+                JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal125() + ex.ToString());
             }
             return stringBuilder.ToString();
         }
@@ -231,17 +231,17 @@ namespace RemoteDiagnostics
         {
             try
             {
-                JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal126());
+                JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal126());
                 if (listenerSocket != null)
                 {
                     listenerSocket.Close();
                     listenerSocket = null;
                 }
-                JalleVia.Logger.WriteLog(1, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal127());
+                JalleVia.Logger.WriteLog(LogLevel.Info, Constant.COMMUNICATION_SERVICE_HEADER, StringTable.Literal127());
             }
             catch (Exception ex)
             {
-                JalleVia.Logger.WriteLog(3, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
+                JalleVia.Logger.WriteLog(LogLevel.Error, Constant.COMMUNICATION_SERVICE_HEADER, ex.ToString());
             }
         }
     }
