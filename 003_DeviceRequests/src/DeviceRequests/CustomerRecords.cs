@@ -154,11 +154,11 @@ namespace DeviceRequests
         /// </summary>
         public CustomerInfo ParseRecord(string xml, string recordId)
         {
-            CustomerInfo rMfp = null;
+            CustomerInfo record = null;
 
             try
             {
-                rMfp = new CustomerInfo();
+                record = new CustomerInfo();
 
                 if (!string.IsNullOrEmpty(xml))
                 {
@@ -175,70 +175,70 @@ namespace DeviceRequests
                         {
                             // InnerText of a selected attribute is its value. TrimEnd strips
                             // trailing whitespace only, and leading whitespace is kept.
-                            rMfp.SynchDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText191()).InnerText.ToString().TrimEnd());
+                            record.SynchDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText191()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()) != null)
                         {
-                            rMfp.IsSynch(xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()).InnerText.ToString().TrimEnd());
+                            record.IsSynch(xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()) != null)
                         {
-                            rMfp.UniqueIDName(xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()).InnerText.ToString().TrimEnd());
+                            record.UniqueIDName(xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()) != null)
                         {
-                            rMfp.UniqueIDValue(xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()).InnerText.ToString().TrimEnd());
+                            record.UniqueIDValue(xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()) != null)
                         {
-                            rMfp.UUID(xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()).InnerText.ToString().TrimEnd());
+                            record.UUID(xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()) != null)
                         {
-                            rMfp.RegisterStatus(xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()).InnerText.ToString().TrimEnd());
+                            record.RegisterStatus(xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()) != null)
                         {
-                            rMfp.CertExpiryDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()).InnerText.ToString().TrimEnd());
+                            record.CertExpiryDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()) != null)
                         {
-                            rMfp.CertCreateDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()).InnerText.ToString().TrimEnd());
+                            record.CertCreateDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()) != null)
                         {
-                            rMfp.SignedPublicKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()).InnerText.ToString().TrimEnd());
+                            record.SignedPublicKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()) != null)
                         {
-                            rMfp.ErrorCode(xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()).InnerText.ToString().TrimEnd());
+                            record.ErrorCode(xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()) != null)
                         {
-                            rMfp.CustomerName(xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()).InnerText.ToString().TrimEnd());
+                            record.CustomerName(xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()) != null)
                         {
-                            rMfp.LockingKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()).InnerText.ToString().TrimEnd());
+                            record.LockingKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()) != null)
                         {
-                            rMfp.LockingType(xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()).InnerText.ToString().TrimEnd());
+                            record.LockingType(xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()) != null)
                         {
-                            rMfp.IsLockingReq(xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()).InnerText.ToString().TrimEnd());
+                            record.IsLockingReq(xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()) != null)
                         {
-                            rMfp.CustomerCode(xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()).InnerText.ToString().TrimEnd());
+                            record.CustomerCode(xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()).InnerText.ToString().TrimEnd());
                         }
 
 
@@ -246,56 +246,56 @@ namespace DeviceRequests
                         // record id. They are still read only when the record itself exists.
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText206()) != null)
                         {
-                            rMfp.ProductionKey(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText206()).InnerText.ToString().TrimEnd());
+                            record.ProductionKey(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText206()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText207()) != null)
                         {
-                            rMfp.PreProductionKey(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText207()).InnerText.ToString().TrimEnd());
+                            record.PreProductionKey(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText207()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText208()) != null)
                         {
-                            rMfp.StagingKey(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText208()).InnerText.ToString().TrimEnd());
+                            record.StagingKey(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText208()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText209()) != null)
                         {
-                            rMfp.KeyPolicy(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText209()).InnerText.ToString().TrimEnd());
+                            record.KeyPolicy(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText209()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText210()) != null)
                         {
-                            rMfp.TimeOut(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText210()).InnerText.ToString().TrimEnd());
+                            record.TimeOut(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText210()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText211()) != null)
                         {
-                            rMfp.IsTimeSync(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText211()).InnerText.ToString().TrimEnd());
+                            record.IsTimeSync(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText211()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()) != null)
                         {
-                            rMfp.DiaReportStatus(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()).InnerText.ToString().TrimEnd());
+                            record.DiaReportStatus(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()) != null)
                         {
-                            rMfp.KeyAccessViolationStatus(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()).InnerText.ToString().TrimEnd());
+                            record.KeyAccessViolationStatus(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()) != null)
                         {
-                            rMfp.KeyAccessedTime(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()).InnerText.ToString().TrimEnd());
+                            record.KeyAccessedTime(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()) != null)
                         {
-                            rMfp.RegCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()).InnerText.ToString().TrimEnd());
+                            record.RegCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()) != null)
                         {
-                            rMfp.RotCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()).InnerText.ToString().TrimEnd());
+                            record.RotCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()) != null)
                         {
-                            rMfp.UptCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()).InnerText.ToString().TrimEnd());
+                            record.UptCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }
@@ -305,7 +305,7 @@ namespace DeviceRequests
                 PrecisionManagementHelper.Logger.WriteLog(3, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText218() + ex.ToString());
             }
 
-            return rMfp;
+            return record;
         }
 
         /// <summary>
@@ -313,11 +313,11 @@ namespace DeviceRequests
         /// </summary>
         public CustomerInfo ParseBasicRecord(string xml, string recordId)
         {
-            CustomerInfo rMfp = null;
+            CustomerInfo record = null;
 
             try
             {
-                rMfp = new CustomerInfo();
+                record = new CustomerInfo();
 
                 if (!string.IsNullOrEmpty(xml))
                 {
@@ -330,11 +330,11 @@ namespace DeviceRequests
                     {
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText191()) != null)
                         {
-                            rMfp.SynchDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText191()).InnerText.ToString().TrimEnd());
+                            record.SynchDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText191()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()) != null)
                         {
-                            rMfp.IsSynch(xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()).InnerText.ToString().TrimEnd());
+                            record.IsSynch(xmlDocument.SelectSingleNode(xPath + StringTable.GetText192()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }
@@ -344,7 +344,7 @@ namespace DeviceRequests
                 PrecisionManagementHelper.Logger.WriteLog(3, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText219() + ex.ToString());
             }
 
-            return rMfp;
+            return record;
         }
 
         /// <summary>
@@ -352,11 +352,11 @@ namespace DeviceRequests
         /// </summary>
         public CustomerInfo ParseSecondaryRecord(string xml, string recordId)
         {
-            CustomerInfo rMfp = null;
+            CustomerInfo record = null;
 
             try
             {
-                rMfp = new CustomerInfo();
+                record = new CustomerInfo();
 
                 if (!string.IsNullOrEmpty(xml))
                 {
@@ -369,25 +369,25 @@ namespace DeviceRequests
                     {
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()) != null)
                         {
-                            rMfp.CustomerName(xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()).InnerText.ToString().TrimEnd());
+                            record.CustomerName(xmlDocument.SelectSingleNode(xPath + StringTable.GetText201()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()) != null)
                         {
-                            rMfp.LockingKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()).InnerText.ToString().TrimEnd());
+                            record.LockingKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText202()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()) != null)
                         {
-                            rMfp.LockingType(xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()).InnerText.ToString().TrimEnd());
+                            record.LockingType(xmlDocument.SelectSingleNode(xPath + StringTable.GetText203()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()) != null)
                         {
-                            rMfp.IsLockingReq(xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()).InnerText.ToString().TrimEnd());
+                            record.IsLockingReq(xmlDocument.SelectSingleNode(xPath + StringTable.GetText204()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()) != null)
                         {
-                            rMfp.CustomerCode(xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()).InnerText.ToString().TrimEnd());
+                            record.CustomerCode(xmlDocument.SelectSingleNode(xPath + StringTable.GetText205()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }
@@ -397,7 +397,7 @@ namespace DeviceRequests
                 PrecisionManagementHelper.Logger.WriteLog(3, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText220() + ex.ToString());
             }
 
-            return rMfp;
+            return record;
         }
 
         /// <summary>
@@ -405,11 +405,11 @@ namespace DeviceRequests
         /// </summary>
         public CustomerInfo ParseTertiaryRecord(string xml, string recordId)
         {
-            CustomerInfo rMfp = null;
+            CustomerInfo record = null;
 
             try
             {
-                rMfp = new CustomerInfo();
+                record = new CustomerInfo();
 
                 if (!string.IsNullOrEmpty(xml))
                 {
@@ -422,29 +422,29 @@ namespace DeviceRequests
                     {
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()) != null)
                         {
-                            rMfp.UUID(xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()).InnerText.ToString().TrimEnd());
+                            record.UUID(xmlDocument.SelectSingleNode(xPath + StringTable.GetText195()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()) != null)
                         {
-                            rMfp.RegisterStatus(xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()).InnerText.ToString().TrimEnd());
+                            record.RegisterStatus(xmlDocument.SelectSingleNode(xPath + StringTable.GetText196()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()) != null)
                         {
-                            rMfp.CertExpiryDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()).InnerText.ToString().TrimEnd());
+                            record.CertExpiryDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText197()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()) != null)
                         {
-                            rMfp.CertCreateDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()).InnerText.ToString().TrimEnd());
+                            record.CertCreateDate(xmlDocument.SelectSingleNode(xPath + StringTable.GetText198()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()) != null)
                         {
-                            rMfp.SignedPublicKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()).InnerText.ToString().TrimEnd());
+                            record.SignedPublicKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText199()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()) != null)
                         {
-                            rMfp.ErrorCode(xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()).InnerText.ToString().TrimEnd());
+                            record.ErrorCode(xmlDocument.SelectSingleNode(xPath + StringTable.GetText200()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }
@@ -454,7 +454,7 @@ namespace DeviceRequests
                 PrecisionManagementHelper.Logger.WriteLog(3, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText221() + ex.ToString());
             }
 
-            return rMfp;
+            return record;
         }
 
         /// <summary>
@@ -463,11 +463,11 @@ namespace DeviceRequests
         /// </summary>
         public CustomerInfo ParseExtendedRecord(string xml)
         {
-            CustomerInfo rMfp = null;
+            CustomerInfo record = null;
 
             try
             {
-                rMfp = new CustomerInfo();
+                record = new CustomerInfo();
 
                 if (!string.IsNullOrEmpty(xml))
                 {
@@ -480,44 +480,44 @@ namespace DeviceRequests
                     {
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText223()) != null)
                         {
-                            rMfp.ProductionKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText223()).InnerText.ToString().TrimEnd());
+                            record.ProductionKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText223()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText224()) != null)
                         {
-                            rMfp.PreProductionKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText224()).InnerText.ToString().TrimEnd());
+                            record.PreProductionKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText224()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText225()) != null)
                         {
-                            rMfp.StagingKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText225()).InnerText.ToString().TrimEnd());
+                            record.StagingKey(xmlDocument.SelectSingleNode(xPath + StringTable.GetText225()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText226()) != null)
                         {
-                            rMfp.KeyPolicy(xmlDocument.SelectSingleNode(xPath + StringTable.GetText226()).InnerText.ToString().TrimEnd());
+                            record.KeyPolicy(xmlDocument.SelectSingleNode(xPath + StringTable.GetText226()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText227()) != null)
                         {
-                            rMfp.TimeOut(xmlDocument.SelectSingleNode(xPath + StringTable.GetText227()).InnerText.ToString().TrimEnd());
+                            record.TimeOut(xmlDocument.SelectSingleNode(xPath + StringTable.GetText227()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText228()) != null)
                         {
-                            rMfp.IsTimeSync(xmlDocument.SelectSingleNode(xPath + StringTable.GetText228()).InnerText.ToString().TrimEnd());
+                            record.IsTimeSync(xmlDocument.SelectSingleNode(xPath + StringTable.GetText228()).InnerText.ToString().TrimEnd());
                         }
 
                         // These three are looked up from XPathPrefix, not from xPath.
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()) != null)
                         {
-                            rMfp.DiaReportStatus(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()).InnerText.ToString().TrimEnd());
+                            record.DiaReportStatus(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText212()).InnerText.ToString().TrimEnd());
                         }
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()) != null)
                         {
-                            rMfp.KeyAccessViolationStatus(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()).InnerText.ToString().TrimEnd());
+                            record.KeyAccessViolationStatus(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText213()).InnerText.ToString().TrimEnd());
                         }
 
                         if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()) != null)
                         {
-                            rMfp.KeyAccessedTime(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()).InnerText.ToString().TrimEnd());
+                            record.KeyAccessedTime(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText214()).InnerText.ToString().TrimEnd());
                         }
                     }
                 }
@@ -527,7 +527,7 @@ namespace DeviceRequests
                 PrecisionManagementHelper.Logger.WriteLog(3, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText229() + ex.ToString());
             }
 
-            return rMfp;
+            return record;
         }
 
         /// <summary>
@@ -536,11 +536,11 @@ namespace DeviceRequests
         /// </summary>
         public CustomerInfo ParseMinimalRecord(string xml)
         {
-            CustomerInfo rMfp = null;
+            CustomerInfo record = null;
 
             try
             {
-                rMfp = new CustomerInfo();
+                record = new CustomerInfo();
 
                 if (!string.IsNullOrEmpty(xml))
                 {
@@ -549,15 +549,15 @@ namespace DeviceRequests
 
                     if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()) != null)
                     {
-                        rMfp.RegCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()).InnerText.ToString().TrimEnd());
+                        record.RegCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText215()).InnerText.ToString().TrimEnd());
                     }
                     if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()) != null)
                     {
-                        rMfp.RotCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()).InnerText.ToString().TrimEnd());
+                        record.RotCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText216()).InnerText.ToString().TrimEnd());
                     }
                     if (xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()) != null)
                     {
-                        rMfp.UptCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()).InnerText.ToString().TrimEnd());
+                        record.UptCount(xmlDocument.SelectSingleNode(XPathPrefix + StringTable.GetText217()).InnerText.ToString().TrimEnd());
                     }
                 }
             }
@@ -566,7 +566,7 @@ namespace DeviceRequests
                 PrecisionManagementHelper.Logger.WriteLog(3, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText230() + ex.ToString());
             }
 
-            return rMfp;
+            return record;
         }
 
         /// <summary>
@@ -575,11 +575,11 @@ namespace DeviceRequests
         /// </summary>
         public CustomerInfo ParseKeyRecord(string xml, string recordId)
         {
-            CustomerInfo rMfp = null;
+            CustomerInfo record = null;
 
             try
             {
-                rMfp = new CustomerInfo();
+                record = new CustomerInfo();
 
                 if (!string.IsNullOrEmpty(xml))
                 {
@@ -590,11 +590,11 @@ namespace DeviceRequests
 
                     if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()) != null)
                     {
-                        rMfp.UniqueIDName(xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()).InnerText.ToString().TrimEnd());
+                        record.UniqueIDName(xmlDocument.SelectSingleNode(xPath + StringTable.GetText193()).InnerText.ToString().TrimEnd());
                     }
                     if (xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()) != null)
                     {
-                        rMfp.UniqueIDValue(xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()).InnerText.ToString().TrimEnd());
+                        record.UniqueIDValue(xmlDocument.SelectSingleNode(xPath + StringTable.GetText194()).InnerText.ToString().TrimEnd());
                     }
                 }
             }
@@ -603,7 +603,7 @@ namespace DeviceRequests
                 PrecisionManagementHelper.Logger.WriteLog(3, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText230() + ex.ToString());
             }
 
-            return rMfp;
+            return record;
         }
 
         /// <summary>
@@ -884,7 +884,7 @@ namespace DeviceRequests
         /// </summary>
         public int LoadCache()
         {
-            string loginXML = string.Empty;
+            string storeXml = string.Empty;
             string filePath = string.Empty;
 
             try
@@ -899,14 +899,14 @@ namespace DeviceRequests
                 {
                     if (System.IO.File.Exists(filePath))
                     {
-                        string nameMgmFuncXml = System.IO.File.ReadAllText(filePath);
+                        string fileText = System.IO.File.ReadAllText(filePath);
 
-                        DeviceRegistration mRD = new DeviceRegistration();
-                        // The cache holds the output of mRD.DecodeStore, not the raw file text.
-                        loginXML = mRD.DecodeStore(nameMgmFuncXml);
+                        DeviceRegistration registration = new DeviceRegistration();
+                        // The cache holds the output of registration.DecodeStore, not the raw file text.
+                        storeXml = registration.DecodeStore(fileText);
                     }
                     else
-                        loginXML = string.Empty;
+                        storeXml = string.Empty;
                 }
             }
             catch (Exception ex)
@@ -920,9 +920,9 @@ namespace DeviceRequests
             {
                 // Runs on every path. A missing file or a failure before decoding leaves the cache
                 // empty and discards the previous content.
-                CachedContent = loginXML;
+                CachedContent = storeXml;
 
-                loginXML = string.Empty;
+                storeXml = string.Empty;
                 filePath = string.Empty;
             }
 
@@ -945,10 +945,10 @@ namespace DeviceRequests
                     // content even if the save below fails.
                     CachedContent = content;
 
-                    DeviceRegistration mRD = new DeviceRegistration();
-                    string mfpFile = mRD.EncodeStore(content);
+                    DeviceRegistration registration = new DeviceRegistration();
+                    string fileText = registration.EncodeStore(content);
 
-                    if (string.IsNullOrEmpty(mfpFile))
+                    if (string.IsNullOrEmpty(fileText))
                     {
                         PrecisionManagementHelper.Logger.WriteLog(2, PrecisionManagementHelper.Logger.LOG_MGT_SERVICE_HEADER, StringTable.GetText244());
                         return MessageCodes.Code730;
@@ -984,7 +984,7 @@ namespace DeviceRequests
                             System.IO.File.Delete(filePath);
                         }
 
-                        System.IO.File.WriteAllText(filePath, mfpFile);
+                        System.IO.File.WriteAllText(filePath, fileText);
                     }
                 }
             }

@@ -94,8 +94,8 @@ namespace PrecisionManagementService
         {
             CustomerRecords objcustomer = null;
             CustomerInfo objCust = null;
-            string strxml = string.Empty;
-            string cryptkey = string.Empty;
+            string customerCode = string.Empty;
+            string storeXml = string.Empty;
             string serial = string.Empty;
             string updateinput = string.Empty;
 
@@ -105,11 +105,11 @@ namespace PrecisionManagementService
             {
                 Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, "UpdateCustomerCode --> Inside function");
                 objcustomer = new CustomerRecords();
-                cryptkey = objcustomer.GetCachedContent();
-                strxml = splitcustxml(custxml);
+                storeXml = objcustomer.GetCachedContent();
+                customerCode = splitcustxml(custxml);
                 serial = DeviceRegistration.ScannerIdentifier;
 
-                if (string.IsNullOrEmpty(cryptkey) || string.IsNullOrEmpty(serial) || string.IsNullOrEmpty(strxml))
+                if (string.IsNullOrEmpty(storeXml) || string.IsNullOrEmpty(serial) || string.IsNullOrEmpty(customerCode))
                 {
                     Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, "UpdateCustomerCode --> Values are empty");
                     return FormOutputXML("-1", "CustomerCode Update Failed", "Customerinfo");
@@ -117,11 +117,11 @@ namespace PrecisionManagementService
 
                 objCust = new CustomerInfo();
 
-                objCust = objcustomer.ParseSecondaryRecord(cryptkey, serial);
+                objCust = objcustomer.ParseSecondaryRecord(storeXml, serial);
 
                 if (string.IsNullOrEmpty(objCust.CustomerCode()))
                 {
-                    updateinput = objcustomer.SetTimingAttributes(serial, null, null, null, null, strxml, cryptkey);
+                    updateinput = objcustomer.SetTimingAttributes(serial, null, null, null, null, customerCode, storeXml);
 
                     objcustomer.SaveCache(updateinput);
                 }
@@ -129,9 +129,9 @@ namespace PrecisionManagementService
                 {
                     Logger.WriteLog(Logger.LOG_INFO, Logger.LOG_MGT_SERVICE_HEADER, "UpdateCustomerCode --> Customer code already available");
 
-                    string updatecust = objCust.CustomerCode() + "," + strxml;
+                    string updatecust = objCust.CustomerCode() + "," + customerCode;
 
-                    updateinput = objcustomer.SetTimingAttributes(serial, null, null, null, null, updatecust, cryptkey);
+                    updateinput = objcustomer.SetTimingAttributes(serial, null, null, null, null, updatecust, storeXml);
 
                     objcustomer.SaveCache(updateinput);
                 }
@@ -150,8 +150,8 @@ namespace PrecisionManagementService
             {
                 objcustomer = null;
                 objCust = null;
-                strxml = string.Empty;
-                cryptkey = string.Empty;
+                customerCode = string.Empty;
+                storeXml = string.Empty;
                 serial = string.Empty;
                 updateinput = string.Empty;
             }
